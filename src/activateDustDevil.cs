@@ -1,0 +1,58 @@
+using UnityEngine;
+
+[System.Serializable]
+public class activateDustDevil : MonoBehaviour
+{
+    private GameObject player;
+    public GameObject[] targets;
+    public GameObject townMusic;
+    private bool event1Enabled;
+
+    public activateDustDevil()
+    {
+        event1Enabled = true;
+    }
+
+    public virtual void Start()
+    {
+        player = GameObject.Find("/Player");
+    }
+
+    /// <summary>
+    /// Every entry in targets must have a dustDevilActions component, or this throws. Each
+    /// coroutine runs on its target's component.
+    /// </summary>
+    public virtual void activateObjects()
+    {
+        int i = 0;
+        GameObject[] devilTargets = targets;
+        for (int j = devilTargets.Length; i < j; i++)
+        {
+            (devilTargets[i].GetComponent("dustDevilActions") as dustDevilActions).StartCoroutine((devilTargets[i].GetComponent("dustDevilActions") as dustDevilActions).activateDevil());
+        }
+        // Optional; skipped when townMusic is unassigned.
+        if (townMusic)
+        {
+            (townMusic.GetComponent("playMusic") as playMusic).loopTime = 1;
+        }
+        // Makes the event one-shot until reactivate() is called.
+        event1Enabled = false;
+    }
+
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if ((other.gameObject.name == "Player") && event1Enabled)
+        {
+            this.activateObjects();
+        }
+    }
+
+    public virtual void reactivate()
+    {
+        event1Enabled = true;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,218 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+// Token: 0x020002A3 RID: 675
+[Serializable]
+public class aelitaWarnsDoNotFollow : MonoBehaviour
+{
+    // Token: 0x06000ED2 RID: 3794 RVA: 0x00006443 File Offset: 0x00004643
+    public aelitaWarnsDoNotFollow()
+    {
+        event1Enabled = true;
+        slewSpeed = 1f;
+    } // constructor
+
+    // Token: 0x06000ED3 RID: 3795 RVA: 0x00034D44 File Offset: 0x00032F44
+    public virtual void Start()
+    {
+        // Lookups use absolute scene paths; renaming or reparenting any rig node leaves these
+        // null.
+        player = GameObject.Find("/Player");
+        mcCamera = GameObject.Find("/MasterCameraRig");
+        camera1 = GameObject.Find(
+            "/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");
+        rotationObject = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint");
+        scroller = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller");
+        aelita = GameObject.Find("/Aelita");
+        
+        // testOnStart runs the cutscene at scene start and, further down, leaves the player where
+        // they stand instead of moving them to playerWaypoint.
+        if (testOnStart)
+        {
+            StartCoroutine(aelitaWarning());
+        } // if
+    } // Start
+
+    // Token: 0x06000ED5 RID: 3797 RVA: 0x00034E58 File Offset: 0x00033058
+    public virtual void LateUpdate()
+    {
+        // LateUpdate runs after every Update, so the camera placement set here is the last one for
+        // the frame.
+        if (event1Active)
+        {
+            if (stage == 0)
+            {
+                // MoveTowards with Time.deltaTime moves the waypoint at most 1 unit per second
+                // toward the player. This moves the scene's waypoint object itself, so its
+                // position stays changed afterwards.
+                cameraWaypoint.position = Vector3.MoveTowards(cameraWaypoint.position, player.transform.position,
+                    Time.deltaTime);
+                mcCamera.transform.position = cameraWaypoint.position;
+                mcCamera.transform.LookAt(player.transform.position);
+            } // if
+
+            // At 6 s the shot cuts once to waypoint2, facing waypoint3; nothing in stage 1 moves
+            // the camera again.
+            if (Time.time > event1Time + 6 && stage == 0)
+            {
+                mcCamera.transform.position = cameraWaypoint2.position;
+                mcCamera.transform.LookAt(cameraWaypoint3.position);
+                camera1.camera.fieldOfView = 70;
+                stage = 1;
+            } // if
+
+            // This only clears the flag at 20 s; the coroutine has already handed control back at
+            // about 12 s.
+            if (Time.time > event1Time + 20 && stage == 1)
+            {
+                event1Active = false;
+            } // if
+        } // if
+    } // LateUpdate
+
+    // Token: 0x06000ED6 RID: 3798 RVA: 0x000316A0 File Offset: 0x0002F8A0
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.name == "Player")
+        {
+            StartCoroutine(aelitaWarning());
+        } // if
+    } // OnTriggerEnter
+
+    // Token: 0x06000ED7 RID: 3799 RVA: 0x00034F28 File Offset: 0x00033128
+    public virtual IEnumerator aelitaWarning()
+    {
+        // Removing the collider first keeps the trigger from firing again.
+        Destroy(collider);
+        FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
+        // Waiting the 0.5 s fade length means the player and camera are repositioned while the
+        // screen is black.
+        yield return new WaitForSeconds(0.5f);
+        ((LPThirdPersonController) player.GetComponent("LPThirdPersonController")).Frozen = true;
+        player.animation.Play("Standing");
+        GameObject.Find("BootDust").particleEmitter.emit = false;
+        // Any /FadeInOut object still present is removed before the next fade is started.
+        if (GameObject.Find("/FadeInOut"))
+        {
+            Destroy(GameObject.Find("/FadeInOut"));
+        } // if
+
+        ((MasterCamera) mcCamera.GetComponent("MasterCamera")).enabled = false;
+        ((MCScroll) mcCamera.GetComponent("MCScroll")).enabled = false;
+        // MasterCamera and MCScroll are switched off above so they do not override this placement
+        // until they are re-enabled at the end.
+        mcCamera.transform.position = cameraWaypoint.position;
+        rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        scroller.transform.localPosition = new Vector3
+        {
+            x = scroller.transform.localPosition.x,
+            y = scroller.transform.localPosition.y,
+            z = (float) -5
+        };
+        camera1.camera.fieldOfView = 50;
+        if (!testOnStart)
+        {
+            player.transform.position = playerWaypoint.position;
+        } // if
+
+        // Yaw 338° is the same as -22°.
+        player.transform.rotation = Quaternion.Euler(0, 338, 0);
+        event1Active = true;
+        event1Enabled = false;
+        // Taken after the first fade-out, so the 6 s and 20 s marks in LateUpdate count from here.
+        event1Time = Time.time;
+        FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0);
+        // Hold before the closing fade-out is 7 + 2 + 2.5 = 11.5 s.
+        yield return new WaitForSeconds(7);
+        ((AI) aelita.GetComponent("AI")).StartCoroutine(((AI) aelita.GetComponent("AI")).TellPlayerDontFollow(5f, "Run"));
+        yield return new WaitForSeconds(2);
+        // targetMusic is optional; without it the music handoff is skipped.
+        if ((bool) targetMusic)
+        {
+            ((playMusic) targetMusic.GetComponent("playMusic")).playFromRemote = true;
+        } // if
+
+        yield return new WaitForSeconds(2.5f);
+        FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
+        yield return new WaitForSeconds(0.5f);
+        if (GameObject.Find("/FadeInOut"))
+        {
+            Destroy(GameObject.Find("/FadeInOut"));
+        } // if
+        ((LPThirdPersonController) player.GetComponent("LPThirdPersonController")).Frozen = false;
+        ((LPThirdPersonController) player.GetComponent("LPThirdPersonController")).moveDirection = player.transform.TransformDirection(Vector3.forward);
+        // hRotation 0 below matches the zero yaw set on the rig here, and vRotation is read from
+        // the rotation point's current pitch, so MasterCamera resumes from the pose already on
+        // screen.
+        mcCamera.transform.position = player.transform.position;
+        mcCamera.transform.localEulerAngles = new Vector3(0, 0, 0);
+        camera1.camera.fieldOfView = 60;
+        scroller.transform.localPosition = new Vector3
+        {
+            x = scroller.transform.localPosition.x,
+            y = scroller.transform.localPosition.y,
+            z = (float) -5
+        };
+        ((MasterCamera) mcCamera.GetComponent("MasterCamera")).enabled = true;
+        ((MasterCamera) mcCamera.GetComponent("MasterCamera")).hRotation = 0;
+        ((MasterCamera) mcCamera.GetComponent("MasterCamera")).vRotation = rotationObject.transform.eulerAngles.x;
+        ((MasterCamera) mcCamera.GetComponent("MasterCamera")).preferredDistance = 8f;
+        ((MCScroll) mcCamera.GetComponent("MCScroll")).enabled = true;
+        FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0);
+        yield return new WaitForSeconds(2);
+        FadeInOrOut.FadeAndLoadLevel(true, new Color(1, 1, 1, 0.2f), 0.5f, 0);
+        yield return new WaitForSeconds(8);
+        // This sound plays 2 + 8 = 10 s after control is handed back.
+        audio.Play();
+    } // aelitaWarning
+
+    // Token: 0x0400114E RID: 4430
+    private GameObject player;
+
+    // Token: 0x04001150 RID: 4432
+    private GameObject mcCamera;
+
+    // Token: 0x04001151 RID: 4433
+    private GameObject camera1;
+
+    // Token: 0x04001152 RID: 4434
+    private GameObject rotationObject;
+
+    // Token: 0x04001153 RID: 4435
+    private GameObject scroller;
+
+    // Token: 0x04001155 RID: 4437
+    public Transform targetMusic;
+
+    // Token: 0x04001156 RID: 4438
+    public Transform cameraWaypoint;
+
+    // Token: 0x04001157 RID: 4439
+    public Transform cameraWaypoint2;
+
+    // Token: 0x04001158 RID: 4440
+    public Transform cameraWaypoint3;
+
+    // Token: 0x0400115E RID: 4446
+    public Transform playerWaypoint;
+
+    // Token: 0x0400116D RID: 4461
+    private float slewSpeed;
+
+    // Token: 0x0400116E RID: 4462
+    private float event1Time;
+
+    // Token: 0x0400116F RID: 4463
+    private bool event1Active;
+
+    // Token: 0x04001170 RID: 4464
+    private bool event1Enabled;
+
+    // Token: 0x04001171 RID: 4465
+    private int stage;
+    private GameObject aelita;
+    private bool endingNow;
+
+    public bool testOnStart;
+} // aelitaWarnsDoNotFollow
