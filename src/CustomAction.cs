@@ -106,14 +106,14 @@ public class CustomAction : MonoBehaviour
             }
             
             (aelita.GetComponent("AI") as AI).stopped = false;
-            (aelita.GetComponent("AI") as AI).Walk();
+            (aelita.GetComponent("AI") as AI).StartCoroutine((aelita.GetComponent("AI") as AI).Walk());
         }
         
         // stopped is cleared before Walk, so with startWalking left at its default of true,
         // stopWalking is overridden.
         if(startRunning){
             (aelita.GetComponent("AI") as AI).stopped = false;
-            (aelita.GetComponent("AI") as AI).Run();
+            (aelita.GetComponent("AI") as AI).StartCoroutine((aelita.GetComponent("AI") as AI).Run());
         }
         
         // This replaces the whole orientation: the yaw becomes rotationDirection degrees and pitch
