@@ -1,0 +1,48 @@
+// Builds the objects a scene would hold, in code, and resets the engine and the saves between tests.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Scene
+{
+    /// <summary>Clears the engine, the save files and the shared game statics.</summary>
+    public static void Reset()
+    {
+        Engine.Reset();
+        foreach (var f in new[] { "lpSave.txt", "lpPrefs.txt" }) if (File.Exists(f)) File.Delete(f);
+        Language.SwitchLanguage("EN");
+        alertMsg.showAlert = false; alertMsg.alertMessage = null; alertMsg.msgLength = 8f; alertMsg.silentMsg = false;
+        chapterMsg.showChapter = false; chapterMsg.chapterTitle = null;
+    }
+
+    /// <summary>Makes (or finds) the object at a "/a/b/c" path, creating missing parents.</summary>
+    public static GameObject Obj(string path)
+    {
+        Transform parent = null;
+        GameObject go = null;
+        foreach (var part in path.Trim('/').Split('/'))
+        {
+            Transform found = parent != null ? parent.Find(part) : null;
+            if (found == null && parent == null)
+                foreach (var o in Engine.Objects) if (o.name == part && o.transform.parent == null) { found = o.transform; break; }
+            go = found != null ? found.gameObject : new GameObject(part);
+            if (found == null && parent != null) go.transform.parent = parent;
+            parent = go.transform;
+        }
+        return go;
+    }
+
+    /// <summary>Adds a component of the game's type and returns it for setting its scene fields.</summary>
+    public static T Add<T>(string path) where T : Component { return Obj(path).AddComponent<T>(); }
+
+    /// <summary>Runs frames for the given seconds.</summary>
+    public static void Run(float seconds, float dt = 0.1f)
+    {
+        for (float t = 0; t < seconds - 1e-4f; t += dt) Engine.Step(dt);
+    }
+
+    public static string Label(string path) { return ((UILabel)Obj(path).GetComponent("UILabel")).text; }
+}
