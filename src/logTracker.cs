@@ -53,6 +53,16 @@ public class logTracker : UnityEngine.MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Writes the collected PDA entries, their chapters and types; resuming a game reads them back.
+	/// </summary>
+	public static void SaveLogs()
+	{
+		ES2.Save((string[])colLogs.ToBuiltin(typeof(string)), "lpSave.txt?tag=colLogs");
+		ES2.Save((int[])colChap.ToBuiltin(typeof(int)), "lpSave.txt?tag=colChap");
+		ES2.Save((int[])colType.ToBuiltin(typeof(int)), "lpSave.txt?tag=colType");
+	}
+
 	public virtual void Main()
 	{
 	}
