@@ -50,6 +50,12 @@ public class adjustEnvironment : MonoBehaviour
     public Transform[] objectsToEnable;
     public Transform[] objectsToDisable;
     public bool onlyTriggerOnce = true;
+    /// <summary>
+    /// The trigger applied last in this scene; a checkpoint saves its name so a resumed game applies
+    /// it again.
+    /// </summary>
+    [NonSerialized]
+    public static GameObject lastApplied;
 
     public void Start()
     {
@@ -104,6 +110,7 @@ public class adjustEnvironment : MonoBehaviour
 
     public IEnumerator makeAdjustments()
     {
+        lastApplied = gameObject;
         // The enable list runs before the disable list, so an object listed in both ends up
         // inactive.
         var i = 0;

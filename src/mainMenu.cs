@@ -69,6 +69,10 @@ public class mainMenu : MonoBehaviour
 		logTable = GameObject.Find("/masterController/pdaGUI/Camera/Anchor/LogPanel/LogList/SubPanel/Table");
 		sciTable = GameObject.Find("/masterController/pdaGUI/Camera/Anchor/SciPanel/SciList/SubPanel/Table");
 		mainMenuGUI = GameObject.Find("mainMenuGUI/Camera");
+		// The chapter panel's labels and buttons, found also while hidden: label 0 is the panel's
+		// heading, label n and button n-1 belong to chapter n.
+		chapLabels = transform.Find("mainMenuGUI/Camera/Anchor/chapterPanel").GetComponentsInChildren(typeof(UILabel), true);
+		chapButtons = transform.Find("mainMenuGUI/Camera/Anchor/chapterPanel").GetComponentsInChildren(typeof(UIImageButton), true);
 		lastCheckpointBtn.SetActiveRecursively(false);
 		// Resume is offered only when a saved chapter exists.
 		if (ES2.Exists("lpSave.txt?tag=curChap")){
@@ -134,6 +138,7 @@ public class mainMenu : MonoBehaviour
 	public virtual IEnumerator loadChapter (int level){
 		showMainMenu = false;
 		sceneName = (string)sceneNames[level];
+		pauseMenu.pauseEnabled = true;
 		Application.LoadLevel(sceneName);
 		logTracker.curChap = level;
 		// Application.LoadLevel finishes at the end of the frame, so the code waits a frame before

@@ -33,7 +33,7 @@ public partial class pauseMenu : MonoBehaviour
     public virtual void  Update ()
     {
         // Each press flips the menu state, so Escape and Start both open and close the same menu.
-        if (Input.GetKeyDown("escape") || Input.GetButtonDown("Start"))
+        if ((Input.GetKeyDown("escape") || Input.GetButtonDown("Start")) && pauseEnabled)
         {
             if (!showMenu)
             {

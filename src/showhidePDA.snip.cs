@@ -101,11 +101,11 @@ public class showHidePDA : MonoBehaviour
             // apart.
             if (pdaIsOpen && !(Time.time <= (lastTabTime + 0.2f)))
             {
-                if (((Component)logWindow).gameObject.active)
+                if (logWindow.active)
                 {
                     showDocWindow();
                 }
-                if (((Component)sciWindow).gameObject.active)
+                if (sciWindow.active)
                 {
                     showLogWindow();
                 }
@@ -118,11 +118,11 @@ public class showHidePDA : MonoBehaviour
             {
                 // Same one-step rule to the right: checking doc first would move doc to log and
                 // then log to sci in one press.
-                if (((Component)logWindow).gameObject.active)
+                if (logWindow.active)
                 {
                     showSciWindow();
                 }
-                if (((Component)docWindow).gameObject.active)
+                if (docWindow.active)
                 {
                     showLogWindow();
                 }
