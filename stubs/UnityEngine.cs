@@ -1427,7 +1427,7 @@ namespace UnityEngine
         public AnimationClip clip;
         public WrapMode wrapMode;
         public bool playAutomatically = true, animatePhysics;
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationState this[string name]
         {
             get
@@ -1476,7 +1476,10 @@ namespace UnityEngine
                 if (s.time >= s.length && (s.wrapMode == WrapMode.Once || s.wrapMode == WrapMode.Default)) { s.enabled = false; s.time = 0; }
             }
         }
-        internal override void CopyState() { }
+        internal override void CopyState()
+        {
+            states = states.ToDictionary(p => p.Key, p => new AnimationState { name = p.Key, clip = p.Value.clip, speed = p.Value.speed, length = p.Value.length, layer = p.Value.layer, wrapMode = p.Value.wrapMode, blendMode = p.Value.blendMode });
+        }
     }
 
     public enum LightShadows { None, Hard, Soft }
