@@ -12,7 +12,7 @@ public class CompanionTests
     static AI Chapter()
     {
         Scene.Reset();
-        AI.curWayPoint = null; AI.stopRotating = false; inventory.carryAelita = false; cameraShake.doShake = false;
+        AI.curWayPoint = null; AI.stopRotating = false; inventory.carryAelita = false; cameraShake.doShake = false; cameraShake.shakeDuration = 4;
         Scene.Add<Camera>(Rig + "/MC.Scroller/MC.Camera").tag = "MainCamera";
         Scene.Add<MasterCamera>("/MasterCameraRig"); Scene.Add<MCScroll>("/MasterCameraRig");
         player = Scene.Obj("/Player");
@@ -65,6 +65,23 @@ public class CompanionTests
         return GameObject.Find("/MasterCameraRig").GetComponent<MasterCamera>().enabled && GameObject.Find("/MasterCameraRig").GetComponent<MCScroll>().enabled;
     }
 
+    /// <summary>The cutscene's camera waypoints 1 to 7 and the player's and Aelita's marks.</summary>
+    static void Marks(Component cutscene)
+    {
+        for (int i = 1; i <= 7; i++)
+        {
+            var f = cutscene.GetType().GetField("cameraWaypoint" + (i == 1 ? "" : i.ToString()));
+            if (f != null) f.SetValue(cutscene, At("/marks/camera" + i, i, 2, -6));
+        }
+        foreach (var n in new[] { "playerWaypoint", "aelitaWaypoint" })
+        {
+            var f = cutscene.GetType().GetField(n);
+            if (f != null) f.SetValue(cutscene, At("/marks/" + n, n == "playerWaypoint" ? 1 : -1, 0, 2));
+        }
+    }
+
+    static Camera Lens() { return GameObject.Find(Rig + "/MC.Scroller/MC.Camera").camera; }
+
     [Fact]
     public void CustomActionZonesSendAelitaWalkingThenRunningToTheirWayPoints()
     {
@@ -105,5 +122,160 @@ public class CompanionTests
         Scene.Run(1.5f);
         Assert.Equal("RunCycle1", aelita.animation.current);
         Assert.True(aelita.transform.position.z > 2);
+    }
+
+    [Fact]
+    public void DoNotFollowWarningHandsTheCameraBackAndSetsAelitaRunning()
+    {
+        Chapter();
+        AI.curWayPoint = WayPoint("farSide", 0, 30);
+        var warning = Trigger<aelitaWarnsDoNotFollow>("doNotFollow");
+        Marks(warning);
+        Engine.Step(0.1f);
+
+        Enter(warning); Scene.Run(9);
+        Assert.True(Frozen()); Assert.False(CameraHandedBack());
+        Assert.Equal("AelitaDontFollow", aelita.animation.current);
+        Scene.Run(4.5f);
+        Assert.False(Frozen()); Assert.True(CameraHandedBack());
+        Assert.Equal(60, Lens().fieldOfView);
+        Assert.Equal("RunCycle1", aelita.animation.current);
+        Assert.True(aelita.transform.position.z > 2);
+    }
+
+    [Fact]
+    public void HumanBaitSendsAelitaRunningThenBackToTheOverlook()
+    {
+        Chapter();
+        var bait = Trigger<cutsceneHumanBait>("humanBait");
+        Marks(bait);
+        bait.newWayPoint = WayPoint("escape", 0, 30).transform;
+        bait.AelitaLocationOverlook = At("/overlook", -5, 3, 5);
+        Engine.Step(0.1f);
+
+        Enter(bait); Scene.Run(6);
+        Assert.True(Frozen()); Assert.False(CameraHandedBack());
+        Assert.Equal("AelitaReachingOut", aelita.animation.current);
+        Scene.Run(6.5f);
+        Assert.False(Frozen()); Assert.True(CameraHandedBack());
+        Assert.Equal(0.3f, Lens().nearClipPlane);
+        Assert.Equal("RunCycle1", aelita.animation.current);
+        Scene.Run(5);
+        Assert.Equal("Standing", aelita.animation.current);
+        Assert.Equal(bait.AelitaLocationOverlook.position, aelita.transform.position);
+    }
+
+    [Fact]
+    public void BreatheEndsWithAelitaInThePlayersArms()
+    {
+        Chapter();
+        var breathe = Trigger<cutsceneBreathe>("breathe");
+        Marks(breathe);
+        Engine.Step(0.1f);
+
+        Enter(breathe); Scene.Run(3);
+        Assert.Equal("AelitaCantBreathe", aelita.animation.current);
+        Assert.True(Frozen()); Assert.False(CameraHandedBack());
+        Scene.Run(19);
+        Assert.Same(GameObject.Find("/Player/Armature_001/master/spine_base").transform, aelita.transform.parent);
+        Assert.Equal("AelitaInArms", aelita.animation.current);
+        Assert.True(inventory.carryAelita); Assert.False(aelita.collider.enabled);
+        Assert.False(Frozen()); Assert.True(CameraHandedBack());
+        Assert.Equal(0.3f, Lens().nearClipPlane);
+    }
+
+    [Fact]
+    public void TopOfInfernoPutsAelitaDownAndSendsHerWalking()
+    {
+        Chapter();
+        var drop = Trigger<cutSceneTopOfInferno>("topOfInferno");
+        drop.relocateAelita = true; drop.destination = At("/dropSpot", 4, 0, 0);
+        drop.newWayPoint = WayPoint("descent", 4, 5).transform;
+        Engine.Step(0.1f);
+        aelita.collider.enabled = false; inventory.carryAelita = true;
+        aelita.transform.parent = GameObject.Find("/Player/Armature_001/master/spine_base").transform;
+
+        Enter(drop); Scene.Run(1);
+        Assert.Null(aelita.transform.parent); Assert.True(aelita.collider.enabled); Assert.False(inventory.carryAelita);
+        Assert.Equal("WalkCycle1", aelita.animation.current);
+        Scene.Run(3.5f);
+        Assert.True(Ground(aelita.transform, drop.newWayPoint) < 0.5f);
+        Assert.Equal("Jetpack fuel depleted", alertMsg.alertMessage); Assert.True(alertMsg.showAlert);
+        Assert.False(player.GetComponent<LPThirdPersonController>().canJet); Assert.False(Frozen());
+    }
+
+    [Fact]
+    public void SunShaftsFlashWatchesAelitaWalkOffThenHandsBack()
+    {
+        Chapter();
+        Lens().gameObject.AddComponent<SunShafts>().enabled = false; Lens().gameObject.AddComponent<BloomAndLensFlares>();
+        Scene.Add<Light>("/GlowLight1"); Scene.Add<Light>("/GlowLight2").gameObject.AddComponent<flickerLight>();
+        var flash = Trigger<flashSunShafts>("sunFlash");
+        flash.cameraWaypoint = At("/marks/camera1", 3, 2, -4);
+        flash.newWayPoint = WayPoint("sunlit", 0, 3);
+        Engine.Step(0.1f);
+
+        Enter(flash); Scene.Run(3);
+        Assert.True(Lens().GetComponent<SunShafts>().enabled); Assert.True(Frozen());
+        Assert.Equal("WalkCycle1", aelita.animation.current);
+        Scene.Run(5);
+        Assert.True(Ground(aelita.transform, flash.newWayPoint.transform) < 0.5f);
+        Assert.False(Lens().GetComponent<SunShafts>().enabled);
+        Assert.Equal(0, GameObject.Find("/GlowLight2").light.intensity);
+        Assert.False(Frozen()); Assert.True(CameraHandedBack());
+        Assert.Null(GameObject.Find("/triggers/sunFlash").GetComponent<flashSunShafts>());
+    }
+
+    [Fact]
+    public void AelitaEscapesLeapingOffThenNightfallLoads()
+    {
+        Chapter();
+        AI.curWayPoint = WayPoint("away", 0, 30);
+        aelita.GetComponent<AI>().StartCoroutine(aelita.GetComponent<AI>().Walk());
+        var escape = Trigger<cutsceneAelitaEscapes>("escape");
+        Marks(escape);
+        Engine.Step(0.1f);
+
+        Enter(escape); Scene.Run(2);
+        Assert.Equal("AelitaLeapingOff", aelita.animation.current);
+        Assert.Equal(escape.aelitaWaypoint.position, aelita.transform.position);
+        Assert.True(Frozen()); Assert.False(CameraHandedBack());
+        Scene.Run(14);
+        Assert.Equal("nightfall", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void LifeAndDeathBridgeTakesAelitaThenGreenlandLoads()
+    {
+        Chapter();
+        var bridge = Trigger<cutsceneLifeAndDeath>("ringSegment");
+        Marks(bridge);
+        bridge.goOnLoad = true; bridge.gameObject.AddComponent<ParticleSystem>(); bridge.powerUpAudio = new AudioClip();
+        foreach (var n in new[] { "ringPuzzleBlock", "ringPuzzleBlock2" })
+        {
+            var block = Scene.Add<Rigidbody>("/ringPuzzle/" + n); block.gameObject.AddComponent<AudioSource>();
+            typeof(cutsceneLifeAndDeath).GetField(n).SetValue(bridge, block.transform);
+        }
+        bridge.targetMusic = Scene.Add<playMusic>("/music").transform; bridge.targetMusic.gameObject.AddComponent<AudioSource>();
+        bridge.powerBridge = Scene.Add<BoxCollider>("/powerBridge").gameObject; bridge.powerBridge.collider.enabled = false;
+        bridge.powerBridgeParticles = Scene.Add<ParticleSystem>("/powerBridge/particles").gameObject;
+        bridge.diabol = Scene.Add<Animation>("/diabol").gameObject;
+        bridge.vines1 = Scene.Add<Animation>("/vines1").gameObject; bridge.vines2 = Scene.Add<Animation>("/vines2").gameObject;
+        bridge.vines3 = Scene.Add<Animation>("/vines3").gameObject; bridge.vines4 = Scene.Add<Animation>("/vines4").gameObject;
+        bridge.livingLight = Scene.Add<Light>("/livingLight").gameObject; bridge.aelitaLight = Scene.Add<Light>("/Aelita/aelitaLight").gameObject;
+        Engine.Step(0.1f);
+
+        Scene.Run(19);
+        Assert.False(aelita.GetComponent<AI>().enabled); Assert.True(bridge.powerBridge.collider.enabled);
+        Assert.Equal("WalkCycle1", aelita.animation.current);
+        Assert.True(aelita.transform.position.z > bridge.aelitaWaypoint.position.z + 1);
+        Assert.True(Frozen());
+        Scene.Run(6);
+        Assert.Equal("AelitaAbsorbed", aelita.animation.current);
+        Assert.False(bridge.vines4.active);
+        Scene.Run(3);
+        Assert.True(bridge.vines4.active);
+        Scene.Run(30);
+        Assert.Equal("greenland", Application.loadedLevelName);
     }
 }
