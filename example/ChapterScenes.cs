@@ -24,6 +24,10 @@ public static class ChapterScenes
 		{
 			BuildCommon();
 		}
+		if (level == "startOver")
+		{
+			OpeningScene.Make("startOverScript", null, typeof(startOverStartScript));
+		}
 	}
 
 	/// <summary>What every chapter scene holds.</summary>
@@ -32,7 +36,7 @@ public static class ChapterScenes
 		GameObject rig = Make("MasterCameraRig", null);
 		GameObject scroller = Make("MC.Scroller", Make("MC.RotationPoint", Make("MC.StraferPoint", Make("MC.LocationAdjustment", rig))));
 		scroller.transform.localPosition = new Vector3(0, 0, -5);
-		Make("MC.Camera", scroller, typeof(Camera), typeof(GlobalFog));
+		Make("MC.Camera", scroller, typeof(Camera), typeof(GlobalFog)).tag = "MainCamera";
 
 		GameObject player = Make("Player", null, typeof(CharacterController), typeof(Animation), typeof(AudioSource));
 		GameObject spine = Make("spine_base", Make("master", Make("Armature_001", player)));
@@ -47,6 +51,8 @@ public static class ChapterScenes
 		Make("jetFailDust", player, typeof(ParticleSystem));
 		Make("AstronautMesh", player, typeof(SkinnedMeshRenderer));
 		Make("basicVisor", player, typeof(MeshRenderer));
+		Make("reflectiveVisor", player, typeof(MeshRenderer));
+		Make("jetPowerDown", player, typeof(AudioSource));
 		Make("Headlamp", player, typeof(Light), typeof(toggleHeadlamp));
 		Make("HeadlampGlow", player, typeof(MeshRenderer), typeof(toggleHeadlamp));
 		Make("JetLight", player, typeof(Light)).light.enabled = false;

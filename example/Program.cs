@@ -54,12 +54,6 @@ public static class Program
 					Console.WriteLine("  (no widget named " + name + " is shown)");
 					return;
 				}
-				UICheckbox box = (UICheckbox)widget.GetComponent("UICheckbox");
-				if (box != null)
-				{
-					// A checkbox toggles when clicked.
-					box.isChecked = !box.isChecked;
-				}
 				widget.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				break;
 		}

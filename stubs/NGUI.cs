@@ -33,6 +33,12 @@ public class UICheckbox : MonoBehaviour
             }
         }
     }
+
+    /// <summary>A click toggles the box.</summary>
+    public virtual void OnClick()
+    {
+        isChecked = !isChecked;
+    }
 }
 
 /// <summary>A panel that clips its children to clipRange (centre x, y and size x, y).</summary>

@@ -382,6 +382,8 @@ namespace UnityEngine
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
+        /// <summary>GetComponentsInChildren(type) above already takes in inactive children.</summary>
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return GetComponentsInChildren(type); }
     }
 
     public class Component : Object
@@ -444,6 +446,7 @@ namespace UnityEngine
                     if (v != null && map.TryGetValue(v, out to)) f.SetValue(this, to);
                 }
         }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObject.GetComponentsInChildren(type, includeInactive); }
     }
 
     public class Behaviour : Component

@@ -1,0 +1,160 @@
+// The start: opening menu, new game, chapter select, resume, options, pause menu, PDA, death and
+// respawn, end credits. Scenes come from the example's builders (OpeningScene, ChapterScenes).
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    const string Menu = "/masterController/mainMenuGUI/Camera";
+    const string Pda = "/masterController/pdaGUI/Camera/Anchor/";
+
+    /// <summary>A fresh start of the program; saves are kept unless wiped.</summary>
+    static void Open(bool wipeSaves = true)
+    {
+        if (wipeSaves) Scene.Reset(); else Engine.Reset();
+        mainMenu.showMainMenu = true;
+        logTracker.colLogs = new UnityScript.Lang.Array(); logTracker.colChap = new UnityScript.Lang.Array(); logTracker.colType = new UnityScript.Lang.Array();
+        pauseMenu.showMenu = false; pauseMenu.pauseEnabled = false;
+        showHidePDA.pdaIsOpen = false; showHidePDA.disablePDA = true; showHidePDA.openPDA = false; showHidePDA.closePDA = false;
+        userPrefs.invertY = false; userPrefs.camAutoCenter = true; userPrefs.langChoice = null;
+        respawnPoint.currentRespawn = null; adjustEnvironment.lastApplied = null;
+        Engine.SceneLoaded = ChapterScenes.Build;
+        OpeningScene.Build();
+        Scene.Run(1);
+    }
+
+    static void Click(string name) { GameObject.Find(name).SendMessage("OnClick"); Scene.Run(3); }
+
+    static void Press(string key) { Input.SetKey(key, true); Engine.Step(0.1f); Input.SetKey(key, false); Scene.Run(1); }
+
+    static void Enter(string trigger)
+    {
+        GameObject player = GameObject.Find("/Player"), t = GameObject.Find("/triggers/" + trigger);
+        player.transform.position = t.transform.position;
+        t.SendMessage("OnTriggerEnter", player.collider);
+    }
+
+    static void NewGame() { Open(); Click("newGame"); Click("1"); }
+
+    [Fact]
+    public void NewGameLoadsChapterOneWithTheIntroDocument()
+    {
+        NewGame();
+        Assert.Equal("landingSite", Application.loadedLevelName);
+        Assert.Null(GameObject.Find(Menu));
+        Assert.Equal("PDA", Scene.Label(Pda + "DocPanel/DocList/SubPanel/Table/900log/Title"));
+        Assert.Equal("Your PDA keeps the documents, logs and findings you collect.", Scene.Label(Pda + "DocPanel/DocList/SubPanel/Table/900log/Tween/Description"));
+    }
+
+    [Fact]
+    public void ChapterSelectShowsOnlyChaptersWithCollectedEntries()
+    {
+        Open();
+        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(1); logTracker.colType.push(0);
+        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(3); logTracker.colType.push(0);
+        Click("newGame");
+        Assert.Equal("Chapter 3: Russian Town 1", Scene.Label(Menu + "/Anchor/chapterPanel/3/Label"));
+        Assert.True(GameObject.Find("chapterPanel/1").active);
+        Assert.Null(GameObject.Find("chapterPanel/2"));
+    }
+
+    [Fact]
+    public void SavedGameResumesAtItsChapterAndPositions()
+    {
+        NewGame();
+        Enter("caveEnvironment");
+        GameObject.Find("/Aelita").transform.position = new Vector3(5, 0, 5);
+        Enter("checkpoint1");
+        Open(wipeSaves: false);
+        Click("resumeGame");
+        Assert.Equal("landingSite", Application.loadedLevelName);
+        Assert.Equal(1, logTracker.curChap);
+        Vector3 player = GameObject.Find("/Player").transform.position;
+        Assert.Equal(new Vector2(0, 40), new Vector2(player.x, player.z));
+        Assert.Equal(new Vector3(5, 0, 5), GameObject.Find("/Aelita").transform.position);
+        Assert.Equal(40, GameObject.Find("/triggers/caveEnvironment").transform.position.z);
+        Assert.Equal("PDA", Scene.Label(Pda + "DocPanel/DocList/SubPanel/Table/900log/Title"));
+    }
+
+    [Fact]
+    public void OptionsPersistAcrossARestart()
+    {
+        Open();
+        Click("invertLook");
+        Click("DE");
+        Click("quit");
+        Assert.True(Application.quitRequested);
+        Language.SwitchLanguage("EN");
+        Open(wipeSaves: false);
+        Assert.True(userPrefs.invertY);
+        Assert.True(GameObject.Find("invertLook").GetComponent<UICheckbox>().isChecked);
+        Assert.Equal("DE", userPrefs.langChoice);
+    }
+
+    [Fact]
+    public void EscapePausesAndResumes()
+    {
+        NewGame();
+        GameObject rig = GameObject.Find("/MasterCameraRig");
+        var player = GameObject.Find("/Player").GetComponent<LPThirdPersonController>();
+        Press("escape");
+        Assert.True(pauseMenu.showMenu);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(GameObject.Find(Menu).active && GameObject.Find("lastCheckpoint").active);
+        Assert.False(rig.GetComponent<MasterCamera>().enabled);
+        Assert.True(player.Frozen);
+        Press("escape");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(GameObject.Find(Menu));
+        Assert.True(rig.GetComponent<MasterCamera>().enabled && rig.GetComponent<MCScroll>().enabled);
+        Assert.False(player.Frozen);
+    }
+
+    [Fact]
+    public void PdaOpensSwitchesTabsAndCloses()
+    {
+        NewGame();
+        showHidePDA.disablePDA = false;
+        Input.SetButton("Tablet", true); Engine.Step(0.1f); Input.SetButton("Tablet", false);
+        Scene.Run(1);
+        Assert.True(GameObject.Find("/masterController/pdaGUI/Camera").active);
+        Assert.True(GameObject.Find("DocPanel/DocList").active);
+        Click("LogButton");
+        Assert.True(GameObject.Find("LogPanel/LogList").active);
+        Assert.Null(GameObject.Find("DocPanel/DocList"));
+        Click("closePDA");
+        Assert.Null(GameObject.Find("/masterController/pdaGUI/Camera"));
+        Assert.False(GameObject.Find("/Player").GetComponent<LPThirdPersonController>().Frozen);
+    }
+
+    [Fact]
+    public void DeathRespawnsAtTheLastCheckpoint()
+    {
+        NewGame();
+        Enter("checkpoint1");
+        GameObject player = GameObject.Find("/Player");
+        player.transform.position = new Vector3(9, 0, 9);
+        Press("escape");
+        Click("lastCheckpoint");
+        Assert.True(player.GetComponent<characterDamage>().isDead);
+        Assert.False(GameObject.Find("Headlamp").GetComponent<toggleHeadlamp>().lightEnabled);
+        Scene.Run(3);
+        Assert.False(player.GetComponent<characterDamage>().isDead);
+        Assert.Equal(new Vector2(0, 40), new Vector2(player.transform.position.x, player.transform.position.z));
+        Assert.True(GameObject.Find("Headlamp").GetComponent<toggleHeadlamp>().lightEnabled && pauseMenu.pauseEnabled);
+    }
+
+    [Fact]
+    public void EndCreditsThenStartOver()
+    {
+        NewGame();
+        GameObject credits = Scene.Obj("/credits");
+        credits.AddComponent<AudioSource>(); credits.AddComponent<BoxCollider>(); credits.AddComponent<endCredits>();
+        Scene.Run(0.1f);
+        credits.SendMessage("OnTriggerEnter", GameObject.Find("/Player").collider);
+        Assert.True(credits.audio.isPlaying);
+        Scene.Run(156);
+        Assert.Equal("startOver", Application.loadedLevelName);
+        Assert.True(mainMenu.showMainMenu && GameObject.Find(Menu).active && GameObject.Find("newGame").active);
+    }
+}
