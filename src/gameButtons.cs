@@ -160,6 +160,11 @@ public class gameButtons : MonoBehaviour
 				mainMenuGUI.SetActiveRecursively(false);
 			}
 			
+			if(this.gameObject.name == "18"){
+				mainMenu.StartCoroutine(mainMenu.startNewChapter(18, true, false, false));
+				mainMenuGUI.SetActiveRecursively(false);
+			}
+			
 			if(this.gameObject.name == "19"){
 				mainMenu.StartCoroutine(mainMenu.startNewChapter(19, true, false, false));
 				mainMenuGUI.SetActiveRecursively(false);
