@@ -33,6 +33,7 @@ public partial class pauseMenu : MonoBehaviour
     public virtual void  Update ()
     {
         // Each press flips the menu state, so Escape and Start both open and close the same menu.
+        // Pausing works only while pauseEnabled: from a chapter's load on, except during a death.
         if ((Input.GetKeyDown("escape") || Input.GetButtonDown("Start")) && pauseEnabled)
         {
             if (!showMenu)
