@@ -9,7 +9,7 @@ public class JetPackParticleController : MonoBehaviour
     
  	// Use this for initialization
 	public virtual IEnumerator  Start (){
-		ThirdPersonController playerController = GetComponent(typeof(ThirdPersonController)) as ThirdPersonController;
+		LPThirdPersonController playerController = GetComponent(typeof(LPThirdPersonController)) as LPThirdPersonController;
 		// The sound is not looped, so while flying it restarts each time a play finishes.
 		audio.loop = false;
 		audio.Stop();
