@@ -1,0 +1,114 @@
+// Player abilities (issue 5): oxygen, jet pack, robot arm and the zones that change how the player
+// moves, each set off as the scene would, asserting what the player sees.
+using UnityEngine;
+using Xunit;
+
+public class AbilityTests
+{
+    static GameObject player;
+
+    /// <summary>A chapter's player (with oxygen supply), camera rig, alert display and checkpoint.</summary>
+    static LPThirdPersonController Player()
+    {
+        Scene.Reset();
+        inventory.hasArm = inventory.canUseArm = inventory.disableArm = inventory.carryAelita = false;
+        respawnPoint.currentRespawn = null; pauseMenu.showMenu = false; pauseMenu.pauseEnabled = true;
+        robotArmControl.robotArmMode = false;
+        Scene.Add<Camera>("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera").tag = "MainCamera";
+        Scene.Add<MasterCamera>("/MasterCameraRig"); Scene.Add<MCScroll>("/MasterCameraRig");
+        var alert = Scene.Add<alertMsg>("/HUD/alert"); alert.gameObject.AddComponent<AudioSource>();
+        alert.alertLabel = Scene.Add<UILabel>("/HUD/alert/label").gameObject; alert.tween = Scene.Obj("/HUD/alert/tween");
+        player = Scene.Obj("/Player");
+        player.AddComponent<CharacterController>(); player.AddComponent<Animation>(); player.AddComponent<AudioSource>();
+        Scene.Obj("/Player/Armature_001/master/spine_base/holdPoint");
+        Scene.Add<Animation>("/Player/Armature_001/master/spine_base/robotArmAnimated");
+        Scene.Add<MeshRenderer>("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").enabled = false;
+        Scene.Add<pickUpObjects>("/Player/pickUpArea");
+        foreach (var n in new[] { "Footsteps", "FootstepsWalk", "jetPowerDown" }) Scene.Add<AudioSource>("/Player/" + n);
+        foreach (var n in new[] { "BootDust", "landingDust" }) Scene.Add<ParticleEmitter>("/Player/" + n);
+        foreach (var n in new[] { "Jet1", "Jet2" }) Scene.Add<ParticleEmitter>("/Player/" + n).gameObject.AddComponent<ParticleRenderer>();
+        Scene.Add<ParticleSystem>("/Player/jetFailDust"); Scene.Add<Light>("/Player/JetLight");
+        foreach (var n in new[] { "AstronautMesh", "basicVisor", "reflectiveVisor" }) Scene.Add<SkinnedMeshRenderer>("/Player/" + n);
+        Scene.Add<Light>("/Player/Headlamp").gameObject.AddComponent<toggleHeadlamp>(); Scene.Add<toggleHeadlamp>("/Player/HeadlampGlow");
+        var controller = player.AddComponent<LPThirdPersonController>();
+        foreach (var a in new[] { "idle", "walk", "stagger", "run", "jumpPose", "landing", "landingHard", "pickUpObject", "holdingObject", "holdingAelita" })
+            typeof(LPThirdPersonController).GetField(a + "Animation").SetValue(controller, new AnimationClip { name = a });
+        controller.jumpSounds = new AudioClip[6];
+        Scene.Add<Rigidbody>("/PlayerRagdollFly/Armature_001/master/spine_base"); Scene.Obj("/PlayerRagdollFly/Armature_001/master/spine_base/robotArmAnimated");
+        player.AddComponent<characterDamage>().deadReplacementAboveGround = Scene.Obj("/PlayerRagdollFly").transform;
+        player.AddComponent<oxygenLevels>();
+        Scene.Add<respawnPoint>("/triggers/levelStart").initialRespawn = true;
+        Engine.Step(0.1f);
+        player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Scene.Add<BoxCollider>("/ground"), normal = Vector3.up });
+        return controller;
+    }
+
+    static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", player.collider); }
+    static string Alert() { return Scene.Label("/HUD/alert/label"); }
+    static bool Dead() { return !Scene.Obj("/Player/AstronautMesh").GetComponent<SkinnedMeshRenderer>().enabled; }
+
+    [Fact]
+    public void LowOxygenMakesThePlayerStaggerUntilARefillStation()
+    {
+        var walker = Player();
+        var lowOx = Scene.Add<lowOxygen>("/lowOxZone");
+        var station = Scene.Add<giveOxygen>("/oxStation");
+        Engine.Step(0.1f);
+        Enter(lowOx); Input.SetAxis("Vertical", 1); Scene.Run(1f);
+        Assert.Equal("Oxygen low: find an oxygen source", Alert());
+        Assert.Equal("stagger", player.animation.current);
+        float ground = player.transform.position.y;
+        Input.SetButton("Jump", true); Scene.Run(0.3f);
+        Assert.Equal(ground, player.transform.position.y);
+        Enter(station); Scene.Run(0.5f);
+        Assert.Equal("Oxygen restored", Alert());
+        Assert.Equal("walk", player.animation.current);
+        Assert.False(walker.walkOnly);
+    }
+
+    [Fact]
+    public void InstantOxDeathAndRunningOutKillOnlyWhileOxygenIsLow()
+    {
+        Player();
+        ((oxygenLevels)player.GetComponent("oxygenLevels")).lowOxTime = 10f;
+        var deathZone = Scene.Add<instantOxDeath>("/ventZone");
+        var lowOx = Scene.Add<lowOxygen>("/lowOxZone");
+        var lowOx2 = Scene.Add<lowOxygen>("/lowOxZone2");
+        Engine.Step(0.1f);
+        Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
+        Assert.False(Dead());
+        Enter(lowOx); Engine.Step(0.1f); Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
+        Assert.True(Dead());
+        Scene.Run(6f);
+        Assert.False(Dead());
+        Enter(lowOx2); Scene.Run(9f);
+        Assert.False(Dead());
+        Scene.Run(1.5f);
+        Assert.True(Dead());
+    }
+
+    [Fact]
+    public void JetPackGivesFlightWithParticlesOnThrustAndDepletes()
+    {
+        var flyer = Player();
+        var jets = player.AddComponent<JetPackParticleController>();
+        var pickUp = Scene.Add<giveJetPack>("/jetPackZone");
+        var empty = Scene.Add<giveJetPack>("/jetPackEmptyZone"); empty.sw = false;
+        Engine.Step(0.1f);
+        Enter(pickUp); Engine.Step(0.1f);
+        Assert.Equal("Jetpack refuelled", Alert());
+        float top = 0;
+        for (int i = 0; i < 12; i++)
+        {
+            Input.SetButton("Jump", i % 3 == 0); Engine.Step(0.05f);
+            top = Mathf.Max(top, player.transform.position.y);
+            Assert.True(Scene.Obj("/Player/Jet1").GetComponent<ParticleEmitter>().emit);
+        }
+        Assert.True(top > 3f);
+        Input.SetButton("Jump", false); Scene.Run(1f);
+        Assert.False(Scene.Obj("/Player/Jet1").GetComponent<ParticleEmitter>().emit);
+        Enter(empty); Engine.Step(0.1f);
+        Assert.Equal("Jetpack fuel depleted", Alert());
+        Assert.False(flyer.canJet);
+    }
+}
