@@ -111,4 +111,82 @@ public class AbilityTests
         Assert.Equal("Jetpack fuel depleted", Alert());
         Assert.False(flyer.canJet);
     }
+
+    [Fact]
+    public void RobotArmIsGivenInItsCutsceneAndDeploysOnlyInAZone()
+    {
+        Player();
+        var cutscene = Scene.Add<cutsceneRobotArm>("/robotArmCutscene"); cutscene.gameObject.AddComponent<BoxCollider>();
+        cutscene.cameraWaypoint = Scene.Obj("/camPoint1").transform; cutscene.cameraWaypoint2 = Scene.Obj("/camPoint2").transform;
+        cutscene.cameraWaypoint3 = Scene.Obj("/camPoint3").transform; cutscene.playerWaypoint = Scene.Obj("/playerPoint").transform;
+        cutscene.robotArmObject = Scene.Obj("/robotArmProp");
+        Scene.Add<robotArmControl>("/Player/robotArm").speed = 2;
+        var target = Scene.Add<CharacterController>("/robotArmTarget"); target.gameObject.AddComponent<AudioSource>();
+        Scene.Add<Camera>("/Arm/pole3/pole3extension/Camera"); var lamp = Scene.Add<Light>("/Arm/lamp"); lamp.intensity = 0;
+        Scene.Add<Camera>("/Player/RobotArmMainCamera"); Scene.Add<Camera>("/sideCamera");
+        Scene.Obj("/armRadiusGuide"); Scene.Obj("/overTheShoulderCamAnchor");
+        var zone = Scene.Add<robotArmZone>("/armZone"); Scene.Obj("/armZone/userLocationPoint"); Scene.Add<ParticleSystem>("/armZone/robotArmIcon");
+        Engine.Step(0.1f);
+        Enter(cutscene); Scene.Run(8f);
+        Assert.Equal("Robot arm acquired", Alert());
+        Assert.Null(GameObject.Find("/robotArmProp"));
+        Assert.True(Scene.Obj("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").renderer.enabled);
+        Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); Scene.Run(5f);
+        Assert.False(robotArmControl.robotArmMode);
+        Enter(zone); Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); Scene.Run(5f);
+        Assert.True(robotArmControl.robotArmMode);
+        Assert.Equal(5f, lamp.intensity);
+        Input.SetAxis("Horizontal", 1); Scene.Run(0.5f);
+        Assert.Equal(1f, target.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void MineralIsCountedOnceAndHidden()
+    {
+        Player();
+        var rock = Scene.Add<MeshRenderer>("/mineralRock");
+        var pickUp = Scene.Add<mineral>("/mineralRock/pickUp");
+        Engine.Step(0.1f);
+        Enter(pickUp); Engine.Step(0.1f); Enter(pickUp); Engine.Step(0.1f);
+        Assert.Equal("Mineral collected (1/6)", Alert());
+        Assert.False(rock.enabled);
+    }
+
+    [Fact]
+    public void ForceWalkOnlyZonesMakeThePlayerStaggerAndLetHimRunAgain()
+    {
+        var walker = Player();
+        var stagger = Scene.Add<forceWalkOnly>("/staggerZone"); stagger.makeStagger = true; stagger.destroyOtherObject = Scene.Obj("/oldZone");
+        var free = Scene.Add<forceWalkOnly>("/runZone"); free.enableRunning = true;
+        Engine.Step(0.1f);
+        Enter(stagger); Input.SetAxis("Vertical", 1); Scene.Run(1f);
+        Assert.Equal("stagger", player.animation.current);
+        Assert.Null(GameObject.Find("/oldZone"));
+        Enter(free); Scene.Run(0.5f);
+        Assert.Equal("walk", player.animation.current);
+        Assert.False(walker.walkOnly);
+    }
+
+    [Fact]
+    public void LimitRigidbodySpeedCapsSpeedKeepingDirection()
+    {
+        Scene.Reset();
+        var body = Scene.Add<Rigidbody>("/boulder"); body.gameObject.AddComponent<limitRigidbodySpeed>();
+        body.velocity = new Vector3(0, -12, 16);
+        Engine.Step(0.1f);
+        Assert.True(body.velocity == new Vector3(0, -6, 8));
+    }
+
+    [Fact]
+    public void RepelPlayerPushesTheWalkerBack()
+    {
+        Player();
+        var repel = Scene.Add<repelPlayer>("/forceField"); repel.blastPower = 6;
+        Engine.Step(0.1f);
+        Input.SetAxis("Vertical", 1); Scene.Run(1f);
+        float reached = player.transform.position.z;
+        Assert.True(reached > 1);
+        Enter(repel); Input.SetAxis("Vertical", 0); Scene.Run(1f);
+        Assert.True(player.transform.position.z < reached - 1);
+    }
 }
