@@ -3,7 +3,7 @@
 using UnityEngine;
 using Xunit;
 
-public class CompanionTests
+public class CompanionTests : System.IDisposable
 {
     const string Rig = "/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint";
     static GameObject player, aelita;
@@ -12,7 +12,7 @@ public class CompanionTests
     static AI Chapter()
     {
         Scene.Reset();
-        AI.curWayPoint = null; AI.stopRotating = false; inventory.carryAelita = false; cameraShake.doShake = false; cameraShake.shakeDuration = 4;
+        Statics();
         Scene.Add<Camera>(Rig + "/MC.Scroller/MC.Camera").tag = "MainCamera";
         Scene.Add<MasterCamera>("/MasterCameraRig"); Scene.Add<MCScroll>("/MasterCameraRig");
         player = Scene.Obj("/Player");
@@ -32,6 +32,13 @@ public class CompanionTests
         var ai = aelita.AddComponent<AI>();
         Engine.Step(0.1f);
         return ai;
+    }
+
+    /// <summary>Clears the companion statics before and after each test.</summary>
+    public void Dispose() { Statics(); }
+    static void Statics()
+    {
+        AI.curWayPoint = null; AI.stopRotating = false; inventory.carryAelita = false; cameraShake.doShake = false; cameraShake.shakeDuration = 4;
     }
 
     static Transform At(string path, float x, float y, float z)
