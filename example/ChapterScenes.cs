@@ -1,6 +1,8 @@
 // The objects of a chapter scene, built when Application.LoadLevel names it: /Player with its
 // controller, damage, inventory and lamps, /Aelita, the /MasterCameraRig camera rig, and the
-// level's triggers (its first checkpoint, a checkpoint further on, an environment trigger).
+// level's triggers (its first checkpoint, a checkpoint further on, an environment trigger), then
+// each chapter scene's own objects: its start script with its spawn points and camera waypoint, its
+// suns and its transition and effect triggers.
 using System;
 using UnityEngine;
 
@@ -20,9 +22,10 @@ public static class ChapterScenes
 
 	public static void Build (string level)
 	{
-		if (level == "landingSite")
+		if (Array.IndexOf(Chapters, level) >= 0)
 		{
 			BuildCommon();
+			BuildChapter(level);
 		}
 		if (level == "startOver")
 		{
@@ -87,5 +90,125 @@ public static class ChapterScenes
 		environment.GetComponent<adjustEnvironment>().setSunIntensity = false;
 		environment.GetComponent<adjustEnvironment>().objectsToEnable = new Transform[0];
 		environment.GetComponent<adjustEnvironment>().objectsToDisable = new Transform[0];
+	}
+
+	/// <summary>The chapter scenes, as mainMenu.sceneNames names them.</summary>
+	public static readonly string[] Chapters = {"landingSite", "russianTown", "wasteland", "nightfall", "deadForest", "cliffs", "crater", "greenland"};
+
+	/// <summary>A root object at a place, e.g. a spawn point.</summary>
+	static Transform Point (string name, float x, float y, float z)
+	{
+		GameObject o = Make(name, null);
+		o.transform.position = new Vector3(x, y, z);
+		return o.transform;
+	}
+
+	static Light Sun (string name, float intensity)
+	{
+		Light sun = (Light)Make(name, null, typeof(Light)).GetComponent(typeof(Light));
+		sun.type = LightType.Directional;
+		sun.intensity = intensity;
+		return sun;
+	}
+
+	/// <summary>A trigger box under /triggers with the component, at a place.</summary>
+	static T Trigger<T> (string name, float x, float y, float z, params Type[] more) where T : Component
+	{
+		GameObject t = Make(name, GameObject.Find("/triggers"), more);
+		t.AddComponent(typeof(BoxCollider));
+		t.collider.isTrigger = true;
+		t.transform.position = new Vector3(x, y, z);
+		return (T)t.AddComponent(typeof(T));
+	}
+
+	/// <summary>What a chapter scene holds besides the common objects.</summary>
+	public static void BuildChapter (string level)
+	{
+		GameObject camera1 = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");
+		camera1.AddComponent(typeof(DepthOfField34));
+		camera1.AddComponent(typeof(Vignetting));
+		Make("HeatHaze", camera1).active = false;
+		Point("cameraWaypoint0", 0, 12, -30);
+		Light priSun = Sun("SunPrimaryDay", 0.65f);
+		Light secSun = Sun("SunSecondaryDay", 0.2f);
+		GameObject start = Make(level + "Start", null, typeof(AudioSource));
+		if (level == "landingSite")
+		{
+			((landingSiteStartScript)start.AddComponent(typeof(landingSiteStartScript))).hillsSpawnPoint = Point("hillsSpawnPoint", 0, 0, 100);
+			Trigger<GlobalFogToggle>("fogToggle", 0, 0, 60);
+			Trigger<wanderingCamera>("wanderingCamera", 0, 0, 80);
+		}
+		if (level == "russianTown")
+		{
+			russianTownStartScript s = (russianTownStartScript)start.AddComponent(typeof(russianTownStartScript));
+			s.undergroundSpawnPoint = Point("undergroundSpawnPoint", 100, -40, 0);
+			s.chasmSpawnPoint = Point("chasmSpawnPoint", 200, -60, 0);
+			s.powerSpawnPoint = Point("powerSpawnPoint", 300, 0, 0);
+			enterUnderground down = Trigger<enterUnderground>("enterUnderground", 0, 0, 50, typeof(AudioSource));
+			down.pitchBlackSky = new Material();
+			down.pitchBlackSky.name = "pitchBlackSky";
+			down.priSun = priSun;
+			down.secSun = secSun;
+			down.playerWaypoint = Point("undergroundWaypoint", 100, -40, 10);
+			down.BigDustParticlesUnderground = Make("BigDustParticlesUnderground", null, typeof(ParticleEmitter)).transform;
+			down.BigDustParticlesUnderground.particleEmitter.emit = false;
+			exitUnderground up = Trigger<exitUnderground>("exitUnderground", 100, -40, 80);
+			up.daytimeSky = new Material();
+			up.daytimeSky.name = "daytimeSky";
+			up.priSun = priSun;
+			up.secSun = secSun;
+			up.newPlayerLocation = Point("surfaceWaypoint", 0, 0, 120);
+			Make("cameraShake", null, typeof(cameraShake));
+		}
+		if (level == "wasteland")
+		{
+			wastelandStartScript s = (wastelandStartScript)start.AddComponent(typeof(wastelandStartScript));
+			s.badlandsSpawnPoint = Point("badlandsSpawnPoint", 0, 0, 200);
+			s.priSun = priSun;
+			GameObject devil = Make("dustDevil", null, typeof(BoxCollider), typeof(Rigidbody), typeof(AudioSource));
+			dustDevilActions actions = (dustDevilActions)devil.AddComponent(typeof(dustDevilActions));
+			actions.deathCollider = Make("deathCollider", devil, typeof(BoxCollider));
+			actions.rootsParent = Make("roots", devil);
+			actions.vortexParticles = Make("vortex", devil, typeof(ParticleSystem)).transform;
+			actions.trailingParticles = Make("trailing", devil, typeof(ParticleSystem)).transform;
+			actions.rockParticles = Make("rocks", devil, typeof(ParticleSystem)).transform;
+			wastelandEnd end = Trigger<wastelandEnd>("wastelandEnd", 0, 0, 400);
+			end.priSun = priSun;
+			end.secSun = secSun;
+			end.playerWaypoint = Point("wastelandExit", 50, 0, 420);
+			end.dustDevil = devil.transform;
+		}
+		if (level == "nightfall")
+		{
+			((nightFallStartScript)start.AddComponent(typeof(nightFallStartScript))).lastStandSpawnPoint = Point("lastStandSpawnPoint", 0, 0, 150);
+		}
+		if (level == "deadForest")
+		{
+			((deadForestStartScript)start.AddComponent(typeof(deadForestStartScript))).thePortalSpawnPoint = Point("thePortalSpawnPoint", 0, 0, 300);
+			enterPortal portal = Trigger<enterPortal>("portal", 0, 0, 250);
+			portal.targetMusic = Make("portalMusic", null, typeof(AudioSource)).transform;
+			portal.playerWaypoint = Point("portalExit", 0, 50, 320);
+		}
+		if (level == "cliffs")
+		{
+			cliffsStartScript s = (cliffsStartScript)start.AddComponent(typeof(cliffsStartScript));
+			s.hotspringsSpawnPoint = Point("hotspringsSpawnPoint", 0, 20, 100);
+			s.infernoSpawnPoint = Point("infernoSpawnPoint", 0, -30, 200);
+			Trigger<enableHeatHaze>("heatHaze", 0, 20, 120);
+			earthquake quake = Trigger<earthquake>("earthquake", 0, 20, 60, typeof(AudioSource));
+			Make("rockSlideDust", quake.gameObject, typeof(ParticleEmitter)).particleEmitter.emit = false;
+		}
+		if (level == "crater")
+		{
+			craterStartScript s = (craterStartScript)start.AddComponent(typeof(craterStartScript));
+			s.priSunDusk = Sun("SunPrimaryDusk", 0.5f);
+			s.secSunDusk = Sun("SunSecondaryDusk", 0.2f);
+			s.ancientsSpawnPoint = Point("ancientsSpawnPoint", 0, 0, 100);
+			s.abyssSpawnPoint = Point("abyssSpawnPoint", 0, -50, 200);
+		}
+		if (level == "greenland")
+		{
+			start.AddComponent(typeof(greenlandStartScript));
+		}
 	}
 }
