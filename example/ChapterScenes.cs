@@ -132,6 +132,19 @@ public static class ChapterScenes
 		Light priSun = Sun("SunPrimaryDay", 0.65f);
 		Light secSun = Sun("SunSecondaryDay", 0.2f);
 		GameObject start = Make(level + "Start", null, typeof(AudioSource));
+		// The environment trigger darkens the scene into a cave: thick dark fog, dim suns, no boot dust.
+		adjustEnvironment cave = (adjustEnvironment)GameObject.Find("/triggers/caveEnvironment").GetComponent(typeof(adjustEnvironment));
+		cave.setSunIntensity = true;
+		cave.priSunIntensity = 0.1f;
+		cave.secSunIntensity = 0.05f;
+		cave.fogDensity = 0.02f;
+		cave.fogColor = new Color(0.1f, 0.1f, 0.12f);
+		cave.ambientLight = new Color(0.05f, 0.05f, 0.05f);
+		cave.cameraFogDensity = 0.5f;
+		cave.cameraFogHeightScale = 20;
+		cave.cameraFogHeight = 40;
+		cave.cameraFogColor = cave.fogColor;
+		cave.enableFootDust = false;
 		if (level == "landingSite")
 		{
 			((landingSiteStartScript)start.AddComponent(typeof(landingSiteStartScript))).hillsSpawnPoint = Point("hillsSpawnPoint", 0, 0, 100);

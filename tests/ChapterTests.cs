@@ -173,4 +173,170 @@ public class ChapterTests
         SceneStart(20, 3);
         Resume();
     }
+
+    static GameObject Fade { get { return GameObject.Find("/FadeInOut"); } }
+    static LPThirdPersonController Controller { get { return Player.GetComponent<LPThirdPersonController>(); } }
+    static GlobalFog CameraFog { get { return GameObject.Find(Cam).GetComponent<GlobalFog>(); } }
+
+    [Fact]
+    public void WastelandEndSendsTheDevilAwayFadesAndMovesThePlayerOut()
+    {
+        StartChapter(8);
+        GameObject end = Enter("wastelandEnd"), devil = GameObject.Find("/dustDevil");
+        Scene.Run(5.5f);
+        Assert.False(devil.GetComponent<dustDevilActions>().devilActive || devil.collider.enabled);
+        Assert.True(Fade.guiTexture.color.a > 0.3f && Fade.guiTexture.color.a < 0.7f);
+        Scene.Run(1);
+        Assert.Equal(1f, Fade.guiTexture.color.a);
+        Assert.True(Controller.Frozen);
+        AssertAt(At("/wastelandExit"));
+        Assert.Equal(162f, Player.transform.eulerAngles.y, 3);
+        Assert.Equal(Quaternion.Euler(6.8f, .13f, 0), GameObject.Find("/SunPrimaryDay").transform.rotation);
+        Scene.Run(5);
+        Assert.Null(Fade);
+        Assert.False(Controller.Frozen);
+        Assert.Null(end.GetComponent<wastelandEnd>());
+    }
+
+    [Fact]
+    public void PortalFadesToWhiteAndMovesThePlayerThrough()
+    {
+        StartChapter(12);
+        GameObject portal = Enter("portal"), music = GameObject.Find("/portalMusic");
+        Assert.False(portal.collider.enabled);
+        Scene.Run(1.5f);
+        Assert.Equal(Color.white, ((Texture2D)Fade.guiTexture.texture).GetPixel(0, 0));
+        Scene.Run(1);
+        Assert.True(Controller.Frozen && Player.animation.IsPlaying("AstronautFallingLoop"));
+        Assert.False(Player.GetComponent<characterDamage>().enabled);
+        AssertAt(At("/portalExit"));
+        Assert.Equal(180f, Player.transform.eulerAngles.y, 3);
+        Assert.Equal(At(Cam), music.transform.position);
+        Scene.Run(7);
+        Assert.False(Controller.Frozen);
+        Assert.True(Player.GetComponent<characterDamage>().enabled && music.audio.volume < 0.1f);
+        Scene.Run(10);
+        Assert.Null(Fade);
+        Assert.Null(portal.GetComponent<enterPortal>());
+    }
+
+    [Fact]
+    public void UndergroundDarkensTheWorldAndTheSurfaceRestoresIt()
+    {
+        StartChapter(6);
+        Enter("enterUnderground");
+        Scene.Run(1.5f);
+        Assert.Equal(0.025f, RenderSettings.fogDensity);
+        Assert.Equal(Color.black, RenderSettings.fogColor);
+        Assert.Equal("pitchBlackSky", RenderSettings.skybox.name);
+        Assert.Equal(0.08f, GameObject.Find("/SunPrimaryDay").light.intensity);
+        Assert.True(Controller.Frozen && !Controller.dustEnabled);
+        AssertAt(At("/undergroundWaypoint"));
+        Scene.Run(6);
+        Assert.False(Controller.Frozen);
+        Assert.True(GameObject.Find("/BigDustParticlesUnderground").particleEmitter.emit);
+        Enter("exitUnderground");
+        Scene.Run(1.5f);
+        Assert.Equal(0.004f, RenderSettings.fogDensity);
+        Assert.Equal("daytimeSky", RenderSettings.skybox.name);
+        Assert.Equal(0.65f, GameObject.Find("/SunPrimaryDay").light.intensity);
+        Assert.Equal(0.25f, CameraFog.globalDensity);
+        Assert.Equal(175f, CameraFog.height);
+        Assert.True(Controller.dustEnabled);
+        AssertAt(At("/surfaceWaypoint"));
+        Scene.Run(4);
+        Assert.False(Controller.Frozen);
+    }
+
+    [Fact]
+    public void EnvironmentTriggerChangesFogAndLightAndIsRestoredOnResume()
+    {
+        StartChapter(2);
+        Enter("caveEnvironment");
+        Scene.Run(0.5f);
+        System.Action assertCave = () =>
+        {
+            Assert.Equal(0.02f, RenderSettings.fogDensity);
+            Assert.Equal(new Color(0.1f, 0.1f, 0.12f), RenderSettings.fogColor);
+            Assert.Equal(0.1f, GameObject.Find("/SunPrimaryDay").light.intensity);
+            Assert.Equal(40f, CameraFog.height);
+            Assert.False(Controller.dustEnabled);
+        };
+        assertCave();
+        Resume();
+        GameObject cave = GameObject.Find("/triggers/caveEnvironment");
+        AssertAt(cave.transform.position);
+        cave.SendMessage("OnTriggerEnter", Player.collider);
+        Scene.Run(0.5f);
+        assertCave();
+    }
+
+    [Fact]
+    public void FogToggleSetsTheCameraFog()
+    {
+        StartChapter(2);
+        Enter("fogToggle");
+        Scene.Run(0.2f);
+        Assert.Equal(1f, CameraFog.globalDensity);
+        Assert.Equal(80f, CameraFog.heightScale);
+        Assert.Equal(325f, CameraFog.height);
+    }
+
+    [Fact]
+    public void HeatHazeShowsOnTheCameraInsideItsZone()
+    {
+        StartChapter(14);
+        Transform haze = GameObject.Find(Cam).transform.Find("HeatHaze");
+        GameObject zone = Enter("heatHaze");
+        Scene.Run(0.2f);
+        Assert.True(haze.gameObject.active);
+        zone.SendMessage("OnTriggerExit", Player.collider);
+        Scene.Run(0.2f);
+        Assert.False(haze.gameObject.active);
+    }
+
+    [Fact]
+    public void WanderingCameraRisesOverThePlayerAndComesBack()
+    {
+        StartChapter(2);
+        GameObject zone = Enter("wanderingCamera");
+        float startY = Rig.transform.position.y;
+        Scene.Run(4);
+        Assert.False(Rig.GetComponent<MasterCamera>().enabled);
+        Assert.True(Rig.transform.position.y >= startY + 8 && Rig.transform.position.y < startY + 8.5f);
+        Assert.True(Vector3.Angle(Rig.transform.forward, Player.transform.position - Rig.transform.position) < 1);
+        zone.SendMessage("OnTriggerExit", Player.collider);
+        Scene.Run(0.2f);
+        Assert.Equal(Player.transform.position, Rig.transform.position);
+        Assert.True(Rig.GetComponent<MasterCamera>().enabled && Rig.GetComponent<MCScroll>().enabled);
+        Assert.Equal(8f, Rig.GetComponent<MasterCamera>().preferredDistance);
+    }
+
+    [Fact]
+    public void CameraShakeShakesTheRigThenSettles()
+    {
+        StartChapter(6);
+        Transform adjust = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment").transform;
+        Vector3 rest = adjust.localPosition;
+        cameraShake.doShake = true;
+        Scene.Run(1);
+        Assert.NotEqual(rest, adjust.localPosition);
+        Assert.False(cameraShake.doShake);
+        Scene.Run(4);
+        Assert.Equal(rest, adjust.localPosition);
+    }
+
+    [Fact]
+    public void EarthquakeShakesTheRigWithSoundAndDust()
+    {
+        StartChapter(14);
+        Transform adjust = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment").transform;
+        Vector3 rest = adjust.localPosition;
+        GameObject quake = Enter("earthquake");
+        Scene.Run(1);
+        Assert.NotEqual(rest, adjust.localPosition);
+        Assert.True(quake.audio.isPlaying && quake.transform.Find("rockSlideDust").particleEmitter.emit);
+        Scene.Run(4);
+        Assert.Equal(rest, adjust.localPosition);
+    }
 }
