@@ -2,8 +2,10 @@
 // and prints what the player would see after each step.
 //   dotnet run --project example -- newGame 1 tablet LogButton tablet escape resumeGame
 // A name is a widget to click (OnClick is sent to it), or one of: escape (the key), tablet (the
-// PDA button), wait (five more seconds), die (the player's health to zero), checkpoint (the player
-// walks into the level's checkpoint), environment (the player walks into the environment trigger).
+// PDA button), chapters (the c+h+p keys that show every chapter, so any chapter can be started,
+// e.g. `chapters 12`), wait (five more seconds), die (the player's health to zero), checkpoint (the
+// player walks into the level's checkpoint), environment (the player walks into the environment
+// trigger).
 using System;
 using System.IO;
 using System.Linq;
@@ -44,6 +46,7 @@ public static class Program
 			case "escape": Press(down => Input.SetKey("escape", down)); break;
 			case "tablet": Press(down => Input.SetButton("Tablet", down)); break;
 			case "wait": break;
+			case "chapters": Press(down => { Input.SetKey("c", down); Input.SetKey("h", down); Input.SetKey("p", down); }); break;
 			case "die": ((characterDamage)GameObject.Find("/Player").GetComponent("characterDamage")).hitPoints = 0; break;
 			case "checkpoint": Enter("checkpoint1"); break;
 			case "environment": Enter("caveEnvironment"); break;
