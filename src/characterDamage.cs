@@ -28,8 +28,8 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 	private UnityEngine.Component[] propRenderers ;
 	private UnityEngine.Transform ragArmAnimated ;
 	private UnityEngine.Component[] ragPropRenderers ;
-	private bool dieAboveGround = false ;
-	private bool dieThroughGround = false ;
+	public bool dieAboveGround = false ;
+	public bool dieThroughGround = false ;
 	public bool justFall = false ;
 	[UnityEngine.HideInInspector]
 	public float explosiveBlast = 0.0f ;

@@ -55,9 +55,9 @@ public class rockDeath : UnityEngine.MonoBehaviour
 			int objectCount = objects.Length;
 			while (j < objectCount)
 			{
-				// Each resetObjects entry gets reactivate on both its activateObjects and its
-				// earthquake component.
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object)objects[j].GetComponent("activateObjects"), "reactivate", new object[0], typeof(UnityEngine.MonoBehaviour));
+				// Each resetObjects entry gets reactivate on both its activateObjects (class bj) and
+				// its earthquake component.
+				UnityScript.Lang.UnityRuntimeServices.Invoke((object)objects[j].GetComponent("bj"), "reactivate", new object[0], typeof(UnityEngine.MonoBehaviour));
 				UnityScript.Lang.UnityRuntimeServices.Invoke((object)objects[j].GetComponent("earthquake"), "reactivate", new object[0], typeof(UnityEngine.MonoBehaviour));
 				j++;
 			}
