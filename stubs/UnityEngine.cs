@@ -594,7 +594,7 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) w.until = Time.time + w.seconds;
-                wait = y;
+                wait = y is YieldInstruction ? y : null; // any other value (e.g. a Type) waits one frame, as null does
                 return;
             }
             done = true;

@@ -1,0 +1,247 @@
+// Hazards that hurt or kill the player (issue 8): each set off as the scene would, asserting what
+// the player sees: the ragdoll above or through the ground, the blast, the push, the re-arming.
+using UnityEngine;
+using Xunit;
+
+public class HazardTests
+{
+    static GameObject player;
+
+    /// <summary>A chapter's player, camera rig and first checkpoint, with both ragdoll prefabs.</summary>
+    static characterDamage Player()
+    {
+        Scene.Reset();
+        inventory.hasArm = inventory.carryAelita = false; respawnPoint.currentRespawn = null; pauseMenu.pauseEnabled = true;
+        Scene.Add<Camera>("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera").tag = "MainCamera";
+        Scene.Add<MasterCamera>("/MasterCameraRig"); Scene.Add<MCScroll>("/MasterCameraRig");
+        player = Scene.Obj("/Player");
+        player.AddComponent<CharacterController>(); player.AddComponent<Animation>(); player.AddComponent<AudioSource>();
+        Scene.Obj("/Player/Armature_001/master/spine_base/holdPoint");
+        Scene.Add<MeshRenderer>("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh");
+        Scene.Add<pickUpObjects>("/Player/pickUpArea");
+        foreach (var n in new[] { "Footsteps", "FootstepsWalk" }) Scene.Add<AudioSource>("/Player/" + n);
+        foreach (var n in new[] { "BootDust", "landingDust" }) Scene.Add<ParticleEmitter>("/Player/" + n);
+        foreach (var n in new[] { "Jet1", "Jet2" }) Scene.Add<ParticleRenderer>("/Player/" + n);
+        Scene.Add<ParticleSystem>("/Player/jetFailDust"); Scene.Add<Light>("/Player/JetLight");
+        foreach (var n in new[] { "AstronautMesh", "basicVisor", "reflectiveVisor" }) Scene.Add<SkinnedMeshRenderer>("/Player/" + n);
+        Scene.Add<Light>("/Player/Headlamp").gameObject.AddComponent<toggleHeadlamp>(); Scene.Add<toggleHeadlamp>("/Player/HeadlampGlow");
+        var controller = player.AddComponent<LPThirdPersonController>();
+        foreach (var a in new[] { "idle", "walk", "stagger", "run", "jumpPose", "landing", "landingHard", "pickUpObject", "holdingObject", "holdingAelita" })
+            typeof(LPThirdPersonController).GetField(a + "Animation").SetValue(controller, new AnimationClip { name = a });
+        var damage = player.AddComponent<characterDamage>();
+        damage.deadReplacementAboveGround = Ragdoll("PlayerRagdollFly"); damage.deadReplacementThroughGround = Ragdoll("PlayerRagdollSink");
+        Scene.Add<respawnPoint>("/triggers/levelStart").initialRespawn = true;
+        Engine.Step(0.1f);
+        return damage;
+    }
+
+    static Transform Ragdoll(string name)
+    {
+        Scene.Add<Rigidbody>("/" + name + "/Armature_001/master/spine_base");
+        Scene.Add<MeshRenderer>("/" + name + "/Armature_001/master/spine_base/robotArmAnimated/armMesh");
+        return Scene.Obj("/" + name).transform;
+    }
+
+    static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", player.collider); }
+    static GameObject Spine(string ragdoll) { return GameObject.Find("/" + ragdoll + "(Clone)/Armature_001/master/spine_base"); }
+    static bool Dead() { return !Scene.Obj("/Player/AstronautMesh").GetComponent<SkinnedMeshRenderer>().enabled; }
+    static Transform Emitter(string path) { var e = Scene.Add<ParticleEmitter>(path); e.emit = false; return e.transform; }
+    static Rigidbody Rock(string path, string tag)
+    {
+        var body = Scene.Add<Rigidbody>(path);
+        body.isKinematic = true; body.useGravity = false; body.tag = tag;
+        return body;
+    }
+
+    [Fact]
+    public void PikeImpalesPlayerAboveGroundThenRearms()
+    {
+        Player();
+        Scene.Add<Animation>("/pikePrefab"); Scene.Add<ConfigurableJoint>("/pikePrefab/Armature/Bone/Bone_001/Bone_002");
+        var pike = Scene.Add<pikeActions>("/pikeTrap");
+        pike.gameObject.AddComponent<AudioSource>();
+        foreach (var n in new[] { "DustParticles", "BigDustParticles" }) Scene.Add<ParticleEmitter>("/pikeTrap/" + n);
+        pike.pike = Scene.Obj("/pikePrefab").transform; pike.vineDust = Scene.Add<ParticleEmitter>("/vineDust").transform;
+        var slide = Scene.Add<cliffRockslide>("/rockslide");
+        slide.rockSlideSmallRock = Scene.Obj("/smallRock").transform;
+        pike.resetObjects = new[] { slide.gameObject };
+        Engine.Step(0.1f);
+        slide.event1Enabled = false; slide.rockSlideSmallRock.position = new Vector3(0, -9, 0);
+
+        Enter(pike); Engine.Step(0.1f);
+        Assert.True(Dead());
+        Assert.Same(Spine("PlayerRagdollFly").rigidbody, GameObject.Find("/stabbingPike/Armature/Bone/Bone_001/Bone_002").GetComponent<ConfigurableJoint>().connectedBody);
+        Scene.Run(5.3f);
+        Assert.Null(GameObject.Find("/stabbingPike"));
+        Assert.True(slide.event1Enabled); Assert.Equal(Vector3.zero, slide.rockSlideSmallRock.position);
+        Enter(pike); Engine.Step(0.1f);
+        Assert.NotNull(GameObject.Find("/stabbingPike"));
+    }
+
+    [Fact]
+    public void DragUnderSinksPlayerThroughGroundAndSendsTheDustDevilBack()
+    {
+        Player();
+        var devil = Scene.Add<dustDevilActions>("/dustDevil");
+        devil.gameObject.AddComponent<AudioSource>(); devil.gameObject.AddComponent<SphereCollider>();
+        devil.deathCollider = Scene.Obj("/dustDevil/deathCollider"); devil.rootsParent = Scene.Obj("/dustDevil/roots");
+        devil.vortexParticles = Scene.Add<ParticleSystem>("/dustDevil/vortex").transform;
+        devil.trailingParticles = Scene.Add<ParticleSystem>("/dustDevil/trail").transform;
+        devil.rockParticles = Scene.Add<ParticleSystem>("/dustDevil/rocks").transform;
+        devil.transform.position = new Vector3(0, 0, 50);
+        var start = Scene.Add<activateDustDevil>("/devilTrigger");
+        start.targets = new[] { devil.gameObject };
+        Scene.Add<Animation>("/vines"); Scene.Add<ConfigurableJoint>("/vines/Armature/Bone/Bone_001");
+        var drag = Scene.Add<dragUnderActions>("/dragUnder");
+        drag.gameObject.AddComponent<AudioSource>(); Emitter("/dragUnder/DustParticles"); Emitter("/dragUnder/BigDustParticles");
+        drag.vines = Scene.Obj("/vines").transform; drag.vineDust = Emitter("/vineDust"); drag.resetObjects = new[] { devil.gameObject };
+        Engine.Step(0.1f);
+
+        Enter(start); Scene.Run(5f);
+        Assert.True(devil.transform.position.z < 45 && devil.audio.isPlaying);
+        Enter(drag); Scene.Run(0.5f);
+        Assert.True(Dead());
+        Assert.Same(Spine("PlayerRagdollSink").rigidbody, GameObject.Find("/entanglingVines/Armature/Bone/Bone_001").GetComponent<ConfigurableJoint>().connectedBody);
+        Scene.Run(10.2f);
+        Assert.False(Dead());
+        Assert.Equal(new Vector3(0, 0, 50), devil.transform.position);
+        Enter(drag);
+        Assert.NotNull(GameObject.Find("/entanglingVines"));
+    }
+
+    [Fact]
+    public void ZombieDragsPlayerThroughGroundAndANewZombieWaits()
+    {
+        Player();
+        var zombie = Scene.Add<Animation>("/zombie").gameObject;
+        zombie.transform.position = new Vector3(3, 0, 3);
+        var hand = Scene.Add<zombieActions>("/zombie/hand");
+        hand.gameObject.AddComponent<AudioSource>(); Emitter("/zombie/hand/DustParticles"); Emitter("/zombie/hand/BigDustParticles");
+        var bone = Scene.Add<ConfigurableJoint>("/zombie/ZombieArm/Bone_019/Bone_020/Bone_021/Bone_022/Bone_023/Bone_024/Bone_025/Bone_026/Bone_027");
+        Scene.Add<MeshRenderer>("/zombie/FingersMesh"); Scene.Obj("/rootsWiggling1");
+        Scene.Add<Animation>("/vines"); hand.vines = Scene.Obj("/vines").transform; hand.vineDust = Emitter("/vineDust");
+        hand.zombiePrefab = Scene.Obj("/zombiePrefab").transform;
+        Engine.Step(0.1f);
+
+        Enter(hand); Scene.Run(1.6f);
+        Assert.True(Dead());
+        Assert.Same(Spine("PlayerRagdollSink").rigidbody, bone.connectedBody);
+        Scene.Run(5f);
+        var next = GameObject.Find("/zombie");
+        Assert.True(next != zombie && next.transform.position == new Vector3(3, 0, 3));
+    }
+
+    [Fact]
+    public void FlowerStrikesOnlyAPlayerWhoLingersAndReadiesAgain()
+    {
+        Player();
+        var flower = Scene.Add<flowerActions>("/flower");
+        flower.gameObject.AddComponent<Animation>(); Scene.Add<SkinnedMeshRenderer>("/flower/petals");
+        var anchor = Scene.Add<ConfigurableJoint>("/flower/anchorPoint");
+        Engine.Step(0.1f);
+
+        Enter(flower); Scene.Run(2f); flower.SendMessage("OnTriggerExit", player.collider); Scene.Run(3f);
+        Assert.False(Dead());
+        Enter(flower); Scene.Run(4.2f);
+        Assert.True(Dead());
+        Assert.Same(Spine("PlayerRagdollFly").rigidbody, anchor.connectedBody);
+        Scene.Run(6f);
+        Assert.True(flower.animation.IsPlaying("FlowerReady") && !Dead());
+    }
+
+    [Fact]
+    public void LavaFountainBurnsPlayerUntilARockPlugsIt()
+    {
+        var damage = Player();
+        damage.firePrefab = Scene.Obj("/fire").transform;
+        lavaFountain lava = null;
+        foreach (var n in new[] { "lava2", "lava1" })
+        {
+            lava = Scene.Add<lavaFountain>("/" + n);
+            lava.gameObject.AddComponent<AudioSource>(); lava.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            Emitter("/" + n + "/bigWater/lava"); Emitter("/" + n + "/smallWater/lava");
+            lava.connectedGeyser = GameObject.Find("/lava2");
+        }
+        lava.bigWaterFlow = true; GameObject.Find("/lava2").GetComponent<lavaFountain>().connectedGeyser = lava.gameObject;
+        Engine.Step(0.1f);
+
+        Enter(lava); Scene.Run(0.2f);
+        Assert.True(Dead());
+        Assert.NotNull(Spine("PlayerRagdollFly").transform.Find("fire(Clone)"));
+        var rock = Rock("/boulder", "Pushable");
+        lava.SendMessage("OnTriggerStay", rock.gameObject.AddComponent<SphereCollider>()); Engine.Step(0.1f);
+        Assert.True(!lava.bigWaterFlow && GameObject.Find("/lava2").GetComponent<lavaFountain>().bigWaterFlow);
+        Assert.True(!lava.collider && !rock.gameObject.rigidbody);
+    }
+
+    [Fact]
+    public void RockDeathBlastsPlayerResetsTumblingRocksAndRearmsTheirTrigger()
+    {
+        Player();
+        var rock = Rock("/tumbleRock", "tumbleRocks");
+        rock.transform.position = new Vector3(5, 10, 0);
+        rock.gameObject.AddComponent<physicsActions>();
+        var slide = Scene.Add<bj>("/rockTrigger");
+        slide.gameObject.AddComponent<earthquake>(); slide.gameObject.AddComponent<AudioSource>();
+        slide.targets = new[] { rock.gameObject };
+        var death = Scene.Add<rockDeath>("/rockDeath");
+        death.explosiveBlastPower = 2; death.resetObjects = new[] { slide.gameObject };
+        Engine.Step(0.1f);
+
+        Enter(slide); Engine.Step(0.1f);
+        Assert.True(!rock.isKinematic && rock.useGravity);
+        rock.transform.position = new Vector3(0, 1, 0); rock.velocity = new Vector3(0, -5, 0);
+        Enter(death); Engine.Step(0.1f);
+        Assert.True(Dead() && Spine("PlayerRagdollFly").rigidbody.velocity.y > 0);
+        Assert.True(rock.isKinematic && rock.velocity == Vector3.zero && rock.transform.position == new Vector3(5, 10, 0));
+        Enter(slide);
+        Assert.True(rock.isKinematic);
+        Scene.Run(5f);
+        Enter(slide);
+        Assert.False(rock.isKinematic);
+    }
+
+    [Fact]
+    public void WalkwayCrumblesRockByRockThenSettles()
+    {
+        Player();
+        var walkway = Scene.Add<walkwayCrumble>("/walkwayTrigger");
+        walkway.gameObject.AddComponent<AudioSource>();
+        Emitter("/Walkway/crumbleDust"); var ground = Emitter("/Walkway/crumbleDustGrnd").particleEmitter;
+        var rocks = new Rigidbody[6];
+        for (int i = 0; i < 6; i++) { rocks[i] = Rock("/Walkway/crumbleRock" + (i + 2), "Untagged"); rocks[i].gameObject.AddComponent<enableCrumble>(); }
+        Engine.Step(0.1f);
+
+        Enter(walkway); Engine.Step(0.1f);
+        Assert.True(!rocks[0].isKinematic && rocks[0].useGravity && rocks[5].isKinematic);
+        Scene.Run(0.6f);
+        Assert.All(rocks, r => Assert.False(r.isKinematic));
+        Scene.Run(2f);
+        Assert.True(ground.emit);
+        Scene.Run(2.5f);
+        Assert.All(rocks, r => Assert.True(r.isKinematic && !r.useGravity));
+    }
+
+    [Fact]
+    public void GeyserLiftsAndWindPushesThePlayer()
+    {
+        Player();
+        var controller = player.GetComponent<LPThirdPersonController>();
+        var geyser = Scene.Add<geyser>("/geyser");
+        geyser.transform.localScale = new Vector3(1, 10, 1); geyser.bigWaterFlow = true; geyser.gameObject.AddComponent<AudioSource>();
+        Emitter("/geyser/bigWater/water"); Emitter("/geyser/smallWater/water");
+        var wind = Scene.Add<blowingWind>("/wind");
+        wind.transform.localScale = new Vector3(1, 1, 10);
+        Engine.Step(0.1f);
+
+        var before = player.transform.position;
+        geyser.SendMessage("OnTriggerStay", player.collider);
+        Assert.True(player.transform.position.y > before.y && controller.geyserFall);
+        geyser.SendMessage("OnTriggerExit", player.collider);
+        before = wind.transform.position = player.transform.position;
+        wind.SendMessage("OnTriggerStay", player.collider);
+        Assert.True(player.transform.position.x < before.x && player.transform.position.z < before.z && controller.stumbleBackwards);
+        wind.SendMessage("OnTriggerExit", player.collider);
+        Assert.False(controller.geyserFall || controller.stumbleBackwards);
+    }
+}
