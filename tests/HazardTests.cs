@@ -244,4 +244,81 @@ public class HazardTests
         wind.SendMessage("OnTriggerExit", player.collider);
         Assert.False(controller.geyserFall || controller.stumbleBackwards);
     }
+
+    [Fact]
+    public void RootGirlSetsOffTheRootBlastWhosePikesTurnSolidUntilRearmed()
+    {
+        Player();
+        var blast = Scene.Add<rootBlast>("/rootBlast");
+        blast.gameObject.AddComponent<AudioSource>();
+        foreach (var n in new[] { "rootDust1", "rootDust2", "rootDust3" }) Scene.Add<ParticleSystem>("/rootBlast/" + n);
+        Scene.Add<Animation>("/rootBlast/pikeBig1"); var spike = Scene.Add<BoxCollider>("/rootBlast/pikeBig1/spike");
+        var roots = Scene.Add<Animation>("/rootBlast/rootsWiggling1").gameObject;
+        roots.AddComponent<SkinnedMeshRenderer>(); roots.AddComponent<BoxCollider>().isTrigger = spike.isTrigger = true;
+        Scene.Add<Animation>("/rootGirl");
+        var girl = Scene.Add<rootGirlAnimate>("/rootGirlTrigger");
+        girl.rootsAssemble = true; girl.rootBlastToTrigger = blast.transform;
+        Engine.Step(0.1f);
+
+        Enter(girl);
+        Assert.True(GameObject.Find("/rootGirl").animation.IsPlaying("RootGirlAssemble"));
+        Scene.Run(1.2f);
+        Assert.True(blast.transform.Find("pikeBig1").animation.IsPlaying("pikeStab1"));
+        Scene.Run(1f);
+        Assert.False(spike.isTrigger || roots.collider.isTrigger);
+        blast.SendMessage("reactivate"); girl.SendMessage("reactivate");
+        Assert.True(spike.isTrigger);
+        Enter(girl); Scene.Run(2.5f);
+        Assert.False(spike.isTrigger);
+    }
+
+    [Fact]
+    public void RockslidesAndTheRingBlastThrowRocksUnderPhysics()
+    {
+        Player();
+        var slide = Scene.Add<rockSlideTrigger>("/rockSlide");
+        slide.quakeRock = Scene.Add<MeshCollider>("/quakeRock1").gameObject; slide.quakeRock2 = Scene.Add<MeshCollider>("/quakeRock2").gameObject;
+        slide.deathTrigger = Scene.Obj("/rockDeathTrigger");
+        slide.rockSlideDust1 = Emitter("/dust1").gameObject; slide.rockSlideDust2 = Emitter("/dust2").gameObject;
+        (slide.jpFuel = Scene.Add<BoxCollider>("/jpFuel").gameObject).collider.enabled = false;
+        (slide.spawnpoint = Scene.Add<BoxCollider>("/spawnpoint").gameObject).collider.enabled = false;
+        var ring = Scene.Add<ringBlast>("/ringBlast");
+        ring.gameObject.AddComponent<AudioSource>();
+        var pieces = new[] { Scene.Obj("/wall1"), Scene.Obj("/wall2") };
+        foreach (var p in pieces) p.tag = "blastGroup1";
+        Engine.Step(0.1f);
+
+        Enter(slide); Enter(ring); Scene.Run(0.3f);
+        Assert.True(slide.quakeRock.rigidbody.velocity.magnitude > 0 && slide.quakeRock2.rigidbody.mass == 10);
+        Scene.Run(3.4f);
+        Assert.True(!GameObject.Find("/rockDeathTrigger") && slide.spawnpoint.collider.enabled && slide.jpFuel.collider.enabled);
+        Assert.True(slide.quakeRock.collider is BoxCollider && !slide);
+        Scene.Run(0.8f);
+        Assert.True(pieces[1].rigidbody.velocity.z < 0);
+        Scene.Run(5.2f);
+        Assert.True(!pieces[0].rigidbody && !pieces[1].rigidbody && !ring);
+    }
+
+    [Fact]
+    public void LightningFlickersMonolithFlashesAndRootsStir()
+    {
+        Player();
+        var tesla = Scene.Add<teslaLightning>("/tesla");
+        tesla.gameObject.AddComponent<Light>().intensity = 0; tesla.gameObject.AddComponent<ParticleSystem>(); tesla.gameObject.AddComponent<AudioSource>();
+        var monolith = Scene.Add<MonolithDeathLight>("/monolith");
+        monolith.blastLight = Scene.Add<Light>("/blastLight").transform;
+        var wiggle = Scene.Add<Animation>("/wiggleRoots");
+        wiggle["idleWiggles"].wrapMode = WrapMode.Loop; wiggle.gameObject.AddComponent<wiggleRootsActions>();
+        var trap = Scene.Add<rootGirlTrap>("/rootGirlTrap");
+        trap.gameObject.AddComponent<Animation>(); trap.gameObject.AddComponent<BoxCollider>(); trap.gameObject.AddComponent<AudioSource>();
+        var dust = Emitter("/rootGirlTrap/DustParticles").particleEmitter;
+        Engine.Step(0.1f);
+
+        tesla.lightActive = true; Enter(monolith); Enter(trap); Scene.Run(0.04f, 0.02f);
+        Assert.True(tesla.particleSystem.isPlaying && tesla.light.intensity > 0 && monolith.blastLight.light.intensity < 5);
+        Assert.True(trap.animation.IsPlaying("RootGirlAssembleFast") && !dust.emit);
+        Scene.Run(7f);
+        Assert.True(monolith.blastLight.light.intensity < 0 && dust.emit && !trap.collider);
+        Assert.True(wiggle.IsPlaying("idleWiggles"));
+    }
 }
