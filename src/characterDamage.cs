@@ -28,7 +28,9 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 	private UnityEngine.Component[] propRenderers ;
 	private UnityEngine.Transform ragArmAnimated ;
 	private UnityEngine.Component[] ragPropRenderers ;
+	[UnityEngine.HideInInspector]
 	public bool dieAboveGround = false ;
+	[UnityEngine.HideInInspector]
 	public bool dieThroughGround = false ;
 	public bool justFall = false ;
 	[UnityEngine.HideInInspector]
