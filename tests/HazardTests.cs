@@ -7,30 +7,16 @@ public class HazardTests
 {
     static GameObject player;
 
-    /// <summary>A chapter's player, camera rig and first checkpoint, with both ragdoll prefabs.</summary>
+    /// <summary>A chapter's common objects (player, camera rig, first checkpoint) with the ragdoll prefabs.</summary>
     static characterDamage Player()
     {
         Scene.Reset();
-        inventory.hasArm = inventory.carryAelita = false; respawnPoint.currentRespawn = null; pauseMenu.pauseEnabled = true;
-        Scene.Add<Camera>("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera").tag = "MainCamera";
-        Scene.Add<MasterCamera>("/MasterCameraRig"); Scene.Add<MCScroll>("/MasterCameraRig");
-        player = Scene.Obj("/Player");
-        player.AddComponent<CharacterController>(); player.AddComponent<Animation>(); player.AddComponent<AudioSource>();
-        Scene.Obj("/Player/Armature_001/master/spine_base/holdPoint");
-        Scene.Add<MeshRenderer>("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh");
-        Scene.Add<pickUpObjects>("/Player/pickUpArea");
-        foreach (var n in new[] { "Footsteps", "FootstepsWalk" }) Scene.Add<AudioSource>("/Player/" + n);
-        foreach (var n in new[] { "BootDust", "landingDust" }) Scene.Add<ParticleEmitter>("/Player/" + n);
-        foreach (var n in new[] { "Jet1", "Jet2" }) Scene.Add<ParticleRenderer>("/Player/" + n);
-        Scene.Add<ParticleSystem>("/Player/jetFailDust"); Scene.Add<Light>("/Player/JetLight");
-        foreach (var n in new[] { "AstronautMesh", "basicVisor", "reflectiveVisor" }) Scene.Add<SkinnedMeshRenderer>("/Player/" + n);
-        Scene.Add<Light>("/Player/Headlamp").gameObject.AddComponent<toggleHeadlamp>(); Scene.Add<toggleHeadlamp>("/Player/HeadlampGlow");
-        var controller = player.AddComponent<LPThirdPersonController>();
-        foreach (var a in new[] { "idle", "walk", "stagger", "run", "jumpPose", "landing", "landingHard", "pickUpObject", "holdingObject", "holdingAelita" })
-            typeof(LPThirdPersonController).GetField(a + "Animation").SetValue(controller, new AnimationClip { name = a });
-        var damage = player.AddComponent<characterDamage>();
+        inventory.hasArm = inventory.carryAelita = false; respawnPoint.currentRespawn = null;
+        pauseMenu.pauseEnabled = true; pauseMenu.showMenu = showHidePDA.pdaIsOpen = false;
+        ChapterScenes.BuildCommon();
+        player = GameObject.Find("/Player");
+        var damage = player.GetComponent<characterDamage>();
         damage.deadReplacementAboveGround = Ragdoll("PlayerRagdollFly"); damage.deadReplacementThroughGround = Ragdoll("PlayerRagdollSink");
-        Scene.Add<respawnPoint>("/triggers/levelStart").initialRespawn = true;
         Engine.Step(0.1f);
         return damage;
     }
