@@ -46,8 +46,8 @@ public class HazardTests
         Scene.Add<Animation>("/pikePrefab"); Scene.Add<ConfigurableJoint>("/pikePrefab/Armature/Bone/Bone_001/Bone_002");
         var pike = Scene.Add<pikeActions>("/pikeTrap");
         pike.gameObject.AddComponent<AudioSource>();
-        foreach (var n in new[] { "DustParticles", "BigDustParticles" }) Scene.Add<ParticleEmitter>("/pikeTrap/" + n);
-        pike.pike = Scene.Obj("/pikePrefab").transform; pike.vineDust = Scene.Add<ParticleEmitter>("/vineDust").transform;
+        Emitter("/pikeTrap/DustParticles"); Emitter("/pikeTrap/BigDustParticles");
+        pike.pike = Scene.Obj("/pikePrefab").transform; pike.vineDust = Emitter("/vineDust");
         var slide = Scene.Add<cliffRockslide>("/rockslide");
         slide.rockSlideSmallRock = Scene.Obj("/smallRock").transform;
         pike.resetObjects = new[] { slide.gameObject };
@@ -140,15 +140,15 @@ public class HazardTests
     {
         var damage = Player();
         damage.firePrefab = Scene.Obj("/fire").transform;
-        lavaFountain lava = null;
-        foreach (var n in new[] { "lava2", "lava1" })
+        lavaFountain Fountain(string n)
         {
-            lava = Scene.Add<lavaFountain>("/" + n);
-            lava.gameObject.AddComponent<AudioSource>(); lava.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            var f = Scene.Add<lavaFountain>("/" + n);
+            f.gameObject.AddComponent<AudioSource>(); f.gameObject.AddComponent<BoxCollider>().isTrigger = true;
             Emitter("/" + n + "/bigWater/lava"); Emitter("/" + n + "/smallWater/lava");
-            lava.connectedGeyser = GameObject.Find("/lava2");
+            return f;
         }
-        lava.bigWaterFlow = true; GameObject.Find("/lava2").GetComponent<lavaFountain>().connectedGeyser = lava.gameObject;
+        var lava = Fountain("lava1"); var other = Fountain("lava2");
+        lava.connectedGeyser = other.gameObject; other.connectedGeyser = lava.gameObject; lava.bigWaterFlow = true;
         Engine.Step(0.1f);
 
         Enter(lava); Scene.Run(0.2f);
@@ -156,7 +156,7 @@ public class HazardTests
         Assert.NotNull(Spine("PlayerRagdollFly").transform.Find("fire(Clone)"));
         var rock = Rock("/boulder", "Pushable");
         lava.SendMessage("OnTriggerStay", rock.gameObject.AddComponent<SphereCollider>()); Engine.Step(0.1f);
-        Assert.True(!lava.bigWaterFlow && GameObject.Find("/lava2").GetComponent<lavaFountain>().bigWaterFlow);
+        Assert.True(!lava.bigWaterFlow && other.bigWaterFlow);
         Assert.True(!lava.collider && !rock.gameObject.rigidbody);
     }
 
