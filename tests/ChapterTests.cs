@@ -15,8 +15,8 @@ public class ChapterTests
         pauseMenu.showMenu = false; pauseMenu.pauseEnabled = false;
         showHidePDA.pdaIsOpen = false; showHidePDA.disablePDA = true;
         respawnPoint.currentRespawn = null; adjustEnvironment.lastApplied = null;
-        inventory.hasArm = true; inventory.enableHeadlamp = false; inventory.disableHeadlamp = false;
-        MasterCamera.heatHaze = false; cameraShake.doShake = false; cameraShake.customShake = 0;
+        inventory.hasArm = true; inventory.carryAelita = false; inventory.enableHeadlamp = false; inventory.disableHeadlamp = false;
+        MasterCamera.heatHaze = false; cameraShake.doShake = false; cameraShake.customShake = 0; cameraShake.shakeDuration = 4;
         Engine.SceneLoaded = ChapterScenes.Build;
         OpeningScene.Build();
         Scene.Run(1);

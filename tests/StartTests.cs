@@ -17,7 +17,7 @@ public class StartTests
         pauseMenu.showMenu = false; pauseMenu.pauseEnabled = false;
         showHidePDA.pdaIsOpen = false; showHidePDA.disablePDA = true; showHidePDA.openPDA = false; showHidePDA.closePDA = false;
         userPrefs.invertY = false; userPrefs.camAutoCenter = true; userPrefs.langChoice = null;
-        respawnPoint.currentRespawn = null; adjustEnvironment.lastApplied = null;
+        respawnPoint.currentRespawn = null; adjustEnvironment.lastApplied = null; inventory.carryAelita = false;
         Engine.SceneLoaded = ChapterScenes.Build;
         OpeningScene.Build();
         Scene.Run(1);
@@ -95,6 +95,7 @@ public class StartTests
     public void EscapePausesAndResumes()
     {
         NewGame();
+        Scene.Run(5); // the landing site's opening camera move hands the camera over first
         GameObject rig = GameObject.Find("/MasterCameraRig");
         var player = GameObject.Find("/Player").GetComponent<LPThirdPersonController>();
         Press("escape");
