@@ -101,6 +101,8 @@ public static class Program
 		if (player != null)
 		{
 			Console.WriteLine("  player at " + player.transform.position + (((characterDamage)player.GetComponent("characterDamage")).isDead ? ", dead" : ""));
+			GameObject rig = GameObject.Find("/MasterCameraRig");
+			Console.WriteLine("  camera " + (((MasterCamera)rig.GetComponent("MasterCamera")).enabled ? "follows the player" : "in a scripted move") + " at " + rig.transform.position + ", fog " + RenderSettings.fogDensity);
 		}
 		if (Application.quitRequested) Console.WriteLine("  the game quit");
 	}
