@@ -85,7 +85,9 @@ public class ChapterTests
     {
         StartChapter(chap);
         AssertCameraMove();
-        Scene.Run(timeout + 2);
+        Scene.Run(timeout - 1.5f);
+        Assert.False(Rig.GetComponent<MasterCamera>().enabled);
+        Scene.Run(2);
         AssertHandedOver();
     }
 
