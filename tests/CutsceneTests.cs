@@ -72,13 +72,20 @@ public class CutsceneTests
 
     static GameObject Rig { get { return GameObject.Find("/MasterCameraRig"); } }
 
-    [Fact]
-    public void SkeletonCutsceneKillsTheDevilAndTheCrewmateOnceAndGivesTheLog()
+    /// <summary>The dust devil chasing the player and the crewmate lying at the skeleton site.</summary>
+    static dustDevilActions DevilAndCrewmate()
     {
         Scene.Obj("/astronautTwo").AddComponent<Animation>();
         var devil = Scene.Add<dustDevilActions>("/dustDevil");
         devil.gameObject.AddComponent<BoxCollider>(); devil.gameObject.AddComponent<Rigidbody>(); devil.gameObject.AddComponent<AudioSource>();
         Wire(devil);
+        return devil;
+    }
+
+    [Fact]
+    public void SkeletonCutsceneKillsTheDevilAndTheCrewmateOnceAndGivesTheLog()
+    {
+        var devil = DevilAndCrewmate();
         var cut = Cutscene<cutsceneSkeleton>("skeleton");
         cut.logFile.active = false; cut.exitMusic.active = false;
         Engine.Step(0.1f);
@@ -119,10 +126,7 @@ public class CutsceneTests
     [Fact]
     public void SaveTheCrewMemberCutsceneLosesTheCrewmateOnceAndGivesTheLog()
     {
-        Scene.Obj("/astronautTwo").AddComponent<Animation>();
-        var devil = Scene.Add<dustDevilActions>("/dustDevil");
-        devil.gameObject.AddComponent<BoxCollider>(); devil.gameObject.AddComponent<Rigidbody>(); devil.gameObject.AddComponent<AudioSource>();
-        Wire(devil);
+        var devil = DevilAndCrewmate();
         var cut = Cutscene<cutsceneSaveTheCrewMember>("crewMember");
         cut.logFile.active = false; cut.exitMusic.active = false; cut.lowOxygen.active = false;
         Engine.Step(0.1f);
