@@ -80,6 +80,9 @@ public static class ChapterScenes
 		rig.AddComponent(typeof(MasterCamera));
 		rig.AddComponent(typeof(MCScroll));
 
+		// The ground the player stands on: a collider whose top is at height 0.
+		Make("ground", null, typeof(BoxCollider)).collider.bounds = new Bounds(new Vector3(0, -50, 0), new Vector3(10000, 100, 10000));
+
 		GameObject triggers = Make("triggers", null);
 		Make("levelStart", triggers, typeof(respawnPoint)).GetComponent<respawnPoint>().initialRespawn = true;
 		GameObject checkpoint = Make("checkpoint1", triggers, typeof(BoxCollider), typeof(respawnPoint));

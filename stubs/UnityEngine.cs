@@ -1308,7 +1308,10 @@ namespace UnityEngine
 
     [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
-    /// <summary>Moves its transform; there is no ground to hit, so a move that is not upward lands.</summary>
+    /// <summary>
+    /// Moves its transform. A move that is not upward lands: on the top of a collider the host
+    /// registered below it, if the move reaches it, else where the move ends.
+    /// </summary>
     public class CharacterController : Collider
     {
         public float height = 2f, radius = 0.5f, slopeLimit = 45f, stepOffset = 0.3f;
@@ -1319,7 +1322,12 @@ namespace UnityEngine
         public bool detectCollisions = true;
         public CollisionFlags Move(Vector3 motion)
         {
+            RaycastHit ground = new RaycastHit();
+            enabled = false;
+            bool landed = motion.y < 0f && Physics.Raycast(transform.position, Vector3.down, out ground, -motion.y);
+            enabled = true;
             transform.position += motion;
+            if (landed) transform.position = new Vector3(transform.position.x, ground.point.y, transform.position.z);
             velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             isGrounded = motion.y <= 0f;
             collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
