@@ -75,7 +75,7 @@ public static class ChapterScenes
 		player.AddComponent(typeof(characterDamage));
 		player.AddComponent(typeof(inventory));
 
-		Make("Aelita", null, typeof(Animation)).transform.position = new Vector3(2, 0, 0);
+		Make("Aelita", null, typeof(Animation), typeof(CharacterController), typeof(AI)).transform.position = new Vector3(2, 0, 0);
 
 		rig.AddComponent(typeof(MasterCamera));
 		rig.AddComponent(typeof(MCScroll));
