@@ -103,7 +103,6 @@ namespace UnityEngine
                 foreach (var o in objects.ToList())
                     if (!o.destroyed && o.transform.parent == null && !o.keep) Object.DestroyImmediate(o);
                 Application.loadedLevelName = level;
-                Application.loadedLevel++;
                 if (SceneLoaded != null) SceneLoaded(level);
             }
         }
@@ -126,7 +125,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
         public override string ToString() { return name; }
-        public int GetInstanceID() { return base.GetHashCode(); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -154,14 +152,12 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object target)
         {
             if (target is GameObject go) go.keep = true;
             else if (target is Component c) c.gameObject.keep = true;
         }
 
-        public static Object Instantiate(Object original) { return Instantiate(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, (Vector3?)position, rotation); }
         static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
@@ -177,11 +173,6 @@ namespace UnityEngine
             return clone;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var o in Engine.Objects) if (o.active) foreach (var c in o.components) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
         public static Object[] FindObjectsOfType(Type type)
         {
             var list = new List<Object>();
@@ -191,7 +182,6 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
 
     public class GameObject : Object
     {
@@ -201,7 +191,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -218,16 +207,11 @@ namespace UnityEngine
             get { return activeSelf && !destroyed; }
             set { activeSelf = value; }
         }
-        public bool activeSelf_ { get { return activeSelf; } }
-        public bool activeInHierarchy { get { return active; } }
-        public void SetActive(bool value) { active = value; }
         public void SetActiveRecursively(bool state)
         {
             active = state;
             foreach (Transform child in transform.children.ToList()) child.gameObject.SetActiveRecursively(state);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public static GameObject Find(string name)
         {
@@ -249,7 +233,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.objects.FirstOrDefault(o => !o.destroyed && o.active && o.tag == tag);
@@ -257,13 +240,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.objects.Where(o => !o.destroyed && o.active && o.tag == tag).ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<BoxCollider>();
-            return go;
         }
 
         internal Component AddComponentInternal(Type type)
@@ -277,7 +253,6 @@ namespace UnityEngine
         }
         public Component AddComponent(Type type) { return AddComponentInternal(type); }
         public T AddComponent<T>() where T : Component { return (T)AddComponentInternal(typeof(T)); }
-        public Component AddComponent(string className) { return AddComponentInternal(FindType(className)); }
 
         internal static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
         internal static Type FindType(string name)
@@ -338,19 +313,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!active) return;
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in transform.children.ToList()) child.gameObject.BroadcastMessage(methodName, value, options);
-        }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         internal GameObject CloneTree(Transform parent, Dictionary<object, object> map)
         {
@@ -381,7 +343,6 @@ namespace UnityEngine
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public GUIText guiText { get { return GetComponent<GUIText>(); } }
         /// <summary>GetComponentsInChildren(type) above already takes in inactive children.</summary>
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return GetComponentsInChildren(type); }
     }
@@ -392,35 +353,26 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
         public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
         public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { gameObject.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, value, options); }
 
         public Renderer renderer { get { return gameObject.renderer; } }
         public AudioSource audio { get { return gameObject.audio; } }
         public Animation animation { get { return gameObject.animation; } }
         public Light light { get { return gameObject.light; } }
-        public Camera camera { get { return gameObject.camera; } }
         public Collider collider { get { return gameObject.collider; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
         public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
         public GUITexture guiTexture { get { return gameObject.guiTexture; } }
-        public GUIText guiText { get { return gameObject.guiText; } }
 
         internal virtual Component CloneFor(GameObject owner)
         {
@@ -495,8 +447,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
-
         internal bool Receive(string methodName, object value)
         {
             foreach (var m in Methods(methodName))
@@ -519,46 +469,6 @@ namespace UnityEngine
             return c;
         }
         public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            foreach (var m in Methods(methodName))
-            {
-                var ps = m.GetParameters();
-                var args = ps.Length == 0 ? new object[0] : new[] { value };
-                var en = (IEnumerator)m.Invoke(this, args);
-                var c = StartCoroutine(en);
-                c.methodName = methodName;
-                return c;
-            }
-            return null;
-        }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true;
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Engine.coroutines) if (c.owner == this && c.Routine == routine) c.done = true;
-        }
-        public void StopAllCoroutines()
-        {
-            foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true;
-        }
-
-        public void Invoke(string methodName, float time) { StartCoroutine(Delayed(methodName, time, -1f)); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { StartCoroutine(Delayed(methodName, time, repeatRate)).methodName = "Invoke:" + methodName; }
-        public void CancelInvoke() { foreach (var c in Engine.coroutines) if (c.owner == this && c.methodName != null && c.methodName.StartsWith("Invoke:")) c.done = true; }
-        public void CancelInvoke(string methodName) { StopCoroutine("Invoke:" + methodName); }
-        IEnumerator Delayed(string methodName, float time, float repeat)
-        {
-            yield return new WaitForSeconds(time);
-            do
-            {
-                Call(methodName);
-                if (repeat >= 0) yield return new WaitForSeconds(repeat);
-            } while (repeat >= 0);
-        }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -577,13 +487,11 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal IEnumerator Routine;
         internal object wait;
         internal bool done;
-        internal string methodName;
         internal int resumedFrame = -1;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; Routine = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
         internal void MoveNext()
         {
@@ -628,8 +536,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.parent = null; }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parent_) if (t == p) return true; return false; }
 
         /// <summary>Finds a descendant by name or "a/b" path, active or not.</summary>
         public Transform Find(string n)
@@ -642,7 +548,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) { return Find(n); }
 
         public Vector3 lossyScale { get { return parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale); } }
         public Vector3 position
@@ -658,8 +563,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -668,34 +571,15 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
         public void Translate(Vector3 t, Space space) { position += space == Space.Self ? rotation * t : t; }
-        public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo != null ? relativeTo.rotation * t : t; }
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
         public void Rotate(Vector3 euler, Space space)
         {
             Quaternion q = Quaternion.Euler(euler);
             if (space == Space.Self) localRotation = localRotation * q;
             else rotation = q * rotation;
-        }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space space)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -714,14 +598,7 @@ namespace UnityEngine
     {
         public static bool quiet = true;
         public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
-        public static void Break() { }
     }
 
     public static class Time
@@ -730,26 +607,20 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static float fixedDeltaTime = 0.02f;
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         internal static void Advance(float dt)
         {
             deltaTime = dt * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += dt;
             frameCount++;
         }
-        internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; realtimeSinceStartup = 0; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; fixedDeltaTime = 0.02f; }
     }
-
-    public enum KeyCode { None, Escape, Return, Space, Tab, Backspace, UpArrow, DownArrow, LeftArrow, RightArrow, LeftShift, RightShift, LeftControl, E, F, Q, R, Mouse0, Mouse1, Joystick1Button0 }
 
     public static class Input
     {
-        static readonly HashSet<string> keys = new HashSet<string>(), keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
-        static readonly HashSet<string> newDown = new HashSet<string>(), newUp = new HashSet<string>();
+        static readonly HashSet<string> keys = new HashSet<string>(), keysDown = new HashSet<string>();
+        static readonly HashSet<string> newDown = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         static string Key(string k) { return k.ToLowerInvariant(); }
@@ -757,75 +628,45 @@ namespace UnityEngine
         static void Set(string k, bool down)
         {
             if (down && keys.Add(k)) newDown.Add(k);
-            if (!down && keys.Remove(k)) newUp.Add(k);
+            if (!down) keys.Remove(k);
         }
         /// <summary>Host: presses or releases a key; GetKeyDown sees it in the next frame only.</summary>
         public static void SetKey(string key, bool down) { Set(Key(key), down); }
-        public static void SetKey(KeyCode key, bool down) { Set(Key(KeyName(key)), down); }
         public static void SetButton(string button, bool down) { Set(Button(button), down); }
         public static void SetAxis(string axis, float value) { axes[axis] = value; }
 
         internal static void BeginFrame()
         {
-            keysDown.Clear(); keysUp.Clear();
-            keysDown.UnionWith(newDown); keysUp.UnionWith(newUp);
-            newDown.Clear(); newUp.Clear();
+            keysDown.Clear();
+            keysDown.UnionWith(newDown);
+            newDown.Clear();
         }
-        internal static void Reset() { keys.Clear(); keysDown.Clear(); keysUp.Clear(); newDown.Clear(); newUp.Clear(); axes.Clear(); }
+        internal static void Reset() { keys.Clear(); keysDown.Clear(); newDown.Clear(); axes.Clear(); }
 
-        static string KeyName(KeyCode k)
-        {
-            switch (k)
-            {
-                case KeyCode.Escape: return "escape";
-                case KeyCode.Return: return "return";
-                case KeyCode.UpArrow: return "up";
-                case KeyCode.DownArrow: return "down";
-                case KeyCode.LeftArrow: return "left";
-                case KeyCode.RightArrow: return "right";
-                case KeyCode.LeftShift: return "left shift";
-                case KeyCode.RightShift: return "right shift";
-                default: return k.ToString();
-            }
-        }
         public static bool GetKey(string key) { return keys.Contains(Key(key)); }
-        public static bool GetKey(KeyCode key) { return GetKey(KeyName(key)); }
         public static bool GetKeyDown(string key) { return keysDown.Contains(Key(key)); }
-        public static bool GetKeyDown(KeyCode key) { return GetKeyDown(KeyName(key)); }
-        public static bool GetKeyUp(string key) { return keysUp.Contains(Key(key)); }
         public static bool GetButton(string button) { return keys.Contains(Button(button)); }
         public static bool GetButtonDown(string button) { return keysDown.Contains(Button(button)); }
-        public static bool GetButtonUp(string button) { return keysUp.Contains(Button(button)); }
         public static float GetAxis(string axis) { float v; return axes.TryGetValue(axis, out v) ? v : 0f; }
         public static float GetAxisRaw(string axis) { return GetAxis(axis); }
         public static void ResetInputAxes() { axes.Clear(); keys.Clear(); keysDown.Clear(); newDown.Clear(); }
-        public static bool anyKey { get { return keys.Count > 0; } }
-        public static bool anyKeyDown { get { return keysDown.Count > 0; } }
-        public static Vector3 mousePosition = Vector3.zero;
     }
 
     public static class Application
     {
         public static string loadedLevelName = "";
-        public static int loadedLevel;
         public static bool quitRequested;
-        public static bool isLoadingLevel { get { return Engine.levelToLoad != null; } }
-        public static bool isEditor { get { return false; } }
-        public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
         /// <summary>At the end of the frame: unload the scene, then let the host build the new one.</summary>
         public static void LoadLevel(string name) { Engine.levelToLoad = name; }
         public static void LoadLevel(int index) { Engine.levelToLoad = index.ToString(); }
         public static void Quit() { quitRequested = true; }
     }
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsEditor, OSXEditor }
 
     public static class Screen
     {
         public static int width = 1280;
         public static int height = 720;
         public static bool lockCursor;
-        public static bool showCursor = true;
-        public static bool fullScreen;
     }
 }
 
@@ -835,26 +676,17 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
     }
 
     public struct Vector4
     {
-        public float x, y, z, w;
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public float y;
     }
 
     public struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
         public float this[int i]
         {
             get { return i == 0 ? x : i == 1 ? y : z; }
@@ -865,21 +697,15 @@ namespace UnityEngine
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-        public static Vector3 back { get { return new Vector3(0, 0, -1); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-        public void Normalize() { this = normalized; }
-        public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
-        public static Vector3 Normalize(Vector3 v) { return v.normalized; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-        public static Vector3 Project(Vector3 v, Vector3 n) { float d = Dot(n, n); return d < 1e-10f ? zero : n * (Dot(v, n) / d); }
         public static float Angle(Vector3 a, Vector3 b)
         {
             float d = a.magnitude * b.magnitude;
@@ -998,13 +824,6 @@ namespace UnityEngine
             else { float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f; q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s); }
             return q.Normalized();
         }
-        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            Vector3 axis = Vector3.Cross(from, to);
-            float angle = Vector3.Angle(from, to);
-            if (axis.sqrMagnitude < 1e-10f) axis = Math.Abs(from.normalized.y) < 0.99f ? Vector3.Cross(from, Vector3.up) : Vector3.right;
-            return angle < 1e-4f ? identity : AngleAxis(angle, axis);
-        }
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -1015,13 +834,7 @@ namespace UnityEngine
             float wa = (float)Math.Sin((1 - t) * th) / s, wb = (float)Math.Sin(t * th) / s;
             return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
         }
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Slerp(a, b, t); }
         public static float Angle(Quaternion a, Quaternion b) { return (float)Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg; }
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            return angle == 0 ? to : Slerp(from, to, Math.Min(1f, maxDegreesDelta / angle));
-        }
         public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 
@@ -1030,71 +843,26 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float Epsilon = float.Epsilon;
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int f) { return Math.Abs(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Tan(float f) { return (float)Math.Tan(f); }
-        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static int Min(int a, int b) { return a < b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
-        public static float Round(float f) { return (float)Math.Round(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-        public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float InverseLerp(float a, float b, float v) { return a == b ? 0f : Clamp01((v - a) / (b - a)); }
         public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
         public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
-        public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
         public static float MoveTowards(float current, float target, float maxDelta) { return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta; }
-        public static float MoveTowardsAngle(float current, float target, float maxDelta) { return MoveTowards(current, current + DeltaAngle(current, target), maxDelta); }
-        public static bool Approximately(float a, float b) { return Math.Abs(a - b) < 1e-5f; }
         public static float SmoothStep(float from, float to, float t) { t = Clamp01(t); t = t * t * (3f - 2f * t); return from + (to - from) * t; }
-        public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime) { return SmoothDamp(current, target, ref velocity, smoothTime, Infinity, Time.deltaTime); }
-        public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime, float maxSpeed) { return SmoothDamp(current, target, ref velocity, smoothTime, maxSpeed, Time.deltaTime); }
-        /// <summary>Critically damped spring towards the target.</summary>
-        public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            smoothTime = Math.Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime, x = omega * deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            float change = Clamp(current - target, -maxSpeed * smoothTime, maxSpeed * smoothTime);
-            float goal = current - change;
-            float temp = (velocity + omega * change) * deltaTime;
-            velocity = (velocity - omega * temp) * exp;
-            float result = goal + (change + temp) * exp;
-            if ((target - current > 0f) == (result > target)) { result = target; velocity = deltaTime > 0 ? (result - target) / deltaTime : 0; }
-            return result;
-        }
-        public static float SmoothDampAngle(float current, float target, ref float velocity, float smoothTime) { return SmoothDampAngle(current, target, ref velocity, smoothTime, Infinity); }
-        public static float SmoothDampAngle(float current, float target, ref float velocity, float smoothTime, float maxSpeed)
-        {
-            return SmoothDamp(current, current + DeltaAngle(current, target), ref velocity, smoothTime, maxSpeed);
-        }
     }
 
     public static class Random
     {
         static System.Random rng = new System.Random(1);
-        public static int seed { set { rng = new System.Random(value); } }
-        public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        public static Vector3 insideUnitSphere { get { return new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized * value; } }
-        public static Vector2 insideUnitCircle { get { float a = Range(0, 2 * Mathf.PI), r = value; return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
         internal static void Reset() { rng = new System.Random(1); }
     }
 
@@ -1105,20 +873,7 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
         public static Color black { get { return new Color(0, 0, 0, 1); } }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
-        public static Color red { get { return new Color(1, 0, 0, 1); } }
-        public static Color green { get { return new Color(0, 1, 0, 1); } }
-        public static Color blue { get { return new Color(0, 0, 1, 1); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-        public static Color grey { get { return gray; } }
-        public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
-        public static Color Lerp(Color a, Color b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
-        public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
-        public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
         public static bool operator ==(Color x, Color y) { return Math.Abs(x.r - y.r) + Math.Abs(x.g - y.g) + Math.Abs(x.b - y.b) + Math.Abs(x.a - y.a) < 1e-5f; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object o) { return o is Color c && this == c; }
@@ -1130,7 +885,6 @@ namespace UnityEngine
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
     }
 
     public struct Bounds
@@ -1140,7 +894,6 @@ namespace UnityEngine
         public Vector3 extents { get { return size * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
-        public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
         /// <summary>Slab test: distance along the ray to the box, if the ray meets it.</summary>
         public bool IntersectRay(Ray ray, out float distance)
         {
@@ -1173,19 +926,12 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.rigidbody : null; } }
     }
 
     /// <summary>Raycasts answer from the enabled colliders of active objects, by their bounds.</summary>
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, float.PositiveInfinity); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Raycast(origin, direction, out h, distance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, float.PositiveInfinity); }
-        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity); }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, -1); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
         {
@@ -1208,8 +954,6 @@ namespace UnityEngine
             }
             return found;
         }
-        public static void IgnoreCollision(Collider a, Collider b) { }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
         internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); }
     }
 
@@ -1223,12 +967,6 @@ namespace UnityEngine
         internal static void Reset() { fog = false; fogColor = Color.gray; fogDensity = 0.01f; ambientLight = Color.gray; skybox = null; }
     }
 
-    public static class QualitySettings
-    {
-        public static int currentLevel = 5;
-        public static void SetQualityLevel(int level) { currentLevel = level; }
-    }
-
     // Assets: plain named objects.
     public class Texture : Object { }
     public class Texture2D : Texture
@@ -1240,57 +978,36 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
     }
-    public class Font : Object { }
-    public class Mesh : Object { }
-    public class AudioClip : Object { public float length = 1f; }
-    public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+    public class AudioClip : Object { }
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
         public Vector2 mainTextureOffset;
-        public Vector2 mainTextureScale = new Vector2(1, 1);
-        public Shader shader;
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public Material() { }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
-        public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; else colors[prop] = c; }
-        public Color GetColor(string prop) { Color c; return prop == "_Color" ? color : colors.TryGetValue(prop, out c) ? c : Color.white; }
+        public Material(Material source) { color = source.color; name = source.name; }
         public void SetFloat(string prop, float v) { floats[prop] = v; }
-        public float GetFloat(string prop) { float v; return floats.TryGetValue(prop, out v) ? v : 0f; }
         public void SetTextureOffset(string prop, Vector2 o) { if (prop == "_MainTex") mainTextureOffset = o; else offsets[prop] = o; }
-        public Vector2 GetTextureOffset(string prop) { Vector2 o; return prop == "_MainTex" ? mainTextureOffset : offsets.TryGetValue(prop, out o) ? o : Vector2.zero; }
     }
 }
 
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public bool castShadows = true, receiveShadows = true;
         Material mat;
         public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
-        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         internal override void CopyState() { if (mat != null) mat = new Material(mat); }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; public bool updateWhenOffscreen; }
+    public class SkinnedMeshRenderer : Renderer { }
     public class ParticleRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
-    public class TrailRenderer : Renderer { public float time; }
-    public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh; }
 
     public class Collider : Component
     {
@@ -1299,14 +1016,13 @@ namespace UnityEngine
         Bounds? box;
         /// <summary>The host sets the bounds that Physics.Raycast tests; by default the transform's box.</summary>
         public Bounds bounds { get { return box ?? new Bounds(transform.position, transform.lossyScale); } set { box = value; } }
-        public Rigidbody attachedRigidbody { get { return rigidbody; } }
     }
     public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; }
-    public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; }
-    public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2f; public Vector3 center; }
-    public class MeshCollider : Collider { public bool convex; }
+    public class SphereCollider : Collider { }
+    public class CapsuleCollider : Collider { }
+    public class MeshCollider : Collider { }
 
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Below = 4 }
 
     /// <summary>
     /// Moves its transform. A move that is not upward lands: on the top of a collider the host
@@ -1314,12 +1030,10 @@ namespace UnityEngine
     /// </summary>
     public class CharacterController : Collider
     {
-        public float height = 2f, radius = 0.5f, slopeLimit = 45f, stepOffset = 0.3f;
-        public Vector3 center;
+        public float slopeLimit = 45f;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
-        public bool detectCollisions = true;
         public CollisionFlags Move(Vector3 motion)
         {
             RaycastHit ground = new RaycastHit();
@@ -1337,34 +1051,26 @@ namespace UnityEngine
     }
     public class ControllerColliderHit
     {
-        public CharacterController controller;
         public Collider collider;
-        public Vector3 point, normal, moveDirection;
-        public float moveLength;
+        public Vector3 normal;
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.rigidbody : null; } }
     }
     public class Collision
     {
         public Collider collider;
-        public Vector3 relativeVelocity;
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.rigidbody : null; } }
     }
 
     public class Joint : Component { public Rigidbody connectedBody; }
     public class ConfigurableJoint : Joint { }
-    public class CharacterJoint : Joint { }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
     /// <summary>Plain state: forces change the velocity, nothing moves it.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public bool useGravity = true, isKinematic;
+        public float mass = 1f, drag;
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
@@ -1380,45 +1086,28 @@ namespace UnityEngine
         }
         public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z)); }
         public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
-        public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-        public void AddExplosionForce(float force, Vector3 position, float radius) { AddExplosionForce(force, position, radius, 0f); }
-        public void AddExplosionForce(float force, Vector3 position, float radius, float upwards)
-        {
-            Vector3 d = transform.position - position;
-            if (d.magnitude > radius) return;
-            AddForce((d.normalized + Vector3.up * upwards).normalized * force * (1f - d.magnitude / radius), ForceMode.Impulse);
-        }
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, time, minDistance = 1f, maxDistance = 500f;
-        public bool loop, mute, playOnAwake = true;
+        public float volume = 1f, pitch = 1f, time;
+        public bool loop, playOnAwake = true;
         public bool isPlaying { get; private set; }
         /// <summary>The last clip started with PlayOneShot.</summary>
         public AudioClip lastOneShot { get; private set; }
         public void Play() { isPlaying = true; time = 0; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { lastOneShot = c; }
-        public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
         void Awake() { if (playOnAwake && clip != null) Play(); }
     }
-    public class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum AnimationBlendMode { Blend, Additive }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum AnimationBlendMode { Blend }
     public enum PlayMode { StopSameLayer, StopAll }
-    public enum QueueMode { CompleteOthers, PlayNow }
-    public class AnimationClip : Object { public float length = 1f; public WrapMode wrapMode; }
+    public class AnimationClip : Object { }
     public class AnimationState
     {
         public string name;
@@ -1428,16 +1117,13 @@ namespace UnityEngine
         public int layer;
         public WrapMode wrapMode;
         public AnimationBlendMode blendMode;
-        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
         public void AddMixingTransform(Transform mix) { }
-        public void AddMixingTransform(Transform mix, bool recursive) { }
     }
     /// <summary>Plays named clips: the playing state, weight and time of each; time advances with the frames.</summary>
     public class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
         public WrapMode wrapMode;
-        public bool playAutomatically = true, animatePhysics;
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationState this[string name]
         {
@@ -1463,21 +1149,7 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string name) { Play(name); }
-        public void CrossFade(string name, float fadeLength) { Play(name); }
-        public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
-        public void Blend(string name) { Blend(name, 1f, 0.3f); }
-        public void Blend(string name, float targetWeight) { Blend(name, targetWeight, 0.3f); }
-        public void Blend(string name, float targetWeight, float fadeLength) { var s = this[name]; s.enabled = targetWeight > 0; s.weight = targetWeight; }
-        public AnimationState CrossFadeQueued(string name) { Play(name); return this[name]; }
-        public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode queue) { Play(name); return this[name]; }
-        public AnimationState PlayQueued(string name) { Play(name); return this[name]; }
         public void Stop() { foreach (var s in states.Values) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { var s = this[name]; s.enabled = false; s.time = 0; }
-        public void Rewind(string name) { this[name].time = 0; }
-        public void Sample() { }
-        public void SyncLayer(int layer) { }
-        public void AddClip(AnimationClip c, string name) { this[name].clip = c; }
-        public AnimationClip GetClip(string name) { return this[name].clip; }
         void LateUpdate()
         {
             foreach (var s in states.Values)
@@ -1493,59 +1165,37 @@ namespace UnityEngine
         }
     }
 
-    public enum LightShadows { None, Hard, Soft }
-    public enum LightType { Spot, Directional, Point }
+    public enum LightShadows { None, Soft }
+    public enum LightType { Directional, Point }
     public class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f;
+        public float intensity = 1f, range = 10f;
         public Color color = Color.white;
         public LightShadows shadows;
         public LightType type = LightType.Point;
         public Flare flare;
     }
 
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
+    public enum DepthTextureMode { None = 0, Depth = 1 }
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
-        public bool orthographic;
-        public Color backgroundColor = Color.black;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
         public DepthTextureMode depthTextureMode;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public int cullingMask = -1;
         public static Camera main { get { var o = GameObject.FindGameObjectWithTag("MainCamera"); return o != null ? o.camera : null; } }
-        public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
     }
-    public class GUILayer : Behaviour { }
     public class Flare : Object { }
-    public class LensFlare : Behaviour { public float brightness = 1f; public Color color = Color.white; }
-    public class Projector : Behaviour { }
-    public class Skybox : Behaviour { public Material material; }
 
-    /// <summary>Legacy particles: emit switches emission, Emit(n) adds particles.</summary>
+    /// <summary>Legacy particles: emit switches emission.</summary>
     public class ParticleEmitter : Component
     {
-        public bool emit = true, enabled = true;
-        public float minEmission = 50f, maxEmission = 50f, minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f;
-        public Vector3 worldVelocity, localVelocity, rndVelocity;
-        public int particleCount { get; private set; }
-        public void Emit() { particleCount++; }
-        public void Emit(int count) { particleCount += count; }
-        public void ClearParticles() { particleCount = 0; }
+        public bool emit = true;
     }
-    public class ParticleAnimator : Component { public bool autodestruct; public Vector3 force; }
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool enableEmission = true, loop = true, playOnAwake = true;
-        public float emissionRate = 10f, startSpeed = 5f, startSize = 1f, startLifetime = 5f;
-        public Color startColor = Color.white;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void Clear() { }
-        public void Emit(int count) { }
     }
 
     public class GUIElement : Behaviour { }
@@ -1553,58 +1203,16 @@ namespace UnityEngine
     {
         public Texture texture;
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-        public Rect pixelInset;
     }
-    public class GUIText : GUIElement
-    {
-        public string text = "";
-        public Material material = new Material();
-        public Color color = Color.white;
-        public int fontSize;
-    }
-    public class GUIStyle
-    {
-        public Font font;
-        public int fontSize;
-        public TextAnchor alignment;
-        public bool wordWrap;
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { if (other != null) { font = other.font; fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap; } }
-    }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public class GUISkin : Object
-    {
-        public Font font;
-        public GUIStyle label = new GUIStyle(), box = new GUIStyle(), button = new GUIStyle();
-    }
-    public class GUIContent { public string text; public GUIContent(string text) { this.text = text; } }
+    public class GUISkin : Object { }
     /// <summary>Records what is drawn in the current frame's OnGUI calls.</summary>
     public static class GUI
     {
         public static GUISkin skin = new GUISkin();
-        public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
-        public static int depth;
-        /// <summary>Stand-in addition: the texts and textures drawn this frame.</summary>
+        public static Color color = Color.white;
+        /// <summary>Stand-in addition: the texts drawn this frame.</summary>
         public static readonly List<string> drawn = new List<string>();
         public static void Label(Rect position, string text) { drawn.Add(text); }
-        public static void Label(Rect position, string text, GUIStyle style) { drawn.Add(text); }
-        public static void Label(Rect position, Texture image) { drawn.Add(image != null ? image.name : ""); }
-        public static void Box(Rect position, string text) { drawn.Add(text); }
-        public static void DrawTexture(Rect position, Texture image) { drawn.Add(image != null ? image.name : ""); }
-        public static bool Button(Rect position, string text) { drawn.Add(text); return false; }
         internal static void Reset() { drawn.Clear(); skin = new GUISkin(); color = Color.white; }
-    }
-
-    public static class Resources
-    {
-        public static Object Load(string path) { return new Object { name = path }; }
-        public static Object Load(string path, Type type) { var o = (Object)Activator.CreateInstance(type); o.name = path; return o; }
-    }
-    public static class PlayerPrefs
-    {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static int GetInt(string key) { object v; return values.TryGetValue(key, out v) ? (int)v : 0; }
-        public static void SetInt(string key, int v) { values[key] = v; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
     }
 }
