@@ -10,7 +10,8 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
     private float maxSpeed;
     [UnityEngine.HideInInspector]
     public UnityEngine.Vector3 movement = UnityEngine.Vector3.zero;
-    private bool holdObject;
+    [UnityEngine.HideInInspector]
+    public bool holdObject;
     private UnityEngine.GameObject footsteps;
     private UnityEngine.GameObject footstepsWalk;
     public string footstepsPlaying = "stoppped";

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// On /Player/pickUpArea. Interact picks up the loose object (one with a rigidbody) in front of the
-/// player onto the hold point, and drops it on the next press. Setting playerDead drops what is
-/// held.
+/// player onto the hold point, and drops it on the next press; the player's controller is told
+/// whether something is held. Setting playerDead drops what is held.
 /// </summary>
 [System.Serializable]
 public class pickUpObjects : MonoBehaviour
@@ -11,10 +11,12 @@ public class pickUpObjects : MonoBehaviour
 	public bool playerDead;
 	private GameObject holdPoint;
 	private Transform canPickUp;
+	private LPThirdPersonController controller;
 
 	public virtual void Start ()
 	{
 		holdPoint = GameObject.Find("/Player/Armature_001/master/spine_base/holdPoint");
+		controller = (LPThirdPersonController)GameObject.Find("/Player").GetComponent("LPThirdPersonController");
 	}
 
 	public virtual void Update ()
@@ -35,6 +37,7 @@ public class pickUpObjects : MonoBehaviour
 				canPickUp.parent = holdPoint.transform;
 				canPickUp.localPosition = Vector3.zero;
 				canPickUp.rigidbody.isKinematic = true;
+				controller.holdObject = true;
 			}
 		}
 	}
@@ -63,5 +66,6 @@ public class pickUpObjects : MonoBehaviour
 			held.parent = null;
 			held.rigidbody.isKinematic = false;
 		}
+		controller.holdObject = false;
 	}
 }

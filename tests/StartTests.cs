@@ -146,6 +146,26 @@ public class StartTests
     }
 
     [Fact]
+    public void CarriedObjectIsHeldInThePlayersArmsUntilDeathDropsIt()
+    {
+        NewGame();
+        Scene.Run(5);
+        GameObject player = GameObject.Find("/Player"), rock = Scene.Obj("/rock");
+        rock.AddComponent<BoxCollider>(); rock.AddComponent<Rigidbody>();
+        GameObject.Find("/Player/pickUpArea").SendMessage("OnTriggerEnter", rock.collider);
+        Input.SetButton("Interact", true); Engine.Step(0.1f); Input.SetButton("Interact", false);
+        Scene.Run(0.5f);
+        Assert.Equal("holdPoint", rock.transform.parent.name);
+        Assert.True(player.animation.IsPlaying("HoldObject"));
+        player.GetComponent<characterDamage>().hitPoints = 0;
+        Scene.Run(0.5f);
+        Assert.Null(rock.transform.parent);
+        Assert.False(rock.rigidbody.isKinematic);
+        Scene.Run(10); // respawned
+        Assert.False(player.animation.IsPlaying("HoldObject"));
+    }
+
+    [Fact]
     public void EndCreditsThenStartOver()
     {
         NewGame();
