@@ -146,6 +146,28 @@ public class StartTests
     }
 
     [Fact]
+    public void CollectedDocumentIsFiledInThePdaBelowTheLastOneAndRecorded()
+    {
+        NewGame();
+        inventory.hasKey = 0;
+        var log = Scene.Add<logEntry>("/logFiles/log1");
+        log.logBody = "pda_intro"; log.giveKey = true; log.logEntryPrefab = GameObject.Find("/logEntry").transform;
+        Scene.Run(0.1f);
+        log.SendMessage("OnTriggerEnter", GameObject.Find("/Player").collider);
+        Scene.Run(2);
+        const string table = Pda + "DocPanel/DocList/SubPanel/Table/";
+        Assert.Equal("PDA", Scene.Label(table + "899log/Title"));
+        Assert.Same(GameObject.Find(table + "900log/ExpandBtn").GetComponent("UIButtonKeys"), GameObject.Find(table + "899log/ExpandBtn").GetComponent<UIButtonKeys>().selectOnDown);
+        Assert.Same(GameObject.Find(table + "899log/ExpandBtn").GetComponent("UIButtonKeys"), GameObject.Find(table + "900log/ExpandBtn").GetComponent<UIButtonKeys>().selectOnUp);
+        Assert.Equal(2, logTracker.colLogs.length);
+        Assert.Equal("pda_intro", logTracker.colLogs[1]);
+        Assert.Equal(1, logTracker.colChap[1]);
+        Assert.Equal(1, inventory.hasKey);
+        Assert.Null(log.gameObject.GetComponent("logEntry"));
+        inventory.hasKey = 0;
+    }
+
+    [Fact]
     public void CarriedObjectIsHeldInThePlayersArmsUntilDeathDropsIt()
     {
         NewGame();
