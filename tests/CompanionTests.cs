@@ -151,6 +151,45 @@ public class CompanionTests : System.IDisposable
     }
 
     [Fact]
+    public void DiabolWarningShakesTheGroundFiresThePikesAndSendsAelitaRunningOnce()
+    {
+        Chapter();
+        AI.curWayPoint = WayPoint("away", 0, 30);
+        var warning = Trigger<aelitaWarnsDiabolComing>("diabolComing");
+        Marks(warning);
+        warning.aelitaWaypoint2 = At("/marks/aelitaWaypoint2", -4, 0, 4);
+        var blast = Scene.Add<rootBlast>("/pikes/rootBlast"); blast.gameObject.AddComponent<AudioSource>();
+        foreach (var n in new[] { "rootDust1", "rootDust2", "rootDust3" }) Scene.Add<ParticleSystem>("/pikes/rootBlast/" + n);
+        Scene.Add<Animation>("/pikes/rootBlast/pikeBig1"); Scene.Add<Animation>("/pikes/rootBlast/rootsWiggling1").gameObject.AddComponent<BoxCollider>();
+        warning.rootBlastPikes = new[] { blast.transform };
+        var footprint = Scene.Add<Light>("/footprints/light1"); footprint.gameObject.tag = "trackGroup1";
+        Engine.Step(0.1f);
+
+        Enter(warning); Scene.Run(1);
+        Assert.True(Frozen()); Assert.False(CameraHandedBack());
+        Assert.Equal(warning.playerWaypoint.position, player.transform.position);
+        Assert.Equal(warning.aelitaWaypoint.position, aelita.transform.position);
+        Assert.Equal(0.1f, Lens().nearClipPlane);
+        Scene.Run(1.2f);
+        Assert.True(warning.audio.isPlaying);
+        Scene.Run(2.4f);
+        Assert.Equal("RunCycle1", aelita.animation.current);
+        Assert.True(cameraShake.doShake); Assert.Equal(8, cameraShake.shakeDuration);
+        Scene.Run(1.1f);
+        Assert.True(blast.transform.Find("pikeBig1").animation.IsPlaying("pikeStab1"));
+        Scene.Run(4.3f);
+        Assert.Equal(warning.cameraWaypoint6.position, GameObject.Find("/MasterCameraRig").transform.position);
+        Assert.True(Lens().fieldOfView < 30); Assert.Equal(2, cameraShake.shakeDuration);
+        Scene.Run(1.4f);
+        Assert.True(Frozen()); Assert.True(CameraHandedBack());
+        Assert.Equal(warning.aelitaWaypoint2.position, aelita.transform.position);
+        Assert.Equal(60, Lens().fieldOfView); Assert.Equal(0.3f, Lens().nearClipPlane); Assert.Equal(0.5f, footprint.intensity);
+        Scene.Run(1.6f);
+        Assert.False(Frozen());
+        Assert.Null(warning.collider);
+    }
+
+    [Fact]
     public void HumanBaitSendsAelitaRunningThenBackToTheOverlook()
     {
         Chapter();

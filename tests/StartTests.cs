@@ -129,6 +129,20 @@ public class StartTests
     }
 
     [Fact]
+    public void ClosingDialoguePlaysAndLocksThePdaOnce()
+    {
+        NewGame();
+        showHidePDA.disablePDA = false;
+        var closing = Scene.Add<closingDialogue>("/triggers/closingDialogue");
+        closing.gameObject.AddComponent<AudioSource>(); closing.gameObject.AddComponent<BoxCollider>();
+        Scene.Run(0.1f);
+        Enter("closingDialogue"); Scene.Run(0.1f);
+        Assert.True(closing.audio.isPlaying);
+        Assert.True(showHidePDA.disablePDA);
+        Assert.Null(GameObject.Find("/triggers/closingDialogue").GetComponent("closingDialogue"));
+    }
+
+    [Fact]
     public void DeathRespawnsAtTheLastCheckpoint()
     {
         NewGame();
