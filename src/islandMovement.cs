@@ -34,19 +34,20 @@ public class islandMovement : MonoBehaviour
 
 	public virtual void FloatAway()
 	{
-		fromPos = transform.position;
-		toPos = fromPos + transform.TransformDirection(awayOffset);
-		floatStart = Time.time;
-		floatTime = awayTime;
-		floating = true;
+		Float(awayOffset, awayTime);
 	}
 
 	public virtual void FloatAway2()
 	{
+		Float(awayOffset2, awayTime2);
+	}
+
+	private void Float(Vector3 offset, float time)
+	{
 		fromPos = transform.position;
-		toPos = fromPos + transform.TransformDirection(awayOffset2);
+		toPos = fromPos + transform.TransformDirection(offset);
 		floatStart = Time.time;
-		floatTime = awayTime2;
+		floatTime = time;
 		floating = true;
 	}
 }
