@@ -31,7 +31,7 @@ public static class Program
 		set(false);
 	}
 
-	static void Enter (string trigger)
+	public static void Enter (string trigger)
 	{
 		GameObject player = GameObject.Find("/Player");
 		GameObject t = GameObject.Find("/triggers/" + trigger);

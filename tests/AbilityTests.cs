@@ -43,7 +43,6 @@ public class AbilityTests
         return controller;
     }
 
-    static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", player.collider); }
     static string Alert() { return Scene.Label("/HUD/alert/label"); }
     static bool Dead() { return !Scene.Obj("/Player/AstronautMesh").GetComponent<SkinnedMeshRenderer>().enabled; }
 
@@ -54,13 +53,13 @@ public class AbilityTests
         var lowOx = Scene.Add<lowOxygen>("/lowOxZone");
         var station = Scene.Add<giveOxygen>("/oxStation");
         Engine.Step(0.1f);
-        Enter(lowOx); Input.SetAxis("Vertical", 1); Scene.Run(1f);
+        Scene.Enter(lowOx); Input.SetAxis("Vertical", 1); Scene.Run(1f);
         Assert.Equal("Oxygen low: find an oxygen source", Alert());
         Assert.Equal("stagger", player.animation.current);
         float ground = player.transform.position.y;
         Input.SetButton("Jump", true); Scene.Run(0.3f);
         Assert.Equal(ground, player.transform.position.y);
-        Enter(station); Scene.Run(0.5f);
+        Scene.Enter(station); Scene.Run(0.5f);
         Assert.Equal("Oxygen restored", Alert());
         Assert.Equal("walk", player.animation.current);
         Assert.False(walker.walkOnly);
@@ -75,13 +74,13 @@ public class AbilityTests
         var lowOx = Scene.Add<lowOxygen>("/lowOxZone");
         var lowOx2 = Scene.Add<lowOxygen>("/lowOxZone2");
         Engine.Step(0.1f);
-        Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
+        Scene.Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
         Assert.False(Dead());
-        Enter(lowOx); Engine.Step(0.1f); Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
+        Scene.Enter(lowOx); Engine.Step(0.1f); Scene.Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
         Assert.True(Dead());
         Scene.Run(6f);
         Assert.False(Dead());
-        Enter(lowOx2); Scene.Run(9f);
+        Scene.Enter(lowOx2); Scene.Run(9f);
         Assert.False(Dead());
         Scene.Run(1.5f);
         Assert.True(Dead());
@@ -95,7 +94,7 @@ public class AbilityTests
         var pickUp = Scene.Add<giveJetPack>("/jetPackZone");
         var empty = Scene.Add<giveJetPack>("/jetPackEmptyZone"); empty.sw = false;
         Engine.Step(0.1f);
-        Enter(pickUp); Engine.Step(0.1f);
+        Scene.Enter(pickUp); Engine.Step(0.1f);
         Assert.Equal("Jetpack refuelled", Alert());
         float top = 0;
         for (int i = 0; i < 12; i++)
@@ -107,7 +106,7 @@ public class AbilityTests
         Assert.True(top > 3f);
         Input.SetButton("Jump", false); Scene.Run(1f);
         Assert.False(Scene.Obj("/Player/Jet1").GetComponent<ParticleEmitter>().emit);
-        Enter(empty); Engine.Step(0.1f);
+        Scene.Enter(empty); Engine.Step(0.1f);
         Assert.Equal("Jetpack fuel depleted", Alert());
         Assert.False(flyer.canJet);
     }
@@ -127,13 +126,13 @@ public class AbilityTests
         Scene.Obj("/armRadiusGuide"); Scene.Obj("/overTheShoulderCamAnchor");
         var zone = Scene.Add<robotArmZone>("/armZone"); Scene.Obj("/armZone/userLocationPoint"); Scene.Add<ParticleSystem>("/armZone/robotArmIcon");
         Engine.Step(0.1f);
-        Enter(cutscene); Scene.Run(8f);
+        Scene.Enter(cutscene); Scene.Run(8f);
         Assert.Equal("Robot arm acquired", Alert());
         Assert.Null(GameObject.Find("/robotArmProp"));
         Assert.True(Scene.Obj("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").renderer.enabled);
         Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); Scene.Run(5f);
         Assert.False(robotArmControl.robotArmMode);
-        Enter(zone); Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); Scene.Run(5f);
+        Scene.Enter(zone); Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); Scene.Run(5f);
         Assert.True(robotArmControl.robotArmMode);
         Assert.Equal(5f, lamp.intensity);
         Input.SetAxis("Horizontal", 1); Scene.Run(0.5f);
@@ -147,7 +146,7 @@ public class AbilityTests
         var rock = Scene.Add<MeshRenderer>("/mineralRock");
         var pickUp = Scene.Add<mineral>("/mineralRock/pickUp");
         Engine.Step(0.1f);
-        Enter(pickUp); Engine.Step(0.1f); Enter(pickUp); Engine.Step(0.1f);
+        Scene.Enter(pickUp); Engine.Step(0.1f); Scene.Enter(pickUp); Engine.Step(0.1f);
         Assert.Equal("Mineral collected (1/6)", Alert());
         Assert.False(rock.enabled);
     }
@@ -159,10 +158,10 @@ public class AbilityTests
         var stagger = Scene.Add<forceWalkOnly>("/staggerZone"); stagger.makeStagger = true; stagger.destroyOtherObject = Scene.Obj("/oldZone");
         var free = Scene.Add<forceWalkOnly>("/runZone"); free.enableRunning = true;
         Engine.Step(0.1f);
-        Enter(stagger); Input.SetAxis("Vertical", 1); Scene.Run(1f);
+        Scene.Enter(stagger); Input.SetAxis("Vertical", 1); Scene.Run(1f);
         Assert.Equal("stagger", player.animation.current);
         Assert.Null(GameObject.Find("/oldZone"));
-        Enter(free); Scene.Run(0.5f);
+        Scene.Enter(free); Scene.Run(0.5f);
         Assert.Equal("walk", player.animation.current);
         Assert.False(walker.walkOnly);
     }
@@ -186,7 +185,7 @@ public class AbilityTests
         Input.SetAxis("Vertical", 1); Scene.Run(1f);
         float reached = player.transform.position.z;
         Assert.True(reached > 1);
-        Enter(repel); Input.SetAxis("Vertical", 0); Scene.Run(1f);
+        Scene.Enter(repel); Input.SetAxis("Vertical", 0); Scene.Run(1f);
         Assert.True(player.transform.position.z < reached - 1);
     }
 }

@@ -61,7 +61,6 @@ public class CompanionTests : System.IDisposable
         return t;
     }
 
-    static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", player.collider); }
 
     static float Ground(Transform a, Transform b) { Vector3 d = a.position - b.position; d.y = 0; return d.magnitude; }
 
@@ -99,14 +98,14 @@ public class CompanionTests : System.IDisposable
         run.newWayPoint = WayPoint("cave", 10, 6).transform; run.startWalking = false; run.startRunning = true;
         Engine.Step(0.1f);
 
-        Enter(walk); Scene.Run(1);
+        Scene.Enter(walk); Scene.Run(1);
         Assert.Equal("WalkCycle1", aelita.animation.current);
         Assert.InRange(aelita.transform.position.z, 1, 2);
         Scene.Run(3);
         Assert.True(Ground(aelita.transform, walk.newWayPoint) < 0.5f);
         Assert.Equal("Standing", aelita.animation.current);
 
-        Enter(run); Scene.Run(1);
+        Scene.Enter(run); Scene.Run(1);
         Assert.Equal("RunCycle1", aelita.animation.current);
         Assert.InRange(aelita.transform.position.x, 4, 5);
         Scene.Run(1.5f);
@@ -123,7 +122,7 @@ public class CompanionTests : System.IDisposable
         direction.tellPlayerWaitBrief = true; direction.waitTime = 2; direction.nextAction = "Run";
         Engine.Step(0.1f);
 
-        Enter(direction); Scene.Run(1.5f);
+        Scene.Enter(direction); Scene.Run(1.5f);
         Assert.Equal("AelitaWaitBrief", aelita.animation.current);
         Assert.Equal(Vector3.zero, aelita.transform.position);
         Scene.Run(1.5f);
@@ -140,7 +139,7 @@ public class CompanionTests : System.IDisposable
         Marks(warning);
         Engine.Step(0.1f);
 
-        Enter(warning); Scene.Run(9);
+        Scene.Enter(warning); Scene.Run(9);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Assert.Equal("AelitaDontFollow", aelita.animation.current);
         Scene.Run(4.5f);
@@ -165,7 +164,7 @@ public class CompanionTests : System.IDisposable
         var footprint = Scene.Add<Light>("/footprints/light1"); footprint.gameObject.tag = "trackGroup1";
         Engine.Step(0.1f);
 
-        Enter(warning); Scene.Run(1);
+        Scene.Enter(warning); Scene.Run(1);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Assert.Equal(warning.playerWaypoint.position, player.transform.position);
         Assert.Equal(warning.aelitaWaypoint.position, aelita.transform.position);
@@ -199,7 +198,7 @@ public class CompanionTests : System.IDisposable
         bait.AelitaLocationOverlook = At("/overlook", -5, 3, 5);
         Engine.Step(0.1f);
 
-        Enter(bait); Scene.Run(6);
+        Scene.Enter(bait); Scene.Run(6);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Assert.Equal("AelitaReachingOut", aelita.animation.current);
         Scene.Run(6.5f);
@@ -219,7 +218,7 @@ public class CompanionTests : System.IDisposable
         Marks(breathe);
         Engine.Step(0.1f);
 
-        Enter(breathe); Scene.Run(3);
+        Scene.Enter(breathe); Scene.Run(3);
         Assert.Equal("AelitaCantBreathe", aelita.animation.current);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Scene.Run(19);
@@ -241,7 +240,7 @@ public class CompanionTests : System.IDisposable
         aelita.collider.enabled = false; inventory.carryAelita = true;
         aelita.transform.parent = GameObject.Find("/Player/Armature_001/master/spine_base").transform;
 
-        Enter(drop); Scene.Run(1);
+        Scene.Enter(drop); Scene.Run(1);
         Assert.Null(aelita.transform.parent); Assert.True(aelita.collider.enabled); Assert.False(inventory.carryAelita);
         Assert.Equal("WalkCycle1", aelita.animation.current);
         Scene.Run(3.5f);
@@ -261,7 +260,7 @@ public class CompanionTests : System.IDisposable
         flash.newWayPoint = WayPoint("sunlit", 0, 3);
         Engine.Step(0.1f);
 
-        Enter(flash); Scene.Run(3);
+        Scene.Enter(flash); Scene.Run(3);
         Assert.True(Lens().GetComponent<SunShafts>().enabled); Assert.True(Frozen());
         Assert.Equal("WalkCycle1", aelita.animation.current);
         Scene.Run(5);
@@ -282,7 +281,7 @@ public class CompanionTests : System.IDisposable
         Marks(escape);
         Engine.Step(0.1f);
 
-        Enter(escape); Scene.Run(2);
+        Scene.Enter(escape); Scene.Run(2);
         Assert.Equal("AelitaLeapingOff", aelita.animation.current);
         Assert.Equal(escape.aelitaWaypoint.position, aelita.transform.position);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());

@@ -28,7 +28,6 @@ public class HazardTests
         return Scene.Obj("/" + name).transform;
     }
 
-    static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", player.collider); }
     static GameObject Spine(string ragdoll) { return GameObject.Find("/" + ragdoll + "(Clone)/Armature_001/master/spine_base"); }
     static bool Dead() { return !Scene.Obj("/Player/AstronautMesh").GetComponent<SkinnedMeshRenderer>().enabled; }
     static Transform Emitter(string path) { var e = Scene.Add<ParticleEmitter>(path); e.emit = false; return e.transform; }
@@ -54,13 +53,13 @@ public class HazardTests
         Engine.Step(0.1f);
         slide.event1Enabled = false; slide.rockSlideSmallRock.position = new Vector3(0, -9, 0);
 
-        Enter(pike); Engine.Step(0.1f);
+        Scene.Enter(pike); Engine.Step(0.1f);
         Assert.True(Dead());
         Assert.Same(Spine("PlayerRagdollFly").rigidbody, GameObject.Find("/stabbingPike/Armature/Bone/Bone_001/Bone_002").GetComponent<ConfigurableJoint>().connectedBody);
         Scene.Run(5.3f);
         Assert.Null(GameObject.Find("/stabbingPike"));
         Assert.True(slide.event1Enabled); Assert.Equal(Vector3.zero, slide.rockSlideSmallRock.position);
-        Enter(pike); Engine.Step(0.1f);
+        Scene.Enter(pike); Engine.Step(0.1f);
         Assert.NotNull(GameObject.Find("/stabbingPike"));
     }
 
@@ -83,15 +82,15 @@ public class HazardTests
         drag.vines = Scene.Obj("/vines").transform; drag.vineDust = Emitter("/vineDust"); drag.resetObjects = new[] { devil.gameObject };
         Engine.Step(0.1f);
 
-        Enter(start); Scene.Run(5f);
+        Scene.Enter(start); Scene.Run(5f);
         Assert.True(devil.transform.position.z < 45 && devil.audio.isPlaying);
-        Enter(drag); Scene.Run(0.5f);
+        Scene.Enter(drag); Scene.Run(0.5f);
         Assert.True(Dead());
         Assert.Same(Spine("PlayerRagdollSink").rigidbody, GameObject.Find("/entanglingVines/Armature/Bone/Bone_001").GetComponent<ConfigurableJoint>().connectedBody);
         Scene.Run(10.2f);
         Assert.False(Dead());
         Assert.Equal(new Vector3(0, 0, 50), devil.transform.position);
-        Enter(drag);
+        Scene.Enter(drag);
         Assert.NotNull(GameObject.Find("/entanglingVines"));
     }
 
@@ -109,7 +108,7 @@ public class HazardTests
         hand.zombiePrefab = Scene.Obj("/zombiePrefab").transform;
         Engine.Step(0.1f);
 
-        Enter(hand); Scene.Run(1.6f);
+        Scene.Enter(hand); Scene.Run(1.6f);
         Assert.True(Dead());
         Assert.Same(Spine("PlayerRagdollSink").rigidbody, bone.connectedBody);
         Scene.Run(5f);
@@ -126,9 +125,9 @@ public class HazardTests
         var anchor = Scene.Add<ConfigurableJoint>("/flower/anchorPoint");
         Engine.Step(0.1f);
 
-        Enter(flower); Scene.Run(2f); flower.SendMessage("OnTriggerExit", player.collider); Scene.Run(3f);
+        Scene.Enter(flower); Scene.Run(2f); flower.SendMessage("OnTriggerExit", player.collider); Scene.Run(3f);
         Assert.False(Dead());
-        Enter(flower); Scene.Run(4.2f);
+        Scene.Enter(flower); Scene.Run(4.2f);
         Assert.True(Dead());
         Assert.Same(Spine("PlayerRagdollFly").rigidbody, anchor.connectedBody);
         Scene.Run(6f);
@@ -151,7 +150,7 @@ public class HazardTests
         lava.connectedGeyser = other.gameObject; other.connectedGeyser = lava.gameObject; lava.bigWaterFlow = true;
         Engine.Step(0.1f);
 
-        Enter(lava); Scene.Run(0.2f);
+        Scene.Enter(lava); Scene.Run(0.2f);
         Assert.True(Dead());
         Assert.NotNull(Spine("PlayerRagdollFly").transform.Find("fire(Clone)"));
         var rock = Rock("/boulder", "Pushable");
@@ -174,16 +173,16 @@ public class HazardTests
         death.explosiveBlastPower = 2; death.resetObjects = new[] { slide.gameObject };
         Engine.Step(0.1f);
 
-        Enter(slide); Engine.Step(0.1f);
+        Scene.Enter(slide); Engine.Step(0.1f);
         Assert.True(!rock.isKinematic && rock.useGravity);
         rock.transform.position = new Vector3(0, 1, 0); rock.velocity = new Vector3(0, -5, 0);
-        Enter(death); Engine.Step(0.1f);
+        Scene.Enter(death); Engine.Step(0.1f);
         Assert.True(Dead() && Spine("PlayerRagdollFly").rigidbody.velocity.y > 0);
         Assert.True(rock.isKinematic && rock.velocity == Vector3.zero && rock.transform.position == new Vector3(5, 10, 0));
-        Enter(slide);
+        Scene.Enter(slide);
         Assert.True(rock.isKinematic);
         Scene.Run(5f);
-        Enter(slide);
+        Scene.Enter(slide);
         Assert.False(rock.isKinematic);
     }
 
@@ -198,7 +197,7 @@ public class HazardTests
         for (int i = 0; i < 6; i++) { rocks[i] = Rock("/Walkway/crumbleRock" + (i + 2), "Untagged"); rocks[i].gameObject.AddComponent<enableCrumble>(); }
         Engine.Step(0.1f);
 
-        Enter(walkway); Engine.Step(0.1f);
+        Scene.Enter(walkway); Engine.Step(0.1f);
         Assert.True(!rocks[0].isKinematic && rocks[0].useGravity && rocks[5].isKinematic);
         Scene.Run(0.6f);
         Assert.All(rocks, r => Assert.False(r.isKinematic));
@@ -246,7 +245,7 @@ public class HazardTests
         girl.rootsAssemble = true; girl.rootBlastToTrigger = blast.transform;
         Engine.Step(0.1f);
 
-        Enter(girl);
+        Scene.Enter(girl);
         Assert.True(GameObject.Find("/rootGirl").animation.IsPlaying("RootGirlAssemble"));
         Scene.Run(1.2f);
         Assert.True(blast.transform.Find("pikeBig1").animation.IsPlaying("pikeStab1"));
@@ -254,7 +253,7 @@ public class HazardTests
         Assert.False(spike.isTrigger || roots.collider.isTrigger);
         blast.SendMessage("reactivate"); girl.SendMessage("reactivate");
         Assert.True(spike.isTrigger);
-        Enter(girl); Scene.Run(2.5f);
+        Scene.Enter(girl); Scene.Run(2.5f);
         Assert.False(spike.isTrigger);
     }
 
@@ -274,7 +273,7 @@ public class HazardTests
         foreach (var p in pieces) p.tag = "blastGroup1";
         Engine.Step(0.1f);
 
-        Enter(slide); Enter(ring); Scene.Run(0.3f);
+        Scene.Enter(slide); Scene.Enter(ring); Scene.Run(0.3f);
         Assert.True(slide.quakeRock.rigidbody.velocity.magnitude > 0 && slide.quakeRock2.rigidbody.mass == 10);
         Scene.Run(3.4f);
         Assert.True(!GameObject.Find("/rockDeathTrigger") && slide.spawnpoint.collider.enabled && slide.jpFuel.collider.enabled);
@@ -300,7 +299,7 @@ public class HazardTests
         var dust = Emitter("/rootGirlTrap/DustParticles").particleEmitter;
         Engine.Step(0.1f);
 
-        tesla.lightActive = true; Enter(monolith); Enter(trap); Scene.Run(0.04f, 0.02f);
+        tesla.lightActive = true; Scene.Enter(monolith); Scene.Enter(trap); Scene.Run(0.04f, 0.02f);
         Assert.True(tesla.particleSystem.isPlaying && tesla.light.intensity > 0 && monolith.blastLight.light.intensity < 5);
         Assert.True(trap.animation.IsPlaying("RootGirlAssembleFast") && !dust.emit);
         Scene.Run(7f);

@@ -44,5 +44,8 @@ public static class Scene
         for (float t = 0; t < seconds - 1e-4f; t += dt) Engine.Step(dt);
     }
 
+    /// <summary>The player walks into a trigger.</summary>
+    public static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", GameObject.Find("/Player").collider); }
+
     public static string Label(string path) { return ((UILabel)Obj(path).GetComponent("UILabel")).text; }
 }

@@ -27,13 +27,6 @@ public class StartTests
 
     static void Press(string key) { Input.SetKey(key, true); Engine.Step(0.1f); Input.SetKey(key, false); Scene.Run(1); }
 
-    static void Enter(string trigger)
-    {
-        GameObject player = GameObject.Find("/Player"), t = GameObject.Find("/triggers/" + trigger);
-        player.transform.position = t.transform.position;
-        t.SendMessage("OnTriggerEnter", player.collider);
-    }
-
     static void NewGame() { Open(); Click("newGame"); Click("1"); }
 
     [Fact]
@@ -62,9 +55,9 @@ public class StartTests
     public void SavedGameResumesAtItsChapterAndPositions()
     {
         NewGame();
-        Enter("caveEnvironment");
+        Program.Enter("caveEnvironment");
         GameObject.Find("/Aelita").transform.position = new Vector3(5, 0, 5);
-        Enter("checkpoint1");
+        Program.Enter("checkpoint1");
         Open(wipeSaves: false);
         Click("resumeGame");
         Assert.Equal("landingSite", Application.loadedLevelName);
@@ -136,7 +129,7 @@ public class StartTests
         var closing = Scene.Add<closingDialogue>("/triggers/closingDialogue");
         closing.gameObject.AddComponent<AudioSource>(); closing.gameObject.AddComponent<BoxCollider>();
         Scene.Run(0.1f);
-        Enter("closingDialogue"); Scene.Run(0.1f);
+        Program.Enter("closingDialogue"); Scene.Run(0.1f);
         Assert.True(closing.audio.isPlaying);
         Assert.True(showHidePDA.disablePDA);
         Assert.Null(GameObject.Find("/triggers/closingDialogue").GetComponent("closingDialogue"));
@@ -146,7 +139,7 @@ public class StartTests
     public void DeathRespawnsAtTheLastCheckpoint()
     {
         NewGame();
-        Enter("checkpoint1");
+        Program.Enter("checkpoint1");
         GameObject player = GameObject.Find("/Player");
         player.transform.position = new Vector3(9, 0, 9);
         Press("escape");
