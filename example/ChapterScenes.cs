@@ -90,6 +90,7 @@ public static class ChapterScenes
 		checkpoint.collider.isTrigger = true;
 		GameObject environment = Make("caveEnvironment", triggers, typeof(BoxCollider), typeof(adjustEnvironment));
 		environment.transform.position = new Vector3(0, 0, 30);
+		environment.collider.isTrigger = true;
 		environment.GetComponent<adjustEnvironment>().setSunIntensity = false;
 		environment.GetComponent<adjustEnvironment>().objectsToEnable = new Transform[0];
 		environment.GetComponent<adjustEnvironment>().objectsToDisable = new Transform[0];
@@ -104,6 +105,12 @@ public static class ChapterScenes
 		GameObject o = Make(name, null);
 		o.transform.position = new Vector3(x, y, z);
 		return o.transform;
+	}
+
+	/// <summary>Ground whose top is at a place above or below the level's ground, 100 m across.</summary>
+	static void Ground (float x, float y, float z)
+	{
+		Make("ground", null, typeof(BoxCollider)).collider.bounds = new Bounds(new Vector3(x, y - 50, z), new Vector3(100, 100, 100));
 	}
 
 	static Light Sun (string name, float intensity)
@@ -160,6 +167,8 @@ public static class ChapterScenes
 			s.undergroundSpawnPoint = Point("undergroundSpawnPoint", 100, -40, 0);
 			s.chasmSpawnPoint = Point("chasmSpawnPoint", 200, -60, 0);
 			s.powerSpawnPoint = Point("powerSpawnPoint", 300, 0, 0);
+			Ground(100, -40, 40);
+			Ground(200, -60, 0);
 			enterUnderground down = Trigger<enterUnderground>("enterUnderground", 0, 0, 50, typeof(AudioSource));
 			down.pitchBlackSky = new Material();
 			down.pitchBlackSky.name = "pitchBlackSky";
@@ -182,6 +191,7 @@ public static class ChapterScenes
 			s.badlandsSpawnPoint = Point("badlandsSpawnPoint", 0, 0, 200);
 			s.priSun = priSun;
 			GameObject devil = Make("dustDevil", null, typeof(BoxCollider), typeof(Rigidbody), typeof(AudioSource));
+			devil.transform.position = new Vector3(0, 0, -50);
 			dustDevilActions actions = (dustDevilActions)devil.AddComponent(typeof(dustDevilActions));
 			actions.deathCollider = Make("deathCollider", devil, typeof(BoxCollider));
 			actions.rootsParent = Make("roots", devil);
@@ -210,6 +220,8 @@ public static class ChapterScenes
 			cliffsStartScript s = (cliffsStartScript)start.AddComponent(typeof(cliffsStartScript));
 			s.hotspringsSpawnPoint = Point("hotspringsSpawnPoint", 0, 20, 100);
 			s.infernoSpawnPoint = Point("infernoSpawnPoint", 0, -30, 200);
+			Ground(0, 20, 100);
+			Ground(0, -30, 200);
 			Trigger<enableHeatHaze>("heatHaze", 0, 20, 120);
 			earthquake quake = Trigger<earthquake>("earthquake", 0, 20, 60, typeof(AudioSource));
 			Make("rockSlideDust", quake.gameObject, typeof(ParticleEmitter)).particleEmitter.emit = false;
@@ -221,6 +233,7 @@ public static class ChapterScenes
 			s.secSunDusk = Sun("SunSecondaryDusk", 0.2f);
 			s.ancientsSpawnPoint = Point("ancientsSpawnPoint", 0, 0, 100);
 			s.abyssSpawnPoint = Point("abyssSpawnPoint", 0, -50, 200);
+			Ground(0, -50, 200);
 		}
 		if (level == "greenland")
 		{

@@ -31,12 +31,10 @@ public static class Program
 		set(false);
 	}
 
+	/// <summary>Puts the player in the trigger; the engine sends it OnTriggerEnter in the next frame.</summary>
 	public static void Enter (string trigger)
 	{
-		GameObject player = GameObject.Find("/Player");
-		GameObject t = GameObject.Find("/triggers/" + trigger);
-		player.transform.position = t.transform.position;
-		t.SendMessage("OnTriggerEnter", player.collider);
+		GameObject.Find("/Player").transform.position = GameObject.Find("/triggers/" + trigger).transform.position;
 	}
 
 	public static void Act (string name)

@@ -1,7 +1,8 @@
 // Stand-in for the Unity 3.x/4.x engine (UnityEngine): the object model, transforms, frames,
 // coroutines, messages, input, time and plain component state that the game's scripts call.
-// No rendering and no physics simulation. Engine, Input.Set... and Collider.bounds are additions
-// for the host (the example program and the tests).
+// No rendering and no physics simulation: colliders are boxes (Collider.bounds) that rays, the
+// ground under a CharacterController and trigger overlaps are found from. Engine, Input.Set... and
+// Collider.bounds are additions for the host (the example program and the tests).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,6 +49,7 @@ namespace UnityEngine
             RunStarts();
             foreach (var b in Behaviours()) if (b.started && b.enabled && Live(b)) b.Call("FixedUpdate");
             ResumeCoroutines(c => c.wait is WaitForFixedUpdate);
+            Physics.SendTriggers();
             foreach (var b in Behaviours()) if (b.started && b.enabled && Live(b)) b.Call("Update");
             ResumeCoroutines(c => c.wait == null || c.wait is WaitForSeconds || c.wait is Coroutine || c.wait is IEnumerator);
             foreach (var b in Behaviours()) if (b.started && b.enabled && Live(b)) b.Call("LateUpdate");
@@ -103,6 +105,7 @@ namespace UnityEngine
                 foreach (var o in objects.ToList())
                     if (!o.destroyed && o.transform.parent == null && !o.keep) Object.DestroyImmediate(o);
                 Application.loadedLevelName = level;
+                RenderSettings.Reset();
                 if (SceneLoaded != null) SceneLoaded(level);
             }
         }
@@ -177,7 +180,9 @@ namespace UnityEngine
         {
             var list = new List<Object>();
             foreach (var o in Engine.Objects) if (o.active) foreach (var c in o.components) if (type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
+            var typed = (Object[])System.Array.CreateInstance(type, list.Count);
+            list.CopyTo(typed);
+            return typed;
         }
     }
 
@@ -909,7 +914,12 @@ namespace UnityEngine
                 if (tmin > tmax) { distance = 0; return false; }
             }
             distance = tmin;
-            return true;
+            return tmin > 0; // a ray that starts inside the box does not hit it
+        }
+        public bool Intersects(Bounds b)
+        {
+            Vector3 a0 = min, a1 = max, b0 = b.min, b1 = b.max;
+            return a0.x <= b1.x && b0.x <= a1.x && a0.y <= b1.y && b0.y <= a1.y && a0.z <= b1.z && b0.z <= a1.z;
         }
     }
 
@@ -954,7 +964,32 @@ namespace UnityEngine
             }
             return found;
         }
-        internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); }
+        internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); touching.Clear(); }
+
+        static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+        /// <summary>
+        /// Each frame: a trigger and a collider of another hierarchy's object with a CharacterController or
+        /// a Rigidbody that overlap get OnTriggerEnter when they start to, OnTriggerStay while they do and
+        /// OnTriggerExit when they part, each object with the other's collider.
+        /// </summary>
+        internal static void SendTriggers()
+        {
+            var colliders = Engine.Objects.Where(o => o.active).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            var now = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (var t in colliders.Where(c => c.isTrigger))
+                foreach (var o in colliders)
+                    if (o.transform.root != t.transform.root && (o.GetComponent<CharacterController>() != null || o.GetComponent<Rigidbody>() != null)
+                        && !now.Contains(new KeyValuePair<Collider, Collider>(o, t)) && t.bounds.Intersects(o.bounds))
+                        now.Add(new KeyValuePair<Collider, Collider>(t, o));
+            foreach (var p in now) Touch(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var p in touching) if (!now.Contains(p)) Touch(p, "OnTriggerExit");
+            touching = now;
+        }
+        static void Touch(KeyValuePair<Collider, Collider> p, string message)
+        {
+            if (p.Key) p.Key.gameObject.SendMessage(message, p.Value, SendMessageOptions.DontRequireReceiver);
+            if (p.Value) p.Value.gameObject.SendMessage(message, p.Key, SendMessageOptions.DontRequireReceiver);
+        }
     }
 
     public static class RenderSettings
@@ -1025,29 +1060,37 @@ namespace UnityEngine
     [Flags] public enum CollisionFlags { None = 0, Sides = 1, Below = 4 }
 
     /// <summary>
-    /// Moves its transform. A move that is not upward lands: on the top of a collider the host
-    /// registered below it, if the move reaches it, else where the move ends.
+    /// Moves its transform (its position is the feet). A move that is not upward lands on the top of a
+    /// collider found under the feet, if it reaches it: only then is it grounded, and its object gets
+    /// OnControllerColliderHit.
     /// </summary>
     public class CharacterController : Collider
     {
         public float slopeLimit = 45f;
+        float fallSpeed;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
         public CollisionFlags Move(Vector3 motion)
         {
             RaycastHit ground = new RaycastHit();
+            Vector3 feet = transform.position + new Vector3(motion.x, 0.1f, motion.z);
             enabled = false;
-            bool landed = motion.y < 0f && Physics.Raycast(transform.position, Vector3.down, out ground, -motion.y);
+            isGrounded = motion.y <= 0f && Physics.Raycast(feet, Vector3.down, out ground, 0.11f - motion.y);
             enabled = true;
-            transform.position += motion;
-            if (landed) transform.position = new Vector3(transform.position.x, ground.point.y, transform.position.z);
+            transform.position = isGrounded ? ground.point : transform.position + motion;
             velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-            isGrounded = motion.y <= 0f;
             collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
+            if (isGrounded) gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = ground.collider, normal = ground.normal }, SendMessageOptions.DontRequireReceiver);
             return collisionFlags;
         }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return isGrounded; }
+        /// <summary>Moves at a speed per second along the ground; the speed's y is ignored and gravity pulls.</summary>
+        public bool SimpleMove(Vector3 speed)
+        {
+            fallSpeed = isGrounded ? 0f : fallSpeed + Physics.gravity.y * Time.deltaTime;
+            Move(new Vector3(speed.x, fallSpeed, speed.z) * Time.deltaTime);
+            return isGrounded;
+        }
     }
     public class ControllerColliderHit
     {

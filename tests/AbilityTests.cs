@@ -38,8 +38,8 @@ public class AbilityTests
         player.AddComponent<characterDamage>().deadReplacementAboveGround = Scene.Obj("/PlayerRagdollFly").transform;
         player.AddComponent<oxygenLevels>();
         Scene.Add<respawnPoint>("/triggers/levelStart").initialRespawn = true;
+        Scene.Ground();
         Engine.Step(0.1f);
-        player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Scene.Add<BoxCollider>("/ground"), normal = Vector3.up });
         return controller;
     }
 

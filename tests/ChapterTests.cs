@@ -45,14 +45,16 @@ public class ChapterTests
         AssertHandedOver();
     }
 
-    /// <summary>The player walks into a trigger: the physics sends it OnTriggerEnter.</summary>
+    /// <summary>The player walks into a trigger: the engine sends it OnTriggerEnter.</summary>
     static GameObject Enter(string trigger)
     {
-        GameObject player = GameObject.Find("/Player"), t = GameObject.Find("/triggers/" + trigger);
-        player.transform.position = t.transform.position;
-        t.SendMessage("OnTriggerEnter", player.collider);
-        return t;
+        Program.Enter(trigger);
+        Engine.Step(0.02f);
+        return GameObject.Find("/triggers/" + trigger);
     }
+
+    /// <summary>The player walks back to where the level starts, out of the trigger he is in.</summary>
+    static void Leave() { Player.transform.position = At("/triggers/levelStart"); }
 
     static GameObject Player { get { return GameObject.Find("/Player"); } }
     static GameObject Rig { get { return GameObject.Find("/MasterCameraRig"); } }
@@ -266,10 +268,7 @@ public class ChapterTests
         };
         assertCave();
         Resume();
-        GameObject cave = GameObject.Find("/triggers/caveEnvironment");
-        AssertAt(cave.transform.position);
-        cave.SendMessage("OnTriggerEnter", Player.collider);
-        Scene.Run(0.5f);
+        AssertAt(At("/triggers/caveEnvironment"));
         assertCave();
     }
 
@@ -289,10 +288,10 @@ public class ChapterTests
     {
         StartChapter(14);
         Transform haze = GameObject.Find(Cam).transform.Find("HeatHaze");
-        GameObject zone = Enter("heatHaze");
+        Enter("heatHaze");
         Scene.Run(0.2f);
         Assert.True(haze.gameObject.active);
-        zone.SendMessage("OnTriggerExit", Player.collider);
+        Leave();
         Scene.Run(0.2f);
         Assert.False(haze.gameObject.active);
     }
@@ -301,13 +300,13 @@ public class ChapterTests
     public void WanderingCameraRisesOverThePlayerAndComesBack()
     {
         StartChapter(2);
-        GameObject zone = Enter("wanderingCamera");
+        Enter("wanderingCamera");
         float startY = Rig.transform.position.y;
         Scene.Run(4);
         Assert.False(Rig.GetComponent<MasterCamera>().enabled);
         Assert.True(Rig.transform.position.y >= startY + 8 && Rig.transform.position.y < startY + 8.5f);
         Assert.True(Vector3.Angle(Rig.transform.forward, Player.transform.position - Rig.transform.position) < 1);
-        zone.SendMessage("OnTriggerExit", Player.collider);
+        Leave();
         Scene.Run(0.2f);
         Assert.Equal(Player.transform.position, Rig.transform.position);
         Assert.True(Rig.GetComponent<MasterCamera>().enabled && Rig.GetComponent<MCScroll>().enabled);

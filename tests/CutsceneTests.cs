@@ -25,6 +25,7 @@ public class CutsceneTests
     {
         var c = Scene.Add<T>("/triggers/" + name);
         c.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        c.transform.position = new Vector3(0, 0, -10);
         c.gameObject.AddComponent<AudioSource>();
         Wire(c);
         return c;
@@ -40,16 +41,16 @@ public class CutsceneTests
             if (o.GetComponent<AudioSource>() == null) { o.AddComponent<AudioSource>(); o.AddComponent<ParticleEmitter>().emit = false; o.AddComponent<ParticleSystem>(); }
             if (f.Name == "targetMusic" || f.Name == "musicClip") o.AddComponent<playMusic>();
             placed++;
-            o.transform.position = new Vector3(placed % 7 * 3, 1 + placed % 3, 10 + placed % 5 * 2);
+            o.transform.position = new Vector3(placed % 7 * 3, 0, 10 + placed % 5 * 2);
             f.SetValue(c, f.FieldType == typeof(Transform) ? (object)o.transform : o);
         }
     }
 
-    /// <summary>The scene's physics: the player touches a trigger that still has a live, enabled collider.</summary>
+    /// <summary>The player walks into the trigger from outside it: the engine sends it OnTriggerEnter.</summary>
     static void Enter(Component trigger)
     {
-        Collider col = trigger.collider;
-        if (col && col.enabled) trigger.gameObject.SendMessage("OnTriggerEnter", Player.collider);
+        Player.transform.position = trigger.transform.position + new Vector3(0, 0, -5); Engine.Step(0.02f);
+        Player.transform.position = trigger.transform.position; Engine.Step(0.02f);
     }
 
     /// <summary>After takes s the rig's scripts are off and the player frozen (then during checks the

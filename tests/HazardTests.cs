@@ -147,6 +147,7 @@ public class HazardTests
             return f;
         }
         var lava = Fountain("lava1"); var other = Fountain("lava2");
+        lava.transform.position = new Vector3(10, 0, 0); other.transform.position = new Vector3(20, 0, 0);
         lava.connectedGeyser = other.gameObject; other.connectedGeyser = lava.gameObject; lava.bigWaterFlow = true;
         Engine.Step(0.1f);
 

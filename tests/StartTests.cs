@@ -55,9 +55,9 @@ public class StartTests
     public void SavedGameResumesAtItsChapterAndPositions()
     {
         NewGame();
-        Program.Enter("caveEnvironment");
+        Program.Enter("caveEnvironment"); Scene.Run(0.1f);
         GameObject.Find("/Aelita").transform.position = new Vector3(5, 0, 5);
-        Program.Enter("checkpoint1");
+        Program.Enter("checkpoint1"); Scene.Run(0.1f);
         Open(wipeSaves: false);
         Click("resumeGame");
         Assert.Equal("landingSite", Application.loadedLevelName);
@@ -127,7 +127,7 @@ public class StartTests
         NewGame();
         showHidePDA.disablePDA = false;
         var closing = Scene.Add<closingDialogue>("/triggers/closingDialogue");
-        closing.gameObject.AddComponent<AudioSource>(); closing.gameObject.AddComponent<BoxCollider>();
+        closing.gameObject.AddComponent<AudioSource>(); closing.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         Scene.Run(0.1f);
         Program.Enter("closingDialogue"); Scene.Run(0.1f);
         Assert.True(closing.audio.isPlaying);
@@ -139,7 +139,7 @@ public class StartTests
     public void DeathRespawnsAtTheLastCheckpoint()
     {
         NewGame();
-        Program.Enter("checkpoint1");
+        Program.Enter("checkpoint1"); Scene.Run(0.1f);
         GameObject player = GameObject.Find("/Player");
         player.transform.position = new Vector3(9, 0, 9);
         Press("escape");
@@ -181,7 +181,7 @@ public class StartTests
         Scene.Run(5);
         GameObject player = GameObject.Find("/Player"), rock = Scene.Obj("/rock");
         rock.AddComponent<BoxCollider>(); rock.AddComponent<Rigidbody>();
-        GameObject.Find("/Player/pickUpArea").SendMessage("OnTriggerEnter", rock.collider);
+        rock.transform.position = player.transform.position;
         Input.SetButton("Interact", true); Engine.Step(0.1f); Input.SetButton("Interact", false);
         Scene.Run(0.5f);
         Assert.Equal("holdPoint", rock.transform.parent.name);
