@@ -41,6 +41,11 @@ public static class Program
 
 	public static void Act (string name)
 	{
+		if (Array.IndexOf(new[]{"die", "checkpoint", "environment"}, name) >= 0 && GameObject.Find("/Player") == null)
+		{
+			Console.WriteLine("  (no player is in this scene)");
+			return;
+		}
 		switch (name)
 		{
 			case "escape": Press(down => Input.SetKey("escape", down)); break;
@@ -86,7 +91,7 @@ public static class Program
 		GameObject pdaCam = GameObject.Find("/masterController/pdaGUI/Camera");
 		if (pdaCam != null)
 		{
-			string tab = new[]{"Doc", "Log", "Sci"}.First(k => GameObject.Find("/masterController/pdaGUI/Camera/Anchor/" + k + "Panel/" + k + "List").active);
+			string tab = new[]{"Doc", "Log", "Sci"}.First(k => pdaCam.transform.Find("Anchor/" + k + "Panel/" + k + "List").gameObject.active);
 			Console.WriteLine("  PDA open, " + tab + " tab");
 		}
 		foreach (string kind in new[]{"Doc", "Log", "Sci"})
