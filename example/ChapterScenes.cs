@@ -1,8 +1,8 @@
 // The objects of a chapter scene, built when Application.LoadLevel names it: /Player with its
-// controller, damage, inventory and lamps, /Aelita, the /MasterCameraRig camera rig, and the
-// level's triggers (its first checkpoint, a checkpoint further on, an environment trigger), then
-// each chapter scene's own objects: its start script with its spawn points and camera waypoint, its
-// suns and its transition and effect triggers.
+// controller, damage (and the ragdolls it drops), inventory, oxygen, jet pack and lamps, /Aelita,
+// the /MasterCameraRig camera rig, and the level's triggers (its first checkpoint, a checkpoint
+// further on, an environment trigger), then each chapter scene's own objects: its start script with
+// its spawn points and camera waypoint, its suns and its transition and effect triggers.
 using System;
 using UnityEngine;
 
@@ -33,6 +33,17 @@ public static class ChapterScenes
 		}
 	}
 
+	/// <summary>A ragdoll prefab for characterDamage: the spine the deaths joint by name, with the arm on the player's.</summary>
+	static Transform Ragdoll (string name, bool arm)
+	{
+		GameObject spine = Make("spine_base", Make("master", Make("Armature_001", Make(name, null))), typeof(Rigidbody));
+		if (arm)
+		{
+			Make("armMesh", Make("robotArmAnimated", spine), typeof(MeshRenderer));
+		}
+		return spine.transform.root;
+	}
+
 	/// <summary>What every chapter scene holds.</summary>
 	public static void BuildCommon ()
 	{
@@ -45,10 +56,11 @@ public static class ChapterScenes
 		GameObject spine = Make("spine_base", Make("master", Make("Armature_001", player)));
 		Make("spine_middle", spine);
 		Make("holdPoint", spine);
-		Make("armMesh", Make("robotArmAnimated", spine), typeof(MeshRenderer));
+		Make("armMesh", Make("robotArmAnimated", spine, typeof(Animation)), typeof(MeshRenderer));
 		Make("pickUpArea", player, typeof(BoxCollider), typeof(pickUpObjects)).collider.isTrigger = true;
 		Make("Footsteps", player, typeof(AudioSource));
 		Make("FootstepsWalk", player, typeof(AudioSource));
+		Make("splashSound", player, typeof(AudioSource));
 		Make("BootDust", player, typeof(ParticleEmitter));
 		Make("landingDust", player, typeof(ParticleEmitter));
 		Make("jetFailDust", player, typeof(ParticleSystem));
@@ -59,8 +71,8 @@ public static class ChapterScenes
 		Make("Headlamp", player, typeof(Light), typeof(toggleHeadlamp));
 		Make("HeadlampGlow", player, typeof(MeshRenderer), typeof(toggleHeadlamp));
 		Make("JetLight", player, typeof(Light)).light.enabled = false;
-		Make("Jet1", player, typeof(ParticleRenderer));
-		Make("Jet2", player, typeof(ParticleRenderer));
+		Make("Jet1", player, typeof(ParticleEmitter), typeof(ParticleRenderer));
+		Make("Jet2", player, typeof(ParticleEmitter), typeof(ParticleRenderer));
 		LPThirdPersonController controller = (LPThirdPersonController)player.AddComponent(typeof(LPThirdPersonController));
 		controller.idleAnimation = Clip("Standing");
 		controller.walkAnimation = Clip("Walk");
@@ -72,8 +84,15 @@ public static class ChapterScenes
 		controller.pickUpObjectAnimation = Clip("PickUp");
 		controller.holdingObjectAnimation = Clip("HoldObject");
 		controller.holdingAelitaAnimation = Clip("HoldAelita");
-		player.AddComponent(typeof(characterDamage));
+		controller.jumpSounds = Array.ConvertAll(new AudioClip[6], c => new AudioClip());
+		characterDamage damage = (characterDamage)player.AddComponent(typeof(characterDamage));
+		damage.deadReplacementAboveGround = Ragdoll("PlayerRagdollFly", true);
+		damage.deadReplacementThroughGround = Ragdoll("PlayerRagdollSink", true);
+		damage.deadReplacementAelita = Ragdoll("AelitaRagdoll", false);
+		damage.firePrefab = Make("fire", null).transform;
 		player.AddComponent(typeof(inventory));
+		player.AddComponent(typeof(oxygenLevels));
+		player.AddComponent(typeof(JetPackParticleController));
 
 		Make("Aelita", null, typeof(Animation), typeof(CharacterController), typeof(AI)).transform.position = new Vector3(2, 0, 0);
 
