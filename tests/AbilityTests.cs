@@ -7,40 +7,21 @@ public class AbilityTests
 {
     static GameObject player;
 
-    /// <summary>A chapter's player (with oxygen supply), camera rig, alert display and checkpoint.</summary>
+    /// <summary>A chapter's common objects (player, camera rig, checkpoint) and an alert display.</summary>
     static LPThirdPersonController Player()
     {
         Scene.Reset();
         inventory.hasArm = inventory.canUseArm = inventory.disableArm = inventory.carryAelita = false;
         respawnPoint.currentRespawn = null; pauseMenu.showMenu = false; pauseMenu.pauseEnabled = true;
         robotArmControl.robotArmMode = false;
-        Scene.Add<Camera>("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera").tag = "MainCamera";
-        Scene.Add<MasterCamera>("/MasterCameraRig"); Scene.Add<MCScroll>("/MasterCameraRig");
+        ChapterScenes.BuildCommon();
         var alert = Scene.Add<alertMsg>("/HUD/alert"); alert.gameObject.AddComponent<AudioSource>();
         alert.alertLabel = Scene.Add<UILabel>("/HUD/alert/label").gameObject; alert.tween = Scene.Obj("/HUD/alert/tween");
-        player = Scene.Obj("/Player");
-        player.AddComponent<CharacterController>(); player.AddComponent<Animation>(); player.AddComponent<AudioSource>();
-        Scene.Obj("/Player/Armature_001/master/spine_base/holdPoint");
-        Scene.Add<Animation>("/Player/Armature_001/master/spine_base/robotArmAnimated");
-        Scene.Add<MeshRenderer>("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").enabled = false;
-        Scene.Add<pickUpObjects>("/Player/pickUpArea");
-        foreach (var n in new[] { "Footsteps", "FootstepsWalk", "jetPowerDown" }) Scene.Add<AudioSource>("/Player/" + n);
-        foreach (var n in new[] { "BootDust", "landingDust" }) Scene.Add<ParticleEmitter>("/Player/" + n);
-        foreach (var n in new[] { "Jet1", "Jet2" }) Scene.Add<ParticleEmitter>("/Player/" + n).gameObject.AddComponent<ParticleRenderer>();
-        Scene.Add<ParticleSystem>("/Player/jetFailDust"); Scene.Add<Light>("/Player/JetLight");
-        foreach (var n in new[] { "AstronautMesh", "basicVisor", "reflectiveVisor" }) Scene.Add<SkinnedMeshRenderer>("/Player/" + n);
-        Scene.Add<Light>("/Player/Headlamp").gameObject.AddComponent<toggleHeadlamp>(); Scene.Add<toggleHeadlamp>("/Player/HeadlampGlow");
-        var controller = player.AddComponent<LPThirdPersonController>();
-        foreach (var a in new[] { "idle", "walk", "stagger", "run", "jumpPose", "landing", "landingHard", "pickUpObject", "holdingObject", "holdingAelita" })
-            typeof(LPThirdPersonController).GetField(a + "Animation").SetValue(controller, new AnimationClip { name = a });
-        controller.jumpSounds = new AudioClip[6];
-        Scene.Add<Rigidbody>("/PlayerRagdollFly/Armature_001/master/spine_base"); Scene.Obj("/PlayerRagdollFly/Armature_001/master/spine_base/robotArmAnimated");
-        player.AddComponent<characterDamage>().deadReplacementAboveGround = Scene.Obj("/PlayerRagdollFly").transform;
-        player.AddComponent<oxygenLevels>();
-        Scene.Add<respawnPoint>("/triggers/levelStart").initialRespawn = true;
+        player = GameObject.Find("/Player");
+        Scene.Obj("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").renderer.enabled = false;
         Engine.Step(0.1f);
-        player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = Scene.Add<BoxCollider>("/ground"), normal = Vector3.up });
-        return controller;
+        player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = GameObject.Find("/ground").collider, normal = Vector3.up });
+        return player.GetComponent<LPThirdPersonController>();
     }
 
     static string Alert() { return Scene.Label("/HUD/alert/label"); }
@@ -55,13 +36,13 @@ public class AbilityTests
         Engine.Step(0.1f);
         Scene.Enter(lowOx); Input.SetAxis("Vertical", 1); Scene.Run(1f);
         Assert.Equal("Oxygen low: find an oxygen source", Alert());
-        Assert.Equal("stagger", player.animation.current);
+        Assert.Equal("Stagger", player.animation.current);
         float ground = player.transform.position.y;
         Input.SetButton("Jump", true); Scene.Run(0.3f);
         Assert.Equal(ground, player.transform.position.y);
         Scene.Enter(station); Scene.Run(0.5f);
         Assert.Equal("Oxygen restored", Alert());
-        Assert.Equal("walk", player.animation.current);
+        Assert.Equal("Walk", player.animation.current);
         Assert.False(walker.walkOnly);
     }
 
@@ -90,7 +71,6 @@ public class AbilityTests
     public void JetPackGivesFlightWithParticlesOnThrustAndDepletes()
     {
         var flyer = Player();
-        var jets = player.AddComponent<JetPackParticleController>();
         var pickUp = Scene.Add<giveJetPack>("/jetPackZone");
         var empty = Scene.Add<giveJetPack>("/jetPackEmptyZone"); empty.sw = false;
         Engine.Step(0.1f);
@@ -159,10 +139,10 @@ public class AbilityTests
         var free = Scene.Add<forceWalkOnly>("/runZone"); free.enableRunning = true;
         Engine.Step(0.1f);
         Scene.Enter(stagger); Input.SetAxis("Vertical", 1); Scene.Run(1f);
-        Assert.Equal("stagger", player.animation.current);
+        Assert.Equal("Stagger", player.animation.current);
         Assert.Null(GameObject.Find("/oldZone"));
         Scene.Enter(free); Scene.Run(0.5f);
-        Assert.Equal("walk", player.animation.current);
+        Assert.Equal("Walk", player.animation.current);
         Assert.False(walker.walkOnly);
     }
 

@@ -7,25 +7,15 @@ public class HazardTests
 {
     static GameObject player;
 
-    /// <summary>A chapter's common objects (player, camera rig, first checkpoint) with the ragdoll prefabs.</summary>
-    static characterDamage Player()
+    /// <summary>A chapter's common objects (player with its ragdoll prefabs, camera rig, first checkpoint).</summary>
+    static void Player()
     {
         Scene.Reset();
         inventory.hasArm = inventory.carryAelita = false; respawnPoint.currentRespawn = null;
         pauseMenu.pauseEnabled = true; pauseMenu.showMenu = showHidePDA.pdaIsOpen = false;
         ChapterScenes.BuildCommon();
         player = GameObject.Find("/Player");
-        var damage = player.GetComponent<characterDamage>();
-        damage.deadReplacementAboveGround = Ragdoll("PlayerRagdollFly"); damage.deadReplacementThroughGround = Ragdoll("PlayerRagdollSink");
         Engine.Step(0.1f);
-        return damage;
-    }
-
-    static Transform Ragdoll(string name)
-    {
-        Scene.Add<Rigidbody>("/" + name + "/Armature_001/master/spine_base");
-        Scene.Add<MeshRenderer>("/" + name + "/Armature_001/master/spine_base/robotArmAnimated/armMesh");
-        return Scene.Obj("/" + name).transform;
     }
 
     static GameObject Spine(string ragdoll) { return GameObject.Find("/" + ragdoll + "(Clone)/Armature_001/master/spine_base"); }
@@ -137,8 +127,7 @@ public class HazardTests
     [Fact]
     public void LavaFountainBurnsPlayerUntilARockPlugsIt()
     {
-        var damage = Player();
-        damage.firePrefab = Scene.Obj("/fire").transform;
+        Player();
         lavaFountain Fountain(string n)
         {
             var f = Scene.Add<lavaFountain>("/" + n);

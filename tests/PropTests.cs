@@ -85,10 +85,9 @@ public class PropTests
     [Fact]
     public void WalkingIntoWaterMakesASplashThatClearsItself()
     {
-        Collider player = Player(); player.transform.position = new Vector3(3, 1, 4);
-        player.gameObject.AddComponent<Animation>(); var lp = player.gameObject.AddComponent<LPThirdPersonController>(); lp.enabled = false;
-        lp.idleAnimation = lp.walkAnimation = lp.runAnimation = lp.jumpPoseAnimation = lp.pickUpObjectAnimation = new AnimationClip { name = "pose" };
-        var sound = Scene.Obj("/Player/splashSound").AddComponent<AudioSource>();
+        Scene.Reset(); ChapterScenes.BuildCommon();
+        Collider player = GameObject.Find("/Player").collider; player.transform.position = new Vector3(3, 1, 4);
+        var sound = Scene.Obj("/Player/splashSound").audio;
         var prefab = Scene.Obj("/footSplash"); prefab.AddComponent<waterSplash>(); Scene.Obj("/footSplash/drops").AddComponent<ParticleEmitter>().emit = false;
         var water = Scene.Add<splashableWaterSurface>("/water"); water.footSplash = prefab.transform;
         Engine.Step(0.1f);
