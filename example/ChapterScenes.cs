@@ -167,6 +167,9 @@ public static class ChapterScenes
 		cave.cameraFogHeight = 40;
 		cave.cameraFogColor = cave.fogColor;
 		cave.enableFootDust = false;
+		// The title of the scene's first chapter (1, 3, 7... as mainMenu.sceneNames orders them), where
+		// the player stands as it starts.
+		Trigger<chapterPopUp>("chapterTitle", 0, 0, 0).chapterText = "chap_" + new[]{1, 3, 7, 9, 11, 13, 16, 20}[Array.IndexOf(Chapters, level)] + "_title";
 		if (level == "landingSite")
 		{
 			((landingSiteStartScript)start.AddComponent(typeof(landingSiteStartScript))).hillsSpawnPoint = Point("hillsSpawnPoint", 0, 0, 100);

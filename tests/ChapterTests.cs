@@ -80,10 +80,12 @@ public class ChapterTests
 
     static void AssertAt(Vector3 expected) { Vector3 p = Player.transform.position; Assert.Equal(new Vector2(expected.x, expected.z), new Vector2(p.x, p.z)); }
 
-    /// <summary>A chapter that opens its scene: the camera move plays, then hands over after the timeout.</summary>
+    /// <summary>A chapter that opens its scene: its title shows, the camera move plays, then hands over after the timeout.</summary>
     static void SceneStart(int chap, float timeout)
     {
         StartChapter(chap);
+        Scene.Enter(GameObject.Find("/triggers/chapterTitle").collider); Engine.Step(0.1f);
+        Assert.Equal(Language.Get("chap_" + chap + "_title", "travel"), Scene.Label("/masterController/hudGUI/Camera/Anchor/chapter/Tween/Label"));
         AssertCameraMove();
         Scene.Run(timeout - 1.5f);
         Assert.False(Rig.GetComponent<MasterCamera>().enabled);
