@@ -164,7 +164,39 @@ public class AbilityTests
         Input.SetAxis("Vertical", 1); Scene.Run(1f);
         float reached = player.transform.position.z;
         Assert.True(reached > 1);
-        Scene.Enter(repel); Input.SetAxis("Vertical", 0); Scene.Run(1f);
-        Assert.True(player.transform.position.z < reached - 1);
+        Scene.Enter(repel); Input.SetAxis("Vertical", 0); Scene.Run(1.5f);
+        Vector3 stood = player.transform.position;
+        Assert.True(stood.z < reached - 1);
+        Scene.Enter(repel); Scene.Run(1f);
+        Assert.Equal(stood, player.transform.position);
+    }
+
+    [Fact]
+    public void AJumpRisesAndLandsAndALongFallKills()
+    {
+        Player();
+        float top = 0;
+        for (int i = 0; i < 30; i++)
+        {
+            Input.SetButton("Jump", i == 0); Engine.Step(0.05f);
+            top = Mathf.Max(top, player.transform.position.y);
+        }
+        Assert.InRange(top, 1.4f, 2f);
+        Assert.Equal(0, player.transform.position.y);
+        Assert.False(Dead());
+        player.transform.position = new Vector3(0, 20, 0); Scene.Run(2f);
+        Assert.True(Dead());
+    }
+
+    [Fact]
+    public void TheCameraComesInBeforeAWallBehindIt()
+    {
+        Player();
+        Scene.Run(1f);
+        Transform scroller = GameObject.Find("MC.Scroller").transform;
+        Assert.True(scroller.localPosition.z < -4);
+        Scene.Add<BoxCollider>("/wall").bounds = new Bounds(new Vector3(0, 0, -2.6f), new Vector3(20, 20, 0.2f));
+        Scene.Run(3f);
+        Assert.Equal(-2.5f, scroller.localPosition.z, 1);
     }
 }

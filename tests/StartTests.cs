@@ -85,6 +85,14 @@ public class StartTests
     }
 
     [Fact]
+    public void RussianSwitchesTheLabelsToTheCyrillicFont()
+    {
+        Open();
+        Click("RU");
+        Assert.Equal(GameObject.Find("cyrillicFont").GetComponent<UIFont>(), Scene.Obj(Menu + "/Anchor/chapterPanel").GetComponent<UILabel>().font);
+    }
+
+    [Fact]
     public void EscapePausesAndResumes()
     {
         NewGame();
