@@ -21,6 +21,9 @@ public partial class pauseMenu
         ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen = true;
         Screen.lockCursor = false;
         mainMenuGUI.SetActiveRecursively(true);
+        // As in the main menu, only the chapters with a collected entry are offered.
+        foreach (UIButtonKeys key in ((mainMenu)masterC.GetComponent("mainMenu")).chapBtnKeys) key.gameObject.SetActiveRecursively(false);
+        StartCoroutine(((mainMenu)masterC.GetComponent("mainMenu")).ShowChapters());
         // The paused scene shows behind the menu instead of the title background.
         backgroundBlend.active = false;
         lastCheckpointBtn.SetActiveRecursively(true);

@@ -105,6 +105,15 @@ public class StartTests
     }
 
     [Fact]
+    public void PauseMenuOffersOnlyTheChaptersReached()
+    {
+        NewGame();
+        Press("escape");
+        Assert.True(GameObject.Find("chapterPanel/1").active);
+        Assert.Null(GameObject.Find("chapterPanel/15"));
+    }
+
+    [Fact]
     public void PdaOpensSwitchesTabsAndCloses()
     {
         NewGame();
