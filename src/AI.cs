@@ -9,7 +9,7 @@ using System.Collections;
 public class AI : MonoBehaviour
 {
     public static AutoWayPoint curWayPoint;
-    // Set by a cutscene so she no longer turns toward the waypoint she walks to.
+    // Set by a cutscene so she does not turn toward her waypoint while the player carries her.
     public static bool stopRotating;
 
     // Holds her where she is: a walk or run ends, and a new one does nothing while it is set.
@@ -75,7 +75,7 @@ public class AI : MonoBehaviour
                 playing = gait;
             }
 
-            if(!stopRotating) transform.rotation = Quaternion.LookRotation(new Vector3(offset.x, 0, offset.z));
+            if(!stopRotating || !inventory.carryAelita) transform.rotation = Quaternion.LookRotation(new Vector3(offset.x, 0, offset.z));
             if(isFlying) controller.Move(offset.normalized * speed * Time.deltaTime);
             else controller.SimpleMove(offset.normalized * speed);
             yield return null;

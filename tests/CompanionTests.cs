@@ -250,6 +250,23 @@ public class CompanionTests : System.IDisposable
     }
 
     [Fact]
+    public void AelitaCarriedThroughTheBreatheCutsceneFacesHerWayPointOncePutDown()
+    {
+        Chapter();
+        var breathe = Trigger<cutsceneBreathe>("breathe");
+        Marks(breathe);
+        var drop = Trigger<cutSceneTopOfInferno>("topOfInferno");
+        drop.relocateAelita = true; drop.destination = At("/dropSpot", 4, 0, 0);
+        drop.newWayPoint = WayPoint("east", 10, 0).transform;
+        Engine.Step(0.1f);
+
+        Scene.Enter(breathe); Scene.Run(22);
+        Scene.Enter(drop); Scene.Run(1);
+        Assert.Equal("WalkCycle1", aelita.animation.current);
+        Assert.Equal(90f, aelita.transform.eulerAngles.y, 1);
+    }
+
+    [Fact]
     public void SunShaftsFlashWatchesAelitaWalkOffThenHandsBack()
     {
         Chapter();
