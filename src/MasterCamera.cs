@@ -32,6 +32,8 @@ public class MasterCamera : MonoBehaviour
 
 	public virtual void Start ()
 	{
+		// heatHaze is static and outlives the scene that set it, so a new scene starts without haze.
+		heatHaze = false;
 		player = GameObject.Find("/Player");
 		rotationPoint = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint");
 		camera1 = GameObject.Find("/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera");

@@ -298,6 +298,18 @@ public class ChapterTests
     }
 
     [Fact]
+    public void HeatHazeStaysBehindWhenAChapterIsChosenFromThePauseMenuInItsZone()
+    {
+        StartChapter(14);
+        Enter("heatHaze");
+        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(17); logTracker.colType.push(0);
+        Input.SetKey("escape", true); Engine.Step(0.1f); Input.SetKey("escape", false); Scene.Run(1);
+        Click("17");
+        Assert.Equal("crater", Application.loadedLevelName);
+        Assert.False(GameObject.Find(Cam).transform.Find("HeatHaze").gameObject.active);
+    }
+
+    [Fact]
     public void WanderingCameraRisesOverThePlayerAndComesBack()
     {
         StartChapter(2);
