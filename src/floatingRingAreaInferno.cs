@@ -1,7 +1,8 @@
 /*
  * The floating ring's solve area. ActivateRingPieces, started by the ring cutscene, carries each of
  * ringPieces from where it floats to the matching ringPlaces spot (position and rotation) over
- * placeTime seconds, inside the 4.5 s the cutscene holds its shot.
+ * placeTime seconds, inside the 4.5 s the cutscene holds its shot. The robot arm's target entering
+ * the area activates ringCutscene, once.
  */
 using UnityEngine;
 using System.Collections;
@@ -12,6 +13,17 @@ public class floatingRingAreaInferno : MonoBehaviour
 	public Transform[] ringPieces;
 	public Transform[] ringPlaces;
 	public float placeTime = 4;
+	public Transform ringCutscene;
+	private bool ringActivated;
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.name == "robotArmTarget" && !ringActivated)
+		{
+			((cutsceneActivateRing)ringCutscene.GetComponent("cutsceneActivateRing")).ringActivated = true;
+			ringActivated = true;
+		}
+	}
 
 	public virtual IEnumerator ActivateRingPieces()
 	{

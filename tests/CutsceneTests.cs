@@ -192,6 +192,28 @@ public class CutsceneTests
     }
 
     [Fact]
+    public void RobotArmTargetInTheSolveAreaPlaysTheRingCutsceneOnceArmModeEnds()
+    {
+        var cut = Cutscene<cutsceneActivateRing>("ringCutscene");
+        var area = cut.floatingRingSolveArea.gameObject.AddComponent<floatingRingAreaInferno>();
+        area.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        area.ringCutscene = cut.transform;
+        area.ringPieces = new[] { Scene.Obj("/ringPiece").transform }; area.ringPlaces = new[] { Scene.Obj("/ringPlace").transform };
+        area.ringPlaces[0].position = new Vector3(1, 5, 0);
+        Collider arm = Scene.Obj("/robotArmTarget").AddComponent<CharacterController>();
+        robotArmControl.robotArmMode = true;
+        Engine.Step(0.1f);
+
+        area.SendMessage("OnTriggerEnter", arm); Scene.Run(3);
+        Assert.False(Controller.Frozen);
+        robotArmControl.robotArmMode = false;
+        TakesAndHandsBack(2.5f, 6.5f);
+        Assert.Equal(area.ringPlaces[0].position, area.ringPieces[0].position);
+        area.SendMessage("OnTriggerEnter", arm); Scene.Run(2);
+        Assert.False(Controller.Frozen);
+    }
+
+    [Fact]
     public void StrangeDiscoveryShowsTheBookAndTheUpperAreaThenLoadsRussianTown()
     {
         var cut = Cutscene<cutsceneStrangeDiscovery>("strangeDiscovery");
