@@ -24,6 +24,8 @@ public class ChapterTests
 
     static void Click(string name) { GameObject.Find(name).SendMessage("OnClick"); Scene.Run(3); }
 
+    static void Pause() { Input.SetKey("escape", true); Engine.Step(0.1f); Input.SetKey("escape", false); Scene.Run(1); }
+
     /// <summary>Chapter select, as a player who has reached the chapter, then its button.</summary>
     static void StartChapter(int chap)
     {
@@ -254,6 +256,19 @@ public class ChapterTests
     }
 
     [Fact]
+    public void AChapterChosenUndergroundStartsWithItsOwnSkyAndFog()
+    {
+        StartChapter(6);
+        Enter("enterUnderground");
+        Scene.Run(8);
+        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(6); logTracker.colType.push(0);
+        Pause();
+        Click("6");
+        Assert.Null(RenderSettings.skybox);
+        Assert.Equal(0.01f, RenderSettings.fogDensity);
+    }
+
+    [Fact]
     public void EnvironmentTriggerChangesFogAndLightAndIsRestoredOnResume()
     {
         StartChapter(2);
@@ -303,7 +318,7 @@ public class ChapterTests
         StartChapter(14);
         Enter("heatHaze");
         logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(17); logTracker.colType.push(0);
-        Input.SetKey("escape", true); Engine.Step(0.1f); Input.SetKey("escape", false); Scene.Run(1);
+        Pause();
         Click("17");
         Assert.Equal("crater", Application.loadedLevelName);
         Assert.False(GameObject.Find(Cam).transform.Find("HeatHaze").gameObject.active);
