@@ -94,7 +94,10 @@ public static class ChapterScenes
 		player.AddComponent(typeof(oxygenLevels));
 		player.AddComponent(typeof(JetPackParticleController));
 
-		Make("Aelita", null, typeof(Animation), typeof(CharacterController), typeof(AI)).transform.position = new Vector3(2, 0, 0);
+		GameObject aelita = Make("Aelita", null, typeof(Animation), typeof(CharacterController), typeof(AI));
+		aelita.transform.position = new Vector3(2, 0, 0);
+		Make("Body", aelita, typeof(SkinnedMeshRenderer));
+		Make("Eyes", aelita, typeof(SkinnedMeshRenderer));
 
 		rig.AddComponent(typeof(MasterCamera));
 		rig.AddComponent(typeof(MCScroll));

@@ -29,6 +29,20 @@ public class HazardTests
     }
 
     [Fact]
+    public void DeathWhileCarryingAelitaDropsHerRagdollTooUntilTheRespawn()
+    {
+        Player();
+        inventory.carryAelita = true;
+        player.GetComponent<characterDamage>().hitPoints = 0; Scene.Run(0.5f);
+        Assert.True(Dead() && Spine("AelitaRagdoll") != null);
+        Assert.False(GameObject.Find("/Aelita/Body").renderer.enabled);
+        Scene.Run(10);
+        Assert.False(Dead() || Spine("AelitaRagdoll") != null);
+        Assert.True(GameObject.Find("/Aelita/Body").renderer.enabled);
+        inventory.carryAelita = false;
+    }
+
+    [Fact]
     public void PikeImpalesPlayerAboveGroundThenRearms()
     {
         Player();
