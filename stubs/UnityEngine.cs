@@ -975,11 +975,11 @@ namespace UnityEngine
         internal static void SendTriggers()
         {
             var colliders = Engine.Objects.Where(o => o.active).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            var bodies = colliders.Where(c => c.GetComponent<CharacterController>() != null || c.GetComponent<Rigidbody>() != null).ToList();
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (var t in colliders.Where(c => c.isTrigger))
-                foreach (var o in colliders)
-                    if (o.transform.root != t.transform.root && (o.GetComponent<CharacterController>() != null || o.GetComponent<Rigidbody>() != null)
-                        && !now.Contains(new KeyValuePair<Collider, Collider>(o, t)) && t.bounds.Intersects(o.bounds))
+                foreach (var o in bodies)
+                    if (o.transform.root != t.transform.root && !now.Contains(new KeyValuePair<Collider, Collider>(o, t)) && t.bounds.Intersects(o.bounds))
                         now.Add(new KeyValuePair<Collider, Collider>(t, o));
             foreach (var p in now) Touch(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach (var p in touching) if (!now.Contains(p)) Touch(p, "OnTriggerExit");
