@@ -103,7 +103,7 @@ public static class ChapterScenes
 		rig.AddComponent(typeof(MCScroll));
 
 		// The ground the player stands on: a collider whose top is at height 0.
-		Make("ground", null, typeof(BoxCollider)).collider.bounds = new Bounds(new Vector3(0, -50, 0), new Vector3(10000, 100, 10000));
+		Ground(0, 0, 0, 10000);
 
 		GameObject triggers = Make("triggers", null);
 		Make("levelStart", triggers, typeof(respawnPoint)).GetComponent<respawnPoint>().initialRespawn = true;
@@ -129,10 +129,10 @@ public static class ChapterScenes
 		return o.transform;
 	}
 
-	/// <summary>Ground whose top is at a place above or below the level's ground, 100 m across.</summary>
-	static void Ground (float x, float y, float z)
+	/// <summary>Ground whose top is at a place, across metres wide and long.</summary>
+	public static void Ground (float x, float y, float z, float across)
 	{
-		Make("ground", null, typeof(BoxCollider)).collider.bounds = new Bounds(new Vector3(x, y - 50, z), new Vector3(100, 100, 100));
+		Make("ground", null, typeof(BoxCollider)).collider.bounds = new Bounds(new Vector3(x, y - 50, z), new Vector3(across, 100, across));
 	}
 
 	static Light Sun (string name, float intensity)
@@ -192,8 +192,8 @@ public static class ChapterScenes
 			s.undergroundSpawnPoint = Point("undergroundSpawnPoint", 100, -40, 0);
 			s.chasmSpawnPoint = Point("chasmSpawnPoint", 200, -60, 0);
 			s.powerSpawnPoint = Point("powerSpawnPoint", 300, 0, 0);
-			Ground(100, -40, 40);
-			Ground(200, -60, 0);
+			Ground(100, -40, 40, 100);
+			Ground(200, -60, 0, 100);
 			enterUnderground down = Trigger<enterUnderground>("enterUnderground", 0, 0, 50, typeof(AudioSource));
 			down.pitchBlackSky = new Material();
 			down.pitchBlackSky.name = "pitchBlackSky";
@@ -245,8 +245,8 @@ public static class ChapterScenes
 			cliffsStartScript s = (cliffsStartScript)start.AddComponent(typeof(cliffsStartScript));
 			s.hotspringsSpawnPoint = Point("hotspringsSpawnPoint", 0, 20, 100);
 			s.infernoSpawnPoint = Point("infernoSpawnPoint", 0, -30, 200);
-			Ground(0, 20, 100);
-			Ground(0, -30, 200);
+			Ground(0, 20, 100, 100);
+			Ground(0, -30, 200, 100);
 			Trigger<enableHeatHaze>("heatHaze", 0, 20, 120);
 			earthquake quake = Trigger<earthquake>("earthquake", 0, 20, 60, typeof(AudioSource));
 			Make("rockSlideDust", quake.gameObject, typeof(ParticleEmitter)).particleEmitter.emit = false;
@@ -258,7 +258,7 @@ public static class ChapterScenes
 			s.secSunDusk = Sun("SunSecondaryDusk", 0.2f);
 			s.ancientsSpawnPoint = Point("ancientsSpawnPoint", 0, 0, 100);
 			s.abyssSpawnPoint = Point("abyssSpawnPoint", 0, -50, 200);
-			Ground(0, -50, 200);
+			Ground(0, -50, 200, 100);
 		}
 		if (level == "greenland")
 		{

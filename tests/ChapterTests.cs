@@ -30,7 +30,7 @@ public class ChapterTests
     static void StartChapter(int chap)
     {
         Open();
-        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(chap); logTracker.colType.push(0);
+        Scene.Reached(chap);
         Click("newGame");
         Click(chap.ToString());
     }
@@ -261,7 +261,7 @@ public class ChapterTests
         StartChapter(6);
         Enter("enterUnderground");
         Scene.Run(8);
-        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(6); logTracker.colType.push(0);
+        Scene.Reached(6);
         Pause();
         Click("6");
         Assert.Null(RenderSettings.skybox);
@@ -317,7 +317,7 @@ public class ChapterTests
     {
         StartChapter(14);
         Enter("heatHaze");
-        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(17); logTracker.colType.push(0);
+        Scene.Reached(17);
         Pause();
         Click("17");
         Assert.Equal("crater", Application.loadedLevelName);

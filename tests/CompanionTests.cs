@@ -30,7 +30,7 @@ public class CompanionTests : System.IDisposable
         aelita = Scene.Obj("/Aelita");
         aelita.AddComponent<CharacterController>(); aelita.AddComponent<Animation>();
         var ai = aelita.AddComponent<AI>();
-        Scene.Ground();
+        ChapterScenes.Ground(0, 0, 0, 1000);
         Engine.Step(0.1f);
         return ai;
     }

@@ -38,8 +38,8 @@ public static class Scene
     /// <summary>Adds a component of the game's type and returns it for setting its scene fields.</summary>
     public static T Add<T>(string path) where T : Component { return Obj(path).AddComponent<T>(); }
 
-    /// <summary>The level's ground: a collider whose top is at height 0.</summary>
-    public static void Ground() { Add<BoxCollider>("/ground").bounds = new Bounds(new Vector3(0, -50, 0), new Vector3(1000, 100, 1000)); }
+    /// <summary>The player has collected an entry of the chapter, so chapter select offers it.</summary>
+    public static void Reached(int chap) { logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(chap); logTracker.colType.push(0); }
 
     /// <summary>Runs frames for the given seconds.</summary>
     public static void Run(float seconds, float dt = 0.1f)

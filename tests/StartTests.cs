@@ -43,8 +43,7 @@ public class StartTests
     public void ChapterSelectShowsOnlyChaptersWithCollectedEntries()
     {
         Open();
-        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(1); logTracker.colType.push(0);
-        logTracker.colLogs.push("pda_intro"); logTracker.colChap.push(3); logTracker.colType.push(0);
+        Scene.Reached(1); Scene.Reached(3);
         Click("newGame");
         Assert.Equal("Chapter 3: Russian Town 1", Scene.Label(Menu + "/Anchor/chapterPanel/3/Label"));
         Assert.True(GameObject.Find("chapterPanel/1").active);
