@@ -239,6 +239,7 @@ public static class ChapterScenes
 			enterPortal portal = Trigger<enterPortal>("portal", 0, 0, 250);
 			portal.targetMusic = Make("portalMusic", null, typeof(AudioSource)).transform;
 			portal.playerWaypoint = Point("portalExit", 0, 50, 320);
+			Ground(0, 50, 320, 10);
 		}
 		if (level == "cliffs")
 		{

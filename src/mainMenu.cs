@@ -122,6 +122,8 @@ public class mainMenu : MonoBehaviour
 		if (ES2.Exists("lpSave.txt?tag=adjustEnvironment") && ES2.Exists("lpSave.txt?tag=doAdjustEnv") && ES2.Load<bool>("lpSave.txt?tag=doAdjustEnv") == true){
 			GameObject adjustEnvironmentObj = GameObject.Find((("triggers/") + ES2.Load<string>("lpSave.txt?tag=adjustEnvironment")));
 			adjustEnvironmentObj.transform.position = player.transform.position;
+			// Set here too, so the checkpoint saves it again even if its message comes first.
+			adjustEnvironment.lastApplied = adjustEnvironmentObj;
 		}
 	}
 	public virtual IEnumerator startNewChapter (int level, bool lStart, bool sStart, bool nGame){

@@ -1060,7 +1060,7 @@ namespace UnityEngine
     [Flags] public enum CollisionFlags { None = 0, Sides = 1, Below = 4 }
 
     /// <summary>
-    /// Moves its transform (its position is the feet). A move that is not upward lands on the top of a
+    /// Moves its transform (its position is the feet), unless it is disabled. A move that is not upward lands on the top of a
     /// collider found under the feet, if it reaches it: only then is it grounded, and its object gets
     /// OnControllerColliderHit.
     /// </summary>
@@ -1073,6 +1073,7 @@ namespace UnityEngine
         public CollisionFlags collisionFlags { get; private set; }
         public CollisionFlags Move(Vector3 motion)
         {
+            if (!enabled) return CollisionFlags.None;
             RaycastHit ground = new RaycastHit();
             Vector3 feet = transform.position + new Vector3(motion.x, 0.1f, motion.z);
             enabled = false;

@@ -223,6 +223,8 @@ public class ChapterTests
         Assert.False(Controller.Frozen);
         Assert.True(Player.GetComponent<characterDamage>().enabled && music.audio.volume < 0.1f);
         Scene.Run(10);
+        Assert.Equal(At("/portalExit"), Player.transform.position);
+        Assert.False(Player.GetComponent<characterDamage>().isDead);
         Assert.Null(Fade);
         Assert.Null(portal.GetComponent<enterPortal>());
     }
@@ -269,7 +271,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void EnvironmentTriggerChangesFogAndLightAndIsRestoredOnResume()
+    public void EnvironmentTriggerChangesFogAndLightAndIsRestoredOnEachResume()
     {
         StartChapter(2);
         Enter("caveEnvironment");
@@ -285,6 +287,8 @@ public class ChapterTests
         assertCave();
         Resume();
         AssertAt(At("/triggers/caveEnvironment"));
+        assertCave();
+        Resume();
         assertCave();
     }
 
