@@ -1,5 +1,5 @@
 // The objects of a chapter scene, built when Application.LoadLevel names it: /Player with its
-// controller, damage (and the ragdolls it drops), inventory, oxygen, jet pack and lamps, /Aelita,
+// controller, damage (and the ragdolls it drops), inventory, oxygen, jet pack, lamps and robot arm, /Aelita,
 // the /MasterCameraRig camera rig, and the level's triggers (its first checkpoint, a checkpoint
 // further on, an environment trigger), then each chapter scene's own objects: its start script with
 // its spawn points and camera waypoint, its suns and its transition and effect triggers.
@@ -73,6 +73,18 @@ public static class ChapterScenes
 		Make("JetLight", player, typeof(Light)).light.enabled = false;
 		Make("Jet1", player, typeof(ParticleEmitter), typeof(ParticleRenderer));
 		Make("Jet2", player, typeof(ParticleEmitter), typeof(ParticleRenderer));
+		// The robot arm goes with the player: its control, the target he steers in front of him, the
+		// Arm shown in its place while it is out (hidden, lamp off), and the cameras DeployArm turns on.
+		GameObject robotArm = Make("robotArm", player, typeof(robotArmControl));
+		Make("robotArmTarget", robotArm, typeof(CharacterController), typeof(AudioSource)).transform.localPosition = new Vector3(0, 1, 1);
+		Make("armRadiusGuide", robotArm).transform.localPosition = new Vector3(0, 1, 0);
+		Make("overTheShoulderCamAnchor", robotArm).transform.localPosition = new Vector3(0.5f, 2, -2);
+		Make("sideCamera", robotArm, typeof(Camera)).camera.enabled = false;
+		Make("RobotArmMainCamera", player, typeof(Camera)).camera.enabled = false;
+		GameObject arm = Make("Arm", robotArm);
+		Make("clawMesh", arm, typeof(MeshRenderer)).renderer.enabled = false;
+		Make("clawLamp", arm, typeof(Light)).light.intensity = 0;
+		Make("Camera", Make("pole3extension", Make("pole3", arm)), typeof(Camera)).camera.enabled = false;
 		LPThirdPersonController controller = (LPThirdPersonController)player.AddComponent(typeof(LPThirdPersonController));
 		controller.idleAnimation = Clip("Standing");
 		controller.walkAnimation = Clip("Walk");

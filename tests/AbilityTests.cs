@@ -98,24 +98,19 @@ public class AbilityTests
         cutscene.cameraWaypoint = Scene.Obj("/camPoint1").transform; cutscene.cameraWaypoint2 = Scene.Obj("/camPoint2").transform;
         cutscene.cameraWaypoint3 = Scene.Obj("/camPoint3").transform; cutscene.playerWaypoint = Scene.Obj("/playerPoint").transform;
         cutscene.robotArmObject = Scene.Obj("/robotArmProp");
-        Scene.Add<robotArmControl>("/Player/robotArm").speed = 2;
-        var target = Scene.Add<CharacterController>("/robotArmTarget"); target.gameObject.AddComponent<AudioSource>();
-        Scene.Add<Camera>("/Arm/pole3/pole3extension/Camera"); var lamp = Scene.Add<Light>("/Arm/lamp"); lamp.intensity = 0;
-        Scene.Add<Camera>("/Player/RobotArmMainCamera"); Scene.Add<Camera>("/sideCamera");
-        Scene.Obj("/armRadiusGuide"); Scene.Obj("/overTheShoulderCamAnchor");
-        var zone = Scene.Add<robotArmZone>("/armZone"); Scene.Obj("/armZone/userLocationPoint"); Scene.Add<ParticleSystem>("/armZone/robotArmIcon");
         Engine.Step(0.1f);
         Scene.Enter(cutscene); Scene.Run(8f);
         Assert.Equal("Robot arm acquired", Alert());
         Assert.Null(GameObject.Find("/robotArmProp"));
         Assert.True(Scene.Obj("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").renderer.enabled);
-        Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); Scene.Run(5f);
+        Scene.PressArm(); Scene.Run(5f);
         Assert.False(robotArmControl.robotArmMode);
-        Scene.Enter(zone); Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); Scene.Run(5f);
+        Transform target = Scene.DeployArm();
         Assert.True(robotArmControl.robotArmMode);
-        Assert.Equal(5f, lamp.intensity);
+        Assert.Equal(5f, GameObject.Find("Arm/clawLamp").light.intensity);
+        Assert.True(GameObject.Find("/Player/RobotArmMainCamera").camera.enabled && GameObject.Find("sideCamera").camera.enabled);
         Input.SetAxis("Horizontal", 1); Scene.Run(0.5f);
-        Assert.Equal(1f, target.transform.position.x, 3);
+        Assert.Equal(0.5f, target.position.x, 3);
     }
 
     [Fact]

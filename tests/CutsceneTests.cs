@@ -201,16 +201,14 @@ public class CutsceneTests
         area.ringCutscene = cut.transform;
         area.ringPieces = new[] { Scene.Obj("/ringPiece").transform }; area.ringPlaces = new[] { Scene.Obj("/ringPlace").transform };
         area.ringPlaces[0].position = new Vector3(1, 5, 0);
-        Collider arm = Scene.Obj("/robotArmTarget").AddComponent<CharacterController>();
-        robotArmControl.robotArmMode = true;
-        Engine.Step(0.1f);
+        Transform arm = Scene.DeployArm();
 
-        area.SendMessage("OnTriggerEnter", arm); Scene.Run(3);
+        arm.position = area.transform.position; Scene.Run(3);
         Assert.False(Controller.Frozen);
-        robotArmControl.robotArmMode = false;
-        TakesAndHandsBack(2.5f, 6.5f);
+        Scene.PressArm();
+        TakesAndHandsBack(3f, 6.5f);
         Assert.Equal(area.ringPlaces[0].position, area.ringPieces[0].position);
-        area.SendMessage("OnTriggerEnter", arm); Scene.Run(2);
+        area.SendMessage("OnTriggerEnter", arm.collider); Scene.Run(2);
         Assert.False(Controller.Frozen);
     }
 

@@ -10,11 +10,11 @@ public class PropTests
     [Fact]
     public void RelicDoorResetsOnAWrongOrderAndOpensOnItsCombination()
     {
-        Scene.Reset();
+        Scene.Reset(); ChapterScenes.BuildCommon();
         var door = Scene.Obj("/relicDoor/doorRight");
         door.AddComponent<Animation>().clip = new AnimationClip { name = "doorOpen" };
         door.AddComponent<doorRelicPuzzle>().combination = new[] { 2, 1 };
-        Collider arm = Scene.Obj("/robotArmTarget").AddComponent<CharacterController>();
+        Collider arm = GameObject.Find("robotArmTarget").collider;
         for (int n = 1; n <= 2; n++) Scene.Add<doorRelicPuzzleButton>("/relicDoor/doorRight/button" + n).buttonValue = n;
         Transform mesh1 = Scene.Obj("/relicDoor/doorRight/button1/doorBtnMesh").transform, mesh2 = Scene.Obj("/relicDoor/doorRight/button2/doorBtnMesh").transform;
         Engine.Step(0.1f);

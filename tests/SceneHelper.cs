@@ -50,5 +50,19 @@ public static class Scene
     /// <summary>The player walks into a trigger.</summary>
     public static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", GameObject.Find("/Player").collider); }
 
+    /// <summary>Holds the Arm button down for a frame.</summary>
+    public static void PressArm() { Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); }
+
+    /// <summary>The player, who has the arm, stands in an arm zone and presses Arm: the scene's arm target is out.</summary>
+    public static Transform DeployArm()
+    {
+        var zone = Add<robotArmZone>("/armZone"); Obj("/armZone/userLocationPoint"); Add<ParticleSystem>("/armZone/robotArmIcon");
+        zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        zone.transform.position = GameObject.Find("/Player").transform.position;
+        inventory.hasArm = true; Engine.Step(0.1f);
+        PressArm(); Run(5f);
+        return GameObject.Find("robotArmTarget").transform;
+    }
+
     public static string Label(string path) { return ((UILabel)Obj(path).GetComponent("UILabel")).text; }
 }
