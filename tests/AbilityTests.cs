@@ -24,7 +24,6 @@ public class AbilityTests
     }
 
     static string Alert() { return Scene.Label("/HUD/alert/label"); }
-    static bool Dead() { return !Scene.Obj("/Player/AstronautMesh").GetComponent<SkinnedMeshRenderer>().enabled; }
 
     [Fact]
     public void LowOxygenMakesThePlayerStaggerUntilARefillStation()
@@ -55,15 +54,15 @@ public class AbilityTests
         var lowOx2 = Scene.Add<lowOxygen>("/lowOxZone2");
         Engine.Step(0.1f);
         Scene.Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
-        Assert.False(Dead());
+        Assert.False(Scene.Dead());
         Scene.Enter(lowOx); Engine.Step(0.1f); Scene.Enter(deathZone); Engine.Step(0.1f); Engine.Step(0.1f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
         Scene.Run(6f);
-        Assert.False(Dead());
+        Assert.False(Scene.Dead());
         Scene.Enter(lowOx2); Scene.Run(9f);
-        Assert.False(Dead());
+        Assert.False(Scene.Dead());
         Scene.Run(1.5f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
     }
 
     [Fact]
@@ -103,7 +102,7 @@ public class AbilityTests
         Assert.Equal("Robot arm acquired", Alert());
         Assert.Null(GameObject.Find("/robotArmProp"));
         Assert.True(Scene.Obj("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").renderer.enabled);
-        Scene.PressArm(); Scene.Run(5f);
+        Scene.Press("Arm"); Scene.Run(5f);
         Assert.False(robotArmControl.robotArmMode);
         Transform target = Scene.DeployArm();
         Assert.True(robotArmControl.robotArmMode);
@@ -178,9 +177,9 @@ public class AbilityTests
         }
         Assert.InRange(top, 1.4f, 2f);
         Assert.Equal(0, player.transform.position.y);
-        Assert.False(Dead());
+        Assert.False(Scene.Dead());
         player.transform.position = new Vector3(0, 20, 0); Scene.Run(2f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
     }
 
     [Fact]

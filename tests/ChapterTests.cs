@@ -7,32 +7,13 @@ public class ChapterTests
 {
     const string Cam = "/MasterCameraRig/MC.LocationAdjustment/MC.StraferPoint/MC.RotationPoint/MC.Scroller/MC.Camera";
 
-    static void Open(bool wipeSaves = true)
-    {
-        if (wipeSaves) Scene.Reset(); else Engine.Reset();
-        mainMenu.showMainMenu = true;
-        logTracker.colLogs = new UnityScript.Lang.Array(); logTracker.colChap = new UnityScript.Lang.Array(); logTracker.colType = new UnityScript.Lang.Array();
-        pauseMenu.showMenu = false; pauseMenu.pauseEnabled = false;
-        showHidePDA.pdaIsOpen = false; showHidePDA.disablePDA = true;
-        respawnPoint.currentRespawn = null; adjustEnvironment.lastApplied = null;
-        inventory.hasArm = true; inventory.carryAelita = false; inventory.enableHeadlamp = false; inventory.disableHeadlamp = false;
-        MasterCamera.heatHaze = false; cameraShake.doShake = false; cameraShake.customShake = 0; cameraShake.shakeDuration = 4;
-        Engine.SceneLoaded = ChapterScenes.Build;
-        OpeningScene.Build();
-        Scene.Run(1);
-    }
-
-    static void Click(string name) { GameObject.Find(name).SendMessage("OnClick"); Scene.Run(3); }
-
-    static void Pause() { Input.SetKey("escape", true); Engine.Step(0.1f); Input.SetKey("escape", false); Scene.Run(1); }
-
     /// <summary>Chapter select, as a player who has reached the chapter, then its button.</summary>
     static void StartChapter(int chap)
     {
-        Open();
+        Scene.Open();
         Scene.Reached(chap);
-        Click("newGame");
-        Click(chap.ToString());
+        Scene.Click("newGame");
+        Scene.Click(chap.ToString());
     }
 
     /// <summary>The player reaches the checkpoint, the program restarts and the game is resumed.</summary>
@@ -40,8 +21,8 @@ public class ChapterTests
     {
         GameObject.Find("/Aelita").transform.position = new Vector3(5, 0, 5);
         Enter("checkpoint1");
-        Open(wipeSaves: false);
-        Click("resumeGame");
+        Scene.Open(wipeSaves: false);
+        Scene.Click("resumeGame");
         AssertAt(At("/triggers/checkpoint1"));
         Assert.Equal(new Vector3(5, 0, 5), At("/Aelita"));
         AssertHandedOver();
@@ -264,8 +245,8 @@ public class ChapterTests
         Enter("enterUnderground");
         Scene.Run(8);
         Scene.Reached(6);
-        Pause();
-        Click("6");
+        Scene.Escape();
+        Scene.Click("6");
         Assert.Null(RenderSettings.skybox);
         Assert.Equal(0.01f, RenderSettings.fogDensity);
     }
@@ -322,8 +303,8 @@ public class ChapterTests
         StartChapter(14);
         Enter("heatHaze");
         Scene.Reached(17);
-        Pause();
-        Click("17");
+        Scene.Escape();
+        Scene.Click("17");
         Assert.Equal("crater", Application.loadedLevelName);
         Assert.False(GameObject.Find(Cam).transform.Find("HeatHaze").gameObject.active);
     }

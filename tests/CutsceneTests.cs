@@ -205,7 +205,7 @@ public class CutsceneTests
 
         arm.position = area.transform.position; Scene.Run(3);
         Assert.False(Controller.Frozen);
-        Scene.PressArm();
+        Scene.Press("Arm");
         TakesAndHandsBack(3f, 6.5f);
         Assert.Equal(area.ringPlaces[0].position, area.ringPieces[0].position);
         area.SendMessage("OnTriggerEnter", arm.collider); Scene.Run(2);

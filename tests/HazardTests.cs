@@ -19,7 +19,6 @@ public class HazardTests
     }
 
     static GameObject Spine(string ragdoll) { return GameObject.Find("/" + ragdoll + "(Clone)/Armature_001/master/spine_base"); }
-    static bool Dead() { return !Scene.Obj("/Player/AstronautMesh").GetComponent<SkinnedMeshRenderer>().enabled; }
     static Transform Emitter(string path) { var e = Scene.Add<ParticleEmitter>(path); e.emit = false; return e.transform; }
     static Rigidbody Rock(string path, string tag)
     {
@@ -34,10 +33,10 @@ public class HazardTests
         Player();
         inventory.carryAelita = true;
         player.GetComponent<characterDamage>().hitPoints = 0; Scene.Run(0.5f);
-        Assert.True(Dead() && Spine("AelitaRagdoll") != null);
+        Assert.True(Scene.Dead() && Spine("AelitaRagdoll") != null);
         Assert.False(GameObject.Find("/Aelita/Body").renderer.enabled);
         Scene.Run(10);
-        Assert.False(Dead() || Spine("AelitaRagdoll") != null);
+        Assert.False(Scene.Dead() || Spine("AelitaRagdoll") != null);
         Assert.True(GameObject.Find("/Aelita/Body").renderer.enabled);
         inventory.carryAelita = false;
     }
@@ -58,7 +57,7 @@ public class HazardTests
         slide.event1Enabled = false; slide.rockSlideSmallRock.position = new Vector3(0, -9, 0);
 
         Scene.Enter(pike); Engine.Step(0.1f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
         Assert.Same(Spine("PlayerRagdollFly").rigidbody, GameObject.Find("/stabbingPike/Armature/Bone/Bone_001/Bone_002").GetComponent<ConfigurableJoint>().connectedBody);
         Scene.Run(5.3f);
         Assert.Null(GameObject.Find("/stabbingPike"));
@@ -89,10 +88,10 @@ public class HazardTests
         Scene.Enter(start); Scene.Run(5f);
         Assert.True(devil.transform.position.z < 45 && devil.audio.isPlaying);
         Scene.Enter(drag); Scene.Run(0.5f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
         Assert.Same(Spine("PlayerRagdollSink").rigidbody, GameObject.Find("/entanglingVines/Armature/Bone/Bone_001").GetComponent<ConfigurableJoint>().connectedBody);
         Scene.Run(10.2f);
-        Assert.False(Dead());
+        Assert.False(Scene.Dead());
         Assert.Equal(new Vector3(0, 0, 50), devil.transform.position);
         Scene.Enter(drag);
         Assert.NotNull(GameObject.Find("/entanglingVines"));
@@ -113,7 +112,7 @@ public class HazardTests
         Engine.Step(0.1f);
 
         Scene.Enter(hand); Scene.Run(1.6f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
         Assert.Same(Spine("PlayerRagdollSink").rigidbody, bone.connectedBody);
         Scene.Run(5f);
         var next = GameObject.Find("/zombie");
@@ -130,12 +129,12 @@ public class HazardTests
         Engine.Step(0.1f);
 
         Scene.Enter(flower); Scene.Run(2f); flower.SendMessage("OnTriggerExit", player.collider); Scene.Run(3f);
-        Assert.False(Dead());
+        Assert.False(Scene.Dead());
         Scene.Enter(flower); Scene.Run(4.2f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
         Assert.Same(Spine("PlayerRagdollFly").rigidbody, anchor.connectedBody);
         Scene.Run(6f);
-        Assert.True(flower.animation.IsPlaying("FlowerReady") && !Dead());
+        Assert.True(flower.animation.IsPlaying("FlowerReady") && !Scene.Dead());
     }
 
     [Fact]
@@ -155,7 +154,7 @@ public class HazardTests
         Engine.Step(0.1f);
 
         Scene.Enter(lava); Scene.Run(0.2f);
-        Assert.True(Dead());
+        Assert.True(Scene.Dead());
         Assert.NotNull(Spine("PlayerRagdollFly").transform.Find("fire(Clone)"));
         var rock = Rock("/boulder", "Pushable");
         lava.SendMessage("OnTriggerStay", rock.gameObject.AddComponent<SphereCollider>()); Engine.Step(0.1f);
@@ -181,7 +180,7 @@ public class HazardTests
         Assert.True(!rock.isKinematic && rock.useGravity);
         rock.transform.position = new Vector3(0, 1, 0); rock.velocity = new Vector3(0, -5, 0);
         Scene.Enter(death); Engine.Step(0.1f);
-        Assert.True(Dead() && Spine("PlayerRagdollFly").rigidbody.velocity.y > 0);
+        Assert.True(Scene.Dead() && Spine("PlayerRagdollFly").rigidbody.velocity.y > 0);
         Assert.True(rock.isKinematic && rock.velocity == Vector3.zero && rock.transform.position == new Vector3(5, 10, 0));
         Scene.Enter(slide);
         Assert.True(rock.isKinematic);

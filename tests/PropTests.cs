@@ -38,7 +38,7 @@ public class PropTests
         power.light1 = light.gameObject; power.doorswitch = Scene.Obj("/doorSwitch"); power.door = door; power.loudspeaker = speaker.gameObject;
         Engine.Step(0.1f);
         power.gameObject.SendMessage("OnTriggerEnter", Scene.Obj("/Player/pickUpArea").AddComponent<BoxCollider>());
-        Input.SetButton("Interact", true); Engine.Step(0.1f); Input.SetButton("Interact", false);
+        Scene.Press("Interact");
         Assert.Equal(1.5f, light.intensity); Scene.Run(1.1f);
         Assert.True(speaker.isPlaying); Assert.Null(GameObject.Find("/doorSwitch")); Scene.Run(3f);
         Assert.True(door.audio.isPlaying); Scene.Run(2f);

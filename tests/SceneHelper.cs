@@ -50,8 +50,34 @@ public static class Scene
     /// <summary>The player walks into a trigger.</summary>
     public static void Enter(Component trigger) { trigger.SendMessage("OnTriggerEnter", GameObject.Find("/Player").collider); }
 
-    /// <summary>Holds the Arm button down for a frame.</summary>
-    public static void PressArm() { Input.SetButton("Arm", true); Engine.Step(0.1f); Input.SetButton("Arm", false); }
+    /// <summary>A fresh start of the program in its opening scene, chapter scenes built as they load; saves are kept unless wiped.</summary>
+    public static void Open(bool wipeSaves = true)
+    {
+        if (wipeSaves) Reset(); else Engine.Reset();
+        mainMenu.showMainMenu = true;
+        logTracker.colLogs = new UnityScript.Lang.Array(); logTracker.colChap = new UnityScript.Lang.Array(); logTracker.colType = new UnityScript.Lang.Array();
+        pauseMenu.showMenu = false; pauseMenu.pauseEnabled = false;
+        showHidePDA.pdaIsOpen = false; showHidePDA.disablePDA = true; showHidePDA.openPDA = false; showHidePDA.closePDA = false;
+        userPrefs.invertY = false; userPrefs.camAutoCenter = true; userPrefs.langChoice = null;
+        respawnPoint.currentRespawn = null; adjustEnvironment.lastApplied = null;
+        inventory.hasArm = true; inventory.carryAelita = false; inventory.enableHeadlamp = false; inventory.disableHeadlamp = false;
+        MasterCamera.heatHaze = false; cameraShake.doShake = false; cameraShake.customShake = 0; cameraShake.shakeDuration = 4;
+        Engine.SceneLoaded = ChapterScenes.Build;
+        OpeningScene.Build();
+        Run(1);
+    }
+
+    /// <summary>Clicks the widget, then three seconds pass.</summary>
+    public static void Click(string name) { GameObject.Find(name).SendMessage("OnClick"); Run(3); }
+
+    /// <summary>Presses escape (pause or unpause), then a second passes.</summary>
+    public static void Escape() { Input.SetKey("escape", true); Engine.Step(0.1f); Input.SetKey("escape", false); Run(1); }
+
+    /// <summary>Holds a button down for a frame.</summary>
+    public static void Press(string button) { Input.SetButton(button, true); Engine.Step(0.1f); Input.SetButton(button, false); }
+
+    /// <summary>The player's body is hidden: he has died and his ragdoll is in his place.</summary>
+    public static bool Dead() { return !Obj("/Player/AstronautMesh").GetComponent<SkinnedMeshRenderer>().enabled; }
 
     /// <summary>The player, who has the arm, stands in an arm zone and presses Arm: the scene's arm target is out.</summary>
     public static Transform DeployArm()
@@ -60,7 +86,7 @@ public static class Scene
         zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         zone.transform.position = GameObject.Find("/Player").transform.position;
         inventory.hasArm = true; Engine.Step(0.1f);
-        PressArm(); Run(5f);
+        Press("Arm"); Run(5f);
         return GameObject.Find("robotArmTarget").transform;
     }
 

@@ -8,26 +8,7 @@ public class StartTests
     const string Menu = "/masterController/mainMenuGUI/Camera";
     const string Pda = "/masterController/pdaGUI/Camera/Anchor/";
 
-    /// <summary>A fresh start of the program; saves are kept unless wiped.</summary>
-    static void Open(bool wipeSaves = true)
-    {
-        if (wipeSaves) Scene.Reset(); else Engine.Reset();
-        mainMenu.showMainMenu = true;
-        logTracker.colLogs = new UnityScript.Lang.Array(); logTracker.colChap = new UnityScript.Lang.Array(); logTracker.colType = new UnityScript.Lang.Array();
-        pauseMenu.showMenu = false; pauseMenu.pauseEnabled = false;
-        showHidePDA.pdaIsOpen = false; showHidePDA.disablePDA = true; showHidePDA.openPDA = false; showHidePDA.closePDA = false;
-        userPrefs.invertY = false; userPrefs.camAutoCenter = true; userPrefs.langChoice = null;
-        respawnPoint.currentRespawn = null; adjustEnvironment.lastApplied = null; inventory.carryAelita = false;
-        Engine.SceneLoaded = ChapterScenes.Build;
-        OpeningScene.Build();
-        Scene.Run(1);
-    }
-
-    static void Click(string name) { GameObject.Find(name).SendMessage("OnClick"); Scene.Run(3); }
-
-    static void Press(string key) { Input.SetKey(key, true); Engine.Step(0.1f); Input.SetKey(key, false); Scene.Run(1); }
-
-    static void NewGame() { Open(); Click("newGame"); Click("1"); }
+    static void NewGame() { Scene.Open(); Scene.Click("newGame"); Scene.Click("1"); }
 
     [Fact]
     public void NewGameLoadsChapterOneWithTheIntroDocument()
@@ -42,9 +23,9 @@ public class StartTests
     [Fact]
     public void ChapterSelectShowsOnlyChaptersWithCollectedEntries()
     {
-        Open();
+        Scene.Open();
         Scene.Reached(1); Scene.Reached(3);
-        Click("newGame");
+        Scene.Click("newGame");
         Assert.Equal("Chapter 3: Russian Town 1", Scene.Label(Menu + "/Anchor/chapterPanel/3/Label"));
         Assert.True(GameObject.Find("chapterPanel/1").active);
         Assert.Null(GameObject.Find("chapterPanel/2"));
@@ -57,8 +38,8 @@ public class StartTests
         Program.Enter("caveEnvironment"); Scene.Run(0.1f);
         GameObject.Find("/Aelita").transform.position = new Vector3(5, 0, 5);
         Program.Enter("checkpoint1"); Scene.Run(0.1f);
-        Open(wipeSaves: false);
-        Click("resumeGame");
+        Scene.Open(wipeSaves: false);
+        Scene.Click("resumeGame");
         Assert.Equal("landingSite", Application.loadedLevelName);
         Assert.Equal(1, logTracker.curChap);
         Vector3 player = GameObject.Find("/Player").transform.position;
@@ -71,13 +52,13 @@ public class StartTests
     [Fact]
     public void OptionsPersistAcrossARestart()
     {
-        Open();
-        Click("invertLook");
-        Click("DE");
-        Click("quit");
+        Scene.Open();
+        Scene.Click("invertLook");
+        Scene.Click("DE");
+        Scene.Click("quit");
         Assert.True(Application.quitRequested);
         Language.SwitchLanguage("EN");
-        Open(wipeSaves: false);
+        Scene.Open(wipeSaves: false);
         Assert.True(userPrefs.invertY);
         Assert.True(GameObject.Find("invertLook").GetComponent<UICheckbox>().isChecked);
         Assert.Equal("DE", userPrefs.langChoice);
@@ -86,8 +67,8 @@ public class StartTests
     [Fact]
     public void RussianSwitchesTheLabelsToTheCyrillicFont()
     {
-        Open();
-        Click("RU");
+        Scene.Open();
+        Scene.Click("RU");
         Assert.Equal(GameObject.Find("cyrillicFont").GetComponent<UIFont>(), Scene.Obj(Menu + "/Anchor/chapterPanel").GetComponent<UILabel>().font);
     }
 
@@ -98,13 +79,13 @@ public class StartTests
         Scene.Run(5); // the landing site's opening camera move hands the camera over first
         GameObject rig = GameObject.Find("/MasterCameraRig");
         var player = GameObject.Find("/Player").GetComponent<LPThirdPersonController>();
-        Press("escape");
+        Scene.Escape();
         Assert.True(pauseMenu.showMenu);
         Assert.Equal(0, Time.timeScale);
         Assert.True(GameObject.Find(Menu).active && GameObject.Find("lastCheckpoint").active);
         Assert.False(rig.GetComponent<MasterCamera>().enabled);
         Assert.True(player.Frozen);
-        Press("escape");
+        Scene.Escape();
         Assert.Equal(1, Time.timeScale);
         Assert.Null(GameObject.Find(Menu));
         Assert.True(rig.GetComponent<MasterCamera>().enabled && rig.GetComponent<MCScroll>().enabled);
@@ -115,7 +96,7 @@ public class StartTests
     public void PauseMenuOffersOnlyTheChaptersReached()
     {
         NewGame();
-        Press("escape");
+        Scene.Escape();
         Assert.True(GameObject.Find("chapterPanel/1").active);
         Assert.Null(GameObject.Find("chapterPanel/15"));
     }
@@ -125,14 +106,14 @@ public class StartTests
     {
         NewGame();
         showHidePDA.disablePDA = false;
-        Input.SetButton("Tablet", true); Engine.Step(0.1f); Input.SetButton("Tablet", false);
+        Scene.Press("Tablet");
         Scene.Run(1);
         Assert.True(GameObject.Find("/masterController/pdaGUI/Camera").active);
         Assert.True(GameObject.Find("DocPanel/DocList").active);
-        Click("LogButton");
+        Scene.Click("LogButton");
         Assert.True(GameObject.Find("LogPanel/LogList").active);
         Assert.Null(GameObject.Find("DocPanel/DocList"));
-        Click("closePDA");
+        Scene.Click("closePDA");
         Assert.Null(GameObject.Find("/masterController/pdaGUI/Camera"));
         Assert.False(GameObject.Find("/Player").GetComponent<LPThirdPersonController>().Frozen);
     }
@@ -158,8 +139,8 @@ public class StartTests
         Program.Enter("checkpoint1"); Scene.Run(0.1f);
         GameObject player = GameObject.Find("/Player");
         player.transform.position = new Vector3(9, 0, 9);
-        Press("escape");
-        Click("lastCheckpoint");
+        Scene.Escape();
+        Scene.Click("lastCheckpoint");
         Assert.True(player.GetComponent<characterDamage>().isDead);
         Assert.False(GameObject.Find("Headlamp").GetComponent<toggleHeadlamp>().lightEnabled);
         Scene.Run(3);
@@ -198,7 +179,7 @@ public class StartTests
         GameObject player = GameObject.Find("/Player"), rock = Scene.Obj("/rock");
         rock.AddComponent<BoxCollider>(); rock.AddComponent<Rigidbody>();
         rock.transform.position = player.transform.position;
-        Input.SetButton("Interact", true); Engine.Step(0.1f); Input.SetButton("Interact", false);
+        Scene.Press("Interact");
         Scene.Run(0.5f);
         Assert.Equal("holdPoint", rock.transform.parent.name);
         Assert.True(player.animation.IsPlaying("HoldObject"));
