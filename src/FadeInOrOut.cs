@@ -13,8 +13,8 @@ public class FadeInOrOut : MonoBehaviour
     }
 
     /// <summary>
-    /// Reuses a root-level "FadeInOut" object if one exists; otherwise it creates the overlay and
-    /// gives it a new one-pixel texture of the colour.
+    /// Reuses a root-level "FadeInOut" object if one exists, freeing its old texture; otherwise it
+    /// creates the overlay. Either way the overlay gets a new one-pixel texture of the colour.
     /// </summary>
     public static void FadeAndLoadLevel(System.Object fadeIn, Color color, float fadeLength, float fadeDelay, float fadeAlpha)
     {
@@ -27,6 +27,7 @@ public class FadeInOrOut : MonoBehaviour
         if (GameObject.Find("/FadeInOut"))
         {
             containerObject = GameObject.Find("/FadeInOut");
+            Destroy(containerObject.guiTexture.texture);
         }
         else
         {
@@ -37,8 +38,8 @@ public class FadeInOrOut : MonoBehaviour
             // GUITexture positions are in viewport units, so 0.5, 0.5 centres the overlay. The z
             // value sets its draw order among GUI elements.
             containerObject.transform.position = new Vector3(0.5f, 0.5f, 1000);
-            containerObject.guiTexture.texture = texture;
         }
+        containerObject.guiTexture.texture = texture;
 
         // Keeps the texture alive through level loads, so the overlay still has an image after the
         // scene changes.

@@ -184,8 +184,9 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 "No jump animation found and the character has canJump enabled. Turning off animations."
             );
         }
-        this._animation[this.pickUpObjectAnimation.name]
-            .wrapMode = UnityEngine.WrapMode.ClampForever;
+        if ((bool)(UnityEngine.Object)this._animation)
+            this._animation[this.pickUpObjectAnimation.name]
+                .wrapMode = UnityEngine.WrapMode.ClampForever;
         this.basicVisor = UnityEngine.GameObject.Find("basicVisor");
         this.reflectiveVisor = UnityEngine.GameObject.Find("reflectiveVisor");
     }
@@ -689,7 +690,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             if (this.jumping)
             {
                 this.jumping = false;
-                if (!this.Frozen)
+                if (!this.Frozen && (bool)(UnityEngine.Object)this._animation)
                     this._animation.Play(
                         this.landingAnimation.name
                     );
@@ -721,7 +722,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             this.footstepsPlaying = "stopped";
             this.bootDust.particleEmitter.emit = false;
         }
-        if (this.holdObject)
+        if (this.holdObject && (bool)(UnityEngine.Object)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
@@ -737,7 +738,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             animationState.AddMixingTransform(this.mixTransform);
             animationState.enabled = true;
         }
-        else
+        else if ((bool)(UnityEngine.Object)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
@@ -745,7 +746,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 ];
             animationState.enabled = false;
         }
-        if (inventory.carryAelita)
+        if (inventory.carryAelita && (bool)(UnityEngine.Object)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
@@ -761,7 +762,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             animationState.AddMixingTransform(this.mixTransformA);
             animationState.enabled = true;
         }
-        else
+        else if ((bool)(UnityEngine.Object)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
@@ -1001,6 +1002,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             this.falling
             && !(UnityEngine.Time.time <= this.fallingTime + this.fallingTimeout)
             && !this.Frozen
+            && (bool)(UnityEngine.Object)this._animation
         )
         {
             this._animation[
@@ -1148,15 +1150,18 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         {
             this.Frozen = true;
             this.verticalSpeed = 0f;
-            this._animation[
-                this.landingHardAnimation.name
-            ].speed = 0.6f;
-            this._animation[
-                this.landingHardAnimation.name
-            ].wrapMode = UnityEngine.WrapMode.ClampForever;
-            this._animation.Play(
-                this.landingHardAnimation.name
-            );
+            if ((bool)(UnityEngine.Object)this._animation)
+            {
+                this._animation[
+                    this.landingHardAnimation.name
+                ].speed = 0.6f;
+                this._animation[
+                    this.landingHardAnimation.name
+                ].wrapMode = UnityEngine.WrapMode.ClampForever;
+                this._animation.Play(
+                    this.landingHardAnimation.name
+                );
+            }
             if (!(UnityEngine.Time.time <= this.lastLandSoundPlay + 0.25f))
             {
                 UnityEngine.AudioSource.PlayClipAtPoint(

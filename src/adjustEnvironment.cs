@@ -88,7 +88,7 @@ public class adjustEnvironment : MonoBehaviour
             RenderSettings.fogDensity = lerpFog;
 
             // Camera fog height only fades when fogDensity is nonzero, because fadeFog is only set
-            // in that branch.
+            // in that branch; otherwise makeAdjustments sets it at once.
             lerpCamFogHeight = Mathf.Lerp(oldCamFogHeight, cameraFogHeight, fadePercent);
             ((camera1.GetComponent("GlobalFog") as GlobalFog)).height = lerpCamFogHeight;
 
@@ -179,8 +179,8 @@ public class adjustEnvironment : MonoBehaviour
         (camera1.GetComponent("GlobalFog") as GlobalFog).globalDensity = cameraFogDensity;
         (camera1.GetComponent("GlobalFog") as GlobalFog).heightScale = cameraFogHeightScale;
         // When fading, only the current height is captured here as the start value; Update moves
-        // it to cameraFogHeight.
-        if (fadeTime == 0)
+        // it to cameraFogHeight. A zone that leaves the fog density alone sets the height at once.
+        if (fadeTime == 0 || fogDensity == 0)
         {
             (camera1.GetComponent("GlobalFog") as GlobalFog).height = cameraFogHeight;
         }
@@ -188,7 +188,8 @@ public class adjustEnvironment : MonoBehaviour
         {
             oldCamFogHeight = ((camera1.GetComponent("GlobalFog") as GlobalFog)).height;
         }
-        if (!RuntimeServices.EqualityOperator(cameraFogColor, null))
+        // A colour left unset in the inspector is (0, 0, 0, 0); the scene fog colour stands in.
+        if (cameraFogColor != new Color(0, 0, 0, 0))
         {
             (camera1.GetComponent("GlobalFog") as GlobalFog).globalFogColor = cameraFogColor;
         }

@@ -23,6 +23,8 @@ public class alertMsg : UnityEngine.MonoBehaviour
 
 	public UnityEngine.GameObject tween;
 
+	private int shownCount;
+
 	public alertMsg()
 	{
 	}
@@ -52,8 +54,11 @@ public class alertMsg : UnityEngine.MonoBehaviour
 		}
 		tween.active = true;
 		((UILabel)((object)alertLabel.GetComponent("UILabel"))).text = alertMessage;
+		int shown = ++shownCount;
 		yield return (object)new UnityEngine.WaitForSeconds(msgLength);
-		tween.active = false;
+		// A later message keeps the tween until its own time is up.
+		if (shown == shownCount)
+			tween.active = false;
 	}
 
 	public virtual void Main()

@@ -244,8 +244,6 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 				// Flames are parented to the ragdoll spine so they follow the falling body.
 				flames.parent = deadSpine.transform ;
 			}
-			// justFall is cleared only when a ragdoll was spawned.
-			this.justFall = false ;
 		}
 		// The companion ragdoll is spawned only while she is carried and a prefab is assigned. It
 		// takes her current bone pose.
@@ -266,6 +264,10 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 				UnityEngine.Transform aelitaFlames = (UnityEngine.Transform)UnityEngine.Object.Instantiate(this.firePrefab, this.transform.position, this.transform.rotation) ;
 				aelitaFlames.parent = deadSpineAelita.transform ;
 			}
+		}
+		// justFall is cleared only when a ragdoll was spawned, after both ragdolls have read it.
+		if (this.deadReplacement) {
+			this.justFall = false ;
 		}
 		// fireDeath is one-shot and is cleared after each fly death.
 		if (this.fireDeath) {

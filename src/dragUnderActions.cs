@@ -71,7 +71,8 @@ public class dragUnderActions : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.3f);
 		//turn off vine dust
-		vineDustParticles.transform.particleEmitter.emit = false;
+		if (vineDust)
+			vineDustParticles.transform.particleEmitter.emit = false;
 		(player.GetComponent("characterDamage") as characterDamage).dieThroughGround = true;
 		
 		// One frame passes before the ragdoll clone is looked up by name. It must exist by then.
@@ -79,18 +80,21 @@ public class dragUnderActions : MonoBehaviour
 		
 		GameObject ragdoll = GameObject.Find("/PlayerRagdollSink(Clone)");
 		GameObject ragdollSpine = GameObject.Find("/PlayerRagdollSink(Clone)/Armature_001/master/spine_base");
-		Transform vineBone = entanglingVines.transform.Find("Armature/Bone/Bone_001");
+		if (vines)
+		{
+			Transform vineBone = entanglingVines.transform.Find("Armature/Bone/Bone_001");
 		
-		// The spine is moved onto the vine bone and jointed to it, so the reversed animation pulls
-		// the ragdoll down.
-		ragdollSpine.transform.position = vineBone.transform.position;
+			// The spine is moved onto the vine bone and jointed to it, so the reversed animation pulls
+			// the ragdoll down.
+			ragdollSpine.transform.position = vineBone.transform.position;
 		
-		ConfigurableJoint configJoint = (vineBone.GetComponent(typeof(ConfigurableJoint)) as ConfigurableJoint);
-		configJoint.connectedBody = ragdollSpine.rigidbody;
+			ConfigurableJoint configJoint = (vineBone.GetComponent(typeof(ConfigurableJoint)) as ConfigurableJoint);
+			configJoint.connectedBody = ragdollSpine.rigidbody;
 		
-		// A negative speed plays EntangleFromBelow backwards at normal rate.
-		entanglingVines.transform.gameObject.animation["EntangleFromBelow"].speed = -1;
-		entanglingVines.transform.gameObject.animation.Play("EntangleFromBelow");
+			// A negative speed plays EntangleFromBelow backwards at normal rate.
+			entanglingVines.transform.gameObject.animation["EntangleFromBelow"].speed = -1;
+			entanglingVines.transform.gameObject.animation.Play("EntangleFromBelow");
+		}
 		
 		yield return new WaitForSeconds(0.25f);
 		
@@ -104,7 +108,8 @@ public class dragUnderActions : MonoBehaviour
 		
 		yield return new WaitForSeconds(3.75f);
 		
-		Destroy(entanglingVines.gameObject);
+		if (vines)
+			Destroy(entanglingVines.gameObject);
 		
 		yield return new WaitForSeconds(5f);
 		

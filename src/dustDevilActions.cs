@@ -59,7 +59,8 @@ public class dustDevilActions : MonoBehaviour
 		audio.volume = 0;
 		audio.Play();
 		// Fades in at 0.5 per second, taking about 1.5 s from 0 to 0.75.
-		while (audio.volume < 0.75f)
+		// A kill during the fade-in ends it, so only the fade-out runs.
+		while (audio.volume < 0.75f && devilActive)
 		{
 			audio.volume = audio.volume + Time.deltaTime / 2.0f;
 			yield return null;

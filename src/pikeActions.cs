@@ -90,7 +90,6 @@ public class pikeActions : MonoBehaviour
         event1Active = true;
         event1Enabled = false;
         transform.Find("BigDustParticles").particleEmitter.emit = true;
-        vineDustParticles.transform.particleEmitter.emit = false;
         RuntimeServices.SetProperty(player.GetComponent("characterDamage"), "dieAboveGround", true);
         // The lookups below need PlayerRagdollFly(Clone) to exist at scene root after this yield.
         yield return typeof(WaitForEndOfFrame);
@@ -98,21 +97,27 @@ public class pikeActions : MonoBehaviour
         var ragdoll = GameObject.Find("/PlayerRagdollFly(Clone)");
         var ragdollSpine = GameObject.Find(
                 "/PlayerRagdollFly(Clone)/Armature_001/master/spine_base");
-        var vineBone = stabbingPike.transform.Find("Armature/Bone/Bone_001/Bone_002");
-        // Only position is matched; the spine keeps its own rotation when joined.
-        ragdollSpine.transform.position = vineBone.transform.position;
-        var configJoint = (ConfigurableJoint)vineBone.GetComponent(typeof(ConfigurableJoint));
-        configJoint.connectedBody = ragdollSpine.rigidbody;
+        if ((bool)pike)
+        {
+            var vineBone = stabbingPike.transform.Find("Armature/Bone/Bone_001/Bone_002");
+            // Only position is matched; the spine keeps its own rotation when joined.
+            ragdollSpine.transform.position = vineBone.transform.position;
+            var configJoint = (ConfigurableJoint)vineBone.GetComponent(typeof(ConfigurableJoint));
+            configJoint.connectedBody = ragdollSpine.rigidbody;
+        }
         FadeInOrOut.FadeAndLoadLevel(true, new Color(0.2f, 0f, 0f, 0.5f), 0.5f, 0f);
-        // Timeline after the frame wait: small dust stops at 0.25 s, big dust at 1.25 s, and the
-        // pike is destroyed at 5 s.
+        // Timeline after the frame wait: small and vine dust stop at 0.25 s, big dust at 1.25 s,
+        // and the pike is destroyed at 5 s.
         yield return new WaitForSeconds(0.25f);
         transform.Find("DustParticles").particleEmitter.emit = false;
+        if ((bool)vineDust)
+            vineDustParticles.transform.particleEmitter.emit = false;
         yield return new WaitForSeconds(1f);
         transform.Find("BigDustParticles").particleEmitter.emit = false;
         yield return new WaitForSeconds(3.75f);
         // The joint sits on the pike's bone, so destroying the pike also frees the ragdoll.
-        UnityEngine.Object.Destroy(stabbingPike.gameObject);
+        if ((bool)pike)
+            UnityEngine.Object.Destroy(stabbingPike.gameObject);
         event1Active = false;
         event1Enabled = true;
         var _enumerator2 = ((resetObjects)).GetEnumerator();

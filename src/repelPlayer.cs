@@ -36,8 +36,9 @@ public class repelPlayer : MonoBehaviour
 			(player.GetComponent("LPThirdPersonController") as LPThirdPersonController).targetSpeed = 0;
 			
 			// blastDistance starts at blastPower and drops by 5 per second until it reaches 1. For
-			// example, a blastPower of 11 pushes for (11 - 1) / 5 = 2 seconds.
-			controller.SimpleMove(blastDirection * blastDistance * 50 * Time.deltaTime);
+			// example, a blastPower of 11 pushes for (11 - 1) / 5 = 2 seconds. SimpleMove takes a
+			// speed and applies the frame time itself.
+			controller.SimpleMove(blastDirection * blastDistance);
 			blastDistance -= 5 * Time.deltaTime;
 		}else if(moveNow){
 			moveNow = false;

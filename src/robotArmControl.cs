@@ -83,10 +83,11 @@ public class robotArmControl : MonoBehaviour
 				armDeployed = false;
 				StartCoroutine(StoreArm());
 			}
-			else if (inventory.hasArm && inventory.canUseArm && armStandingSpot != null && !armDeployed)
+			else if (inventory.hasArm && inventory.canUseArm && armStandingSpot != null && !armDeployed && !robotArmMode)
 			{
 				// Set before the coroutine starts, so a repeated press cannot start a second
-				// deploy. DeployArm also clears canUseArm for its whole run.
+				// deploy. DeployArm also clears canUseArm for its whole run, and robotArmMode
+				// stays set until a stow has ended.
 				armDeployed = true;
 				StartCoroutine(DeployArm());
 			}
@@ -129,7 +130,7 @@ public class robotArmControl : MonoBehaviour
 			{
 				// Eases back 4% of the gap per frame instead of snapping, and mutes the motor
 				// while over the limit.
-				controller.transform.position = Vector3.Slerp(controller.transform.position, armRadiusGuide.transform.position, 0.04f);
+				controller.transform.position = Vector3.Lerp(controller.transform.position, armRadiusGuide.transform.position, 0.04f);
 				armTarget.audio.volume = 0;
 			}
 			
@@ -138,14 +139,14 @@ public class robotArmControl : MonoBehaviour
 			if (controller.transform.position.y > player.transform.position.y + 7.5f) //max height
 			{
 				Vector3 newPos = new Vector3(controller.transform.position.x, controller.transform.position.y - 1, controller.transform.position.z);
-				controller.transform.position = Vector3.Slerp(controller.transform.position, newPos, 0.08f);
+				controller.transform.position = Vector3.Lerp(controller.transform.position, newPos, 0.08f);
 				armTarget.audio.volume = 0;
 			}
 			
 			if (controller.transform.position.y < player.transform.position.y - 0.5f) //min height
 			{
 				Vector3 newPos = new Vector3(controller.transform.position.x, controller.transform.position.y + 1, controller.transform.position.z);
-				controller.transform.position = Vector3.Slerp(controller.transform.position, newPos, 0.08f);
+				controller.transform.position = Vector3.Lerp(controller.transform.position, newPos, 0.08f);
 				armTarget.audio.volume = 0;
 			}
 		

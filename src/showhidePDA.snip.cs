@@ -70,11 +70,12 @@ public class showHidePDA : MonoBehaviour
 
     public virtual void  Update ()
     {
-        // GetButton is true on every frame the button is held. canInteract stays false until the
-        // coroutine ends, so only one open or close starts. openPDA and closePDA do not pick the
-        // direction: either one toggles based on whether pdaGuiCam is active. A request made while
-        // disablePDA is set stays pending until it is cleared.
-        if (((Input.GetButton("Tablet")) || (openPDA) || (closePDA)))
+        // GetButtonDown is true only on the frame the button goes down, so holding it toggles once.
+        // canInteract stays false until the coroutine ends, so only one open or close starts.
+        // openPDA and closePDA do not pick the direction: either one toggles based on whether
+        // pdaGuiCam is active, and both are consumed. A request made while disablePDA is set stays
+        // pending until it is cleared.
+        if (((Input.GetButtonDown("Tablet")) || (openPDA) || (closePDA)))
         {
             if (canInteract && !disablePDA)
             {
@@ -82,12 +83,12 @@ public class showHidePDA : MonoBehaviour
                 if (!pdaGuiCam.active)
                 {
                     // Consume the request so it fires once.
-                    openPDA = false;
+                    openPDA = closePDA = false;
                     StartCoroutine(activatePDA());
                 }
                 else
                 {
-                    closePDA = false;
+                    closePDA = openPDA = false;
                     StartCoroutine(deactivatePDA());
                 }
             }

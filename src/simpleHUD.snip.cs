@@ -39,15 +39,16 @@ public class simpleHUD : MonoBehaviour
             {
                 showHUD = false;
                 msgTimer = 0;
+                msgTime = 20f;
             }
-            else
+            else if (Event.current.type == EventType.Repaint)
             {
+                // OnGUI runs for layout and repaint; the time is counted once a frame.
                 msgTimer += Time.deltaTime;
             }
-            // Both are put back to their defaults after every pass, so callers set them at the
-            // same time as showHUD.
+            // silentHUD is put back to its default after every pass and msgTime once the message
+            // ends, so callers set them at the same time as showHUD.
             silentHUD = false;
-            msgTime = 20f;
         }
     }
 }

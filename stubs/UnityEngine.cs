@@ -1249,6 +1249,9 @@ namespace UnityEngine
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
     }
     public class GUISkin : Object { }
+    /// <summary>The GUI event OnGUI handles; the host runs OnGUI once a frame, for the repaint.</summary>
+    public class Event { public static Event current = new Event(); public EventType type = EventType.Repaint; }
+    public enum EventType { Repaint }
     /// <summary>Records what is drawn in the current frame's OnGUI calls.</summary>
     public static class GUI
     {
