@@ -113,7 +113,7 @@ public class aelitaWarnsDiabolComing : MonoBehaviour {
 
 	public void OnTriggerEnter (Collider other)
 		{	
-			if (other.gameObject.name == "Player")
+			if (other.gameObject.name == "Player" && event1Enabled)
 				StartCoroutine (aelitaWarning ());
 		}
 	
@@ -123,6 +123,8 @@ public class aelitaWarnsDiabolComing : MonoBehaviour {
 	/// </summary>
 	public IEnumerator aelitaWarning ()
 		{
+			// Cleared before the first yield, so re-entering the trigger starts no second run.
+			event1Enabled = false;
 			FadeInOrOut.FadeAndLoadLevel (false, Color.black, 0.5f, 0);
 			yield return new WaitForSeconds (0.5f);
 			event1Active = true;

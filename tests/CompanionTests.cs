@@ -165,7 +165,7 @@ public class CompanionTests : System.IDisposable
         var footprint = Scene.Add<Light>("/footprints/light1"); footprint.gameObject.tag = "trackGroup1";
         Engine.Step(0.1f);
 
-        Scene.Enter(warning); Scene.Run(1);
+        Scene.Enter(warning); Scene.Run(0.2f); Scene.Enter(warning); Scene.Run(0.8f);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Assert.Equal(warning.playerWaypoint.position, player.transform.position);
         Assert.Equal(warning.aelitaWaypoint.position, aelita.transform.position);
