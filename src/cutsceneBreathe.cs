@@ -102,7 +102,7 @@ public void LateUpdate ()
 
 public void OnTriggerEnter(Collider other)
 {
-	if(other.gameObject.name == "Player")
+	if(other.gameObject.name == "Player" && event1Enabled)
 	{
 		StartCoroutine(startCutscene());
 	}
@@ -111,6 +111,8 @@ public void OnTriggerEnter(Collider other)
 public IEnumerator startCutscene()
 {
 
+// Cleared before the first yield, so re-entering the trigger starts no second run.
+event1Enabled = false;
 AI.stopRotating = true;
 this.audio.Play();
 // The 0.5 s wait matches the fade duration passed here, so the rig swap below happens once that

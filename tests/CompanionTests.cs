@@ -219,7 +219,7 @@ public class CompanionTests : System.IDisposable
         Marks(breathe);
         Engine.Step(0.1f);
 
-        Scene.Enter(breathe); Scene.Run(3);
+        Scene.Enter(breathe); Scene.Run(0.2f); Scene.Enter(breathe); Scene.Run(2.8f);
         Assert.Equal("AelitaCantBreathe", aelita.animation.current);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Scene.Run(19);
