@@ -50,7 +50,7 @@ public class cutsceneRobotArm : MonoBehaviour
     // Token: 0x06000B44 RID: 2884 RVA: 0x000316A0 File Offset: 0x0002F8A0
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.name == "Player")
+        if (other.gameObject.name == "Player" && event1Enabled)
         {
             StartCoroutine(GiveArm());
         } // if
@@ -59,6 +59,8 @@ public class cutsceneRobotArm : MonoBehaviour
     // Token: 0x06000B45 RID: 2885 RVA: 0x0002E638 File Offset: 0x0002C838
     public virtual IEnumerator GiveArm()
     {
+        // Cleared before the first yield, so re-entering the trigger starts no second run.
+        event1Enabled = false;
         FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
         yield return new WaitForSeconds(0.5f);
         event1Active = true;

@@ -98,8 +98,9 @@ public class AbilityTests
         cutscene.cameraWaypoint3 = Scene.Obj("/camPoint3").transform; cutscene.playerWaypoint = Scene.Obj("/playerPoint").transform;
         cutscene.robotArmObject = Scene.Obj("/robotArmProp");
         Engine.Step(0.1f);
-        Scene.Enter(cutscene); Scene.Run(8f);
+        Scene.Enter(cutscene); Scene.Run(0.2f); Scene.Enter(cutscene); Scene.Run(7.8f);
         Assert.Equal("Robot arm acquired", Alert());
+        Assert.Equal(0.3f, GameObject.Find("MC.Camera").camera.nearClipPlane);
         Assert.Null(GameObject.Find("/robotArmProp"));
         Assert.True(Scene.Obj("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").renderer.enabled);
         Scene.Press("Arm"); Scene.Run(5f);
