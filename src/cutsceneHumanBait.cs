@@ -162,7 +162,7 @@ public class cutsceneHumanBait : MonoBehaviour
         
         
         // The rig's local height is forced to 0 for the cutscene, and its previous local position
-        // is kept in origLocationPoint.
+        // is kept in origLocationPoint and written back at the end.
         origLocationPoint = locationAdjustment.transform.localPosition; 
         int adjustmentHeight = 0;
         Vector3 adjustmentPosition = locationAdjustment.transform.localPosition;
@@ -253,6 +253,7 @@ public class cutsceneHumanBait : MonoBehaviour
         mcCamera.transform.localEulerAngles = new Vector3(0, 199, 0);
         camera1.camera.fieldOfView = 60;
         camera1.camera.nearClipPlane= origNearClip;
+        locationAdjustment.transform.localPosition = origLocationPoint;
         
          // The scroller's local z goes back to -5, and MasterCamera is re-enabled with
          // preferredDistance 8 and a pitch copied from the rotation point.

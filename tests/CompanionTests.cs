@@ -197,6 +197,7 @@ public class CompanionTests : System.IDisposable
         Marks(bait);
         bait.newWayPoint = WayPoint("escape", 0, 30).transform;
         bait.AelitaLocationOverlook = At("/overlook", -5, 3, 5);
+        GameObject.Find("MC.LocationAdjustment").transform.localPosition = Vector3.up;
         Engine.Step(0.1f);
 
         Scene.Enter(bait); Scene.Run(6);
@@ -204,7 +205,7 @@ public class CompanionTests : System.IDisposable
         Assert.Equal("AelitaReachingOut", aelita.animation.current);
         Scene.Run(6.5f);
         Assert.False(Frozen()); Assert.True(CameraHandedBack());
-        Assert.Equal(0.3f, Lens().nearClipPlane);
+        Assert.Equal(0.3f, Lens().nearClipPlane); Assert.Equal(Vector3.up, GameObject.Find("MC.LocationAdjustment").transform.localPosition);
         Assert.Equal("RunCycle1", aelita.animation.current);
         Scene.Run(5);
         Assert.Equal("Standing", aelita.animation.current);
