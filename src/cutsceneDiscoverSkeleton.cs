@@ -134,6 +134,12 @@ public class cutsceneDiscoverSkeleton : MonoBehaviour
             player.transform.TransformDirection(Vector3.forward));
         RuntimeServices.SetProperty(mcCamera.GetComponent("MasterCamera"), "enabled", true);
         RuntimeServices.SetProperty(mcCamera.GetComponent("MCScroll"), "enabled", true);
+        // The lens and the effects set in startEvent1 go back to gameplay values, as the skeleton
+        // cutscene leaves them.
+        RuntimeServices.SetProperty(camera2.GetComponent("SunShafts"), "enabled", false);
+        RuntimeServices.SetProperty(camera2.GetComponent("SSAOEffect"), "enabled", false);
+        RuntimeServices.SetProperty(camera2.GetComponent("BloomAndLensFlares"), "bloomIntensity", 1.5f);
+        camera2.camera.fieldOfView = 60;
         event1Active = false;
         // Removing this component ends LateUpdate polling and trigger handling; the collider
         // itself stays in the scene.

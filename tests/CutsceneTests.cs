@@ -119,6 +119,8 @@ public class CutsceneTests
             Assert.True(cut.cutsceneMusic.audio.isPlaying);
             Assert.True(((Behaviour)GameObject.Find("MC.Camera").GetComponent("SunShafts")).enabled);
         });
+        Assert.False(((Behaviour)GameObject.Find("MC.Camera").GetComponent("SunShafts")).enabled);
+        Assert.Equal(60, GameObject.Find("MC.Camera").camera.fieldOfView);
         Assert.True(cut == null);
         Enter(cut); Scene.Run(1);
         Assert.False(Controller.Frozen);
