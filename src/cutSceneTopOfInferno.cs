@@ -44,9 +44,10 @@ public class cutSceneTopOfInferno : MonoBehaviour
 		player = GameObject.Find("/Player");
 		if (goOnLoad)
 		{
-			// Starting here leaves event1Enabled set, so a later entry by the player runs
+			// Starting here clears event1Enabled too, so a later entry by the player does not run
 			// takeAction again.
 			StartCoroutine(takeAction());
+			event1Enabled = false;
 		}
 	}
 	

@@ -249,6 +249,9 @@ public class CompanionTests : System.IDisposable
         Assert.True(Ground(aelita.transform, drop.newWayPoint) < 0.5f);
         Assert.Equal("Jetpack fuel depleted", alertMsg.alertMessage); Assert.True(alertMsg.showAlert);
         Assert.False(player.GetComponent<LPThirdPersonController>().canJet); Assert.False(Frozen());
+        alertMsg.showAlert = false; var onLoad = Trigger<cutSceneTopOfInferno>("topOnLoad"); onLoad.goOnLoad = true; Scene.Run(3.5f);
+        Assert.True(alertMsg.showAlert); alertMsg.showAlert = false; Scene.Enter(onLoad); Scene.Run(3.5f);
+        Assert.False(alertMsg.showAlert);
     }
 
     [Fact]
