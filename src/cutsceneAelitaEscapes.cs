@@ -91,10 +91,12 @@ public class cutsceneAelitaEscapes : MonoBehaviour
 	}
 	
 	public virtual void OnTriggerEnter (Collider other) {
-		if (other.gameObject.name == "Player") StartCoroutine(startCutscene());
+		if (other.gameObject.name == "Player" && event1Enabled) StartCoroutine(startCutscene());
 	}
 	
 	public virtual IEnumerator startCutscene () {
+		// Cleared before the first yield, so re-entering the trigger starts no second run.
+		event1Enabled = false;
 		// The setup below happens behind a half-second fade to black, so the jumps in position
 		// aren't seen.
 		FadeInOrOut.FadeAndLoadLevel(false,Color.black,0.5f,0);

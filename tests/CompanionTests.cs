@@ -303,8 +303,8 @@ public class CompanionTests : System.IDisposable
         Marks(escape);
         Engine.Step(0.1f);
 
-        Scene.Enter(escape); Scene.Run(2);
-        Assert.Equal("AelitaLeapingOff", aelita.animation.current);
+        Scene.Enter(escape); Scene.Run(0.2f); Scene.Enter(escape); Scene.Run(1.8f);
+        Assert.Equal("AelitaLeapingOff", aelita.animation.current); Assert.Null(GameObject.Find("/FadeInOut"));
         Assert.Equal(escape.aelitaWaypoint.position, aelita.transform.position);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Scene.Run(14);
