@@ -81,10 +81,10 @@ public class cutsceneAelitaEscapes : MonoBehaviour
 			}
 			
 			if (stage == 3) {
-				// Slerp moves cameraWaypoint6 a fraction deltaTime * 0.35 of the remaining gap
+				// Lerp moves cameraWaypoint6 a fraction deltaTime * 0.35 of the remaining gap
 				// each frame, about 0.58% at 60 fps, so the rig drifts more slowly as it nears
 				// cameraWaypoint7.
-				cameraWaypoint6.transform.position = Vector3.Slerp(cameraWaypoint6.transform.position, cameraWaypoint7.transform.position,Time.deltaTime * 0.35f);
+				cameraWaypoint6.transform.position = Vector3.Lerp(cameraWaypoint6.transform.position, cameraWaypoint7.transform.position,Time.deltaTime * 0.35f);
 				mcCamera.transform.position = cameraWaypoint6.transform.position;
 			}
 		}
