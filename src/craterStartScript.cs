@@ -126,9 +126,9 @@ public void Update ()
 			{
 				
 				// This step repeats until the camera is within 4 units of the player. The pitch
-				// and roll are eased toward zero, but the yaw is kept.
+				// and roll are eased toward zero the short way round, but the yaw is kept.
 				mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime * slewSpeed);
-				mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, new Vector3(0, mcCamera.transform.localEulerAngles.y, 0), Time.deltaTime * slewSpeed);
+				mcCamera.transform.localEulerAngles += new Vector3(Mathf.DeltaAngle(mcCamera.transform.localEulerAngles.x, 0), 0, Mathf.DeltaAngle(mcCamera.transform.localEulerAngles.z, 0)) * Mathf.Clamp01(Time.deltaTime * slewSpeed);
 			} 
 			
 			//Once player is in position, behind the player, zero and enable application of camera positions and stop event
