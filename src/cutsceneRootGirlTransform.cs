@@ -102,6 +102,7 @@ public class cutsceneRootGirlTransform : MonoBehaviour {
 	
 	public IEnumerator rootGirlTransform ()
 		{
+			event1Enabled = false;
 			FadeInOrOut.FadeAndLoadLevel (false, Color.black, 0.5f, 0);
 			yield return new WaitForSeconds (0.5f);
 			event1Active = true;
