@@ -59,12 +59,14 @@ public class cutsceneWifeInGrass : MonoBehaviour {
 	}
 	
 	public virtual void OnTriggerEnter (Collider other) {
-		if (other.gameObject.name == "Player") {
+		if (other.gameObject.name == "Player" && event1Enabled) {
 			StartCoroutine(startEvent1());
 		}
 	}
 	
 	public virtual IEnumerator startEvent1 () {
+		// Cleared before the first yield, so re-entering the trigger starts no second run.
+		event1Enabled = false;
 		// Fades to black and waits out the 0.5 s, so the player and camera are moved while hidden.
 		FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
 		yield return new WaitForSeconds(0.5f);
