@@ -59,6 +59,8 @@ public class earthquake : MonoBehaviour {
 	}
 	
    public virtual  IEnumerator startEvent1 () {
+        // Cleared before the delay, so re-entering the trigger during it starts no second run.
+        event1Enabled = false;
    		yield return new WaitForSeconds(startDelay);
 		event1Active = true;
         event1Time = Time.time;
