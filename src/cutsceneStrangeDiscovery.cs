@@ -231,9 +231,9 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		stage = 5;
 		camera1.camera.fieldOfView = 40;
 		mcCamera.transform.position = cameraWaypoint4.transform.position;
-		mcCamera.transform.LookAt(new Vector3(player.transform.position.x, player.transform.position.y + 8, player.transform.position.z));
 		
 		player.transform.position = playerWaypoint4.transform.position;
+		mcCamera.transform.LookAt(new Vector3(player.transform.position.x, player.transform.position.y + 8, player.transform.position.z));
 		// ClampForever holds the last frame of the look-up pose instead of looping.
 		player.animation["LookingUp"].wrapMode = WrapMode.ClampForever;
 		player.animation.Play("LookingUp");
