@@ -165,7 +165,7 @@ public class CompanionTests : System.IDisposable
         var footprint = Scene.Add<Light>("/footprints/light1"); footprint.gameObject.tag = "trackGroup1";
         Engine.Step(0.1f);
 
-        Scene.Enter(warning); Scene.Run(1);
+        Scene.Enter(warning); Scene.Run(0.2f); Scene.Enter(warning); Scene.Run(0.8f);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Assert.Equal(warning.playerWaypoint.position, player.transform.position);
         Assert.Equal(warning.aelitaWaypoint.position, aelita.transform.position);
@@ -197,6 +197,7 @@ public class CompanionTests : System.IDisposable
         Marks(bait);
         bait.newWayPoint = WayPoint("escape", 0, 30).transform;
         bait.AelitaLocationOverlook = At("/overlook", -5, 3, 5);
+        GameObject.Find("MC.LocationAdjustment").transform.localPosition = Vector3.up;
         Engine.Step(0.1f);
 
         Scene.Enter(bait); Scene.Run(6);
@@ -204,7 +205,7 @@ public class CompanionTests : System.IDisposable
         Assert.Equal("AelitaReachingOut", aelita.animation.current);
         Scene.Run(6.5f);
         Assert.False(Frozen()); Assert.True(CameraHandedBack());
-        Assert.Equal(0.3f, Lens().nearClipPlane);
+        Assert.Equal(0.3f, Lens().nearClipPlane); Assert.Equal(Vector3.up, GameObject.Find("MC.LocationAdjustment").transform.localPosition);
         Assert.Equal("RunCycle1", aelita.animation.current);
         Scene.Run(5);
         Assert.Equal("Standing", aelita.animation.current);
@@ -219,7 +220,7 @@ public class CompanionTests : System.IDisposable
         Marks(breathe);
         Engine.Step(0.1f);
 
-        Scene.Enter(breathe); Scene.Run(3);
+        Scene.Enter(breathe); Scene.Run(0.2f); Scene.Enter(breathe); Scene.Run(2.8f);
         Assert.Equal("AelitaCantBreathe", aelita.animation.current);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Scene.Run(19);
@@ -248,6 +249,9 @@ public class CompanionTests : System.IDisposable
         Assert.True(Ground(aelita.transform, drop.newWayPoint) < 0.5f);
         Assert.Equal("Jetpack fuel depleted", alertMsg.alertMessage); Assert.True(alertMsg.showAlert);
         Assert.False(player.GetComponent<LPThirdPersonController>().canJet); Assert.False(Frozen());
+        alertMsg.showAlert = false; var onLoad = Trigger<cutSceneTopOfInferno>("topOnLoad"); onLoad.goOnLoad = true; Scene.Run(3.5f);
+        Assert.True(alertMsg.showAlert); alertMsg.showAlert = false; Scene.Enter(onLoad); Scene.Run(3.5f);
+        Assert.False(alertMsg.showAlert);
     }
 
     [Fact]
@@ -299,8 +303,8 @@ public class CompanionTests : System.IDisposable
         Marks(escape);
         Engine.Step(0.1f);
 
-        Scene.Enter(escape); Scene.Run(2);
-        Assert.Equal("AelitaLeapingOff", aelita.animation.current);
+        Scene.Enter(escape); Scene.Run(0.2f); Scene.Enter(escape); Scene.Run(1.8f);
+        Assert.Equal("AelitaLeapingOff", aelita.animation.current); Assert.Null(GameObject.Find("/FadeInOut"));
         Assert.Equal(escape.aelitaWaypoint.position, aelita.transform.position);
         Assert.True(Frozen()); Assert.False(CameraHandedBack());
         Scene.Run(14);
