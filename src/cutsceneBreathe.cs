@@ -69,12 +69,12 @@ public void LateUpdate ()
 	//If event 1 is active, move the camera between the waypoints
 	if (event1Active)
 	{
-		// Slerp moves the waypoint object itself toward cameraWaypoint6 by deltaTime*0.2, about
+		// Lerp moves the waypoint object itself toward cameraWaypoint6 by deltaTime*0.2, about
 		// 0.0033 of the way per frame at 60 fps, so the camera drifts in more and more slowly and
 		// the waypoint stays moved afterwards.
 		if (stage == 0)
 		{
-		cameraWaypoint.transform.position = Vector3.Slerp(cameraWaypoint.transform.position, cameraWaypoint6.transform.position, Time.deltaTime * 0.2f);
+		cameraWaypoint.transform.position = Vector3.Lerp(cameraWaypoint.transform.position, cameraWaypoint6.transform.position, Time.deltaTime * 0.2f);
 		mcCamera.transform.position = cameraWaypoint.transform.position;
 		mcCamera.transform.LookAt(cameraWaypoint6.transform.position);
 		}
@@ -92,7 +92,7 @@ public void LateUpdate ()
 		{
 		// Same drift toward cameraWaypoint5 at deltaTime*0.33, about 0.0055 per frame at 60 fps,
 		// while the view stays aimed at cameraWaypoint6.
-		cameraWaypoint4.transform.position = Vector3.Slerp(cameraWaypoint4.transform.position, cameraWaypoint5.transform.position, Time.deltaTime * 0.33f);
+		cameraWaypoint4.transform.position = Vector3.Lerp(cameraWaypoint4.transform.position, cameraWaypoint5.transform.position, Time.deltaTime * 0.33f);
 		mcCamera.transform.position = cameraWaypoint4.transform.position;
 		mcCamera.transform.LookAt(cameraWaypoint6.transform.position);
 		}

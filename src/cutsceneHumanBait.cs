@@ -99,10 +99,9 @@ public class cutsceneHumanBait : MonoBehaviour
                 if(stage == 0){
                     // Each frame cameraWaypoint itself is moved toward cameraWaypoint2 by 0.7 ×
                     // deltaTime of the remaining gap, so the slide eases out. At 60 fps that is
-                    // about 1.2% per frame. Vector3.Slerp arcs around the world origin rather than
-                    // following a straight line, and the waypoint object stays moved after the
-                    // cutscene.
-                    cameraWaypoint.transform.position = Vector3.Slerp(cameraWaypoint.transform.position, cameraWaypoint2.transform.position, Time.deltaTime*0.7f); 
+                    // about 1.2% per frame along a straight line, and the waypoint object stays
+                    // moved after the cutscene.
+                    cameraWaypoint.transform.position = Vector3.Lerp(cameraWaypoint.transform.position, cameraWaypoint2.transform.position, Time.deltaTime*0.7f); 
                     mcCamera.transform.position = cameraWaypoint.transform.position;
                     mcCamera.transform.LookAt(cameraWaypoint3.transform.position);
                     }

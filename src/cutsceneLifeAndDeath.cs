@@ -123,7 +123,7 @@ public class cutsceneLifeAndDeath : MonoBehaviour {
 		if (stage == 1) {
 			// Moves the waypoint itself toward waypoint3, so the scene object stays moved. At 60
 			// fps each frame covers 0.45/60 = 0.75% of the remaining gap.
-			cameraWaypoint2.position = Vector3.Slerp(cameraWaypoint2.position, cameraWaypoint3.position, Time.deltaTime * 0.45f);
+			cameraWaypoint2.position = Vector3.Lerp(cameraWaypoint2.position, cameraWaypoint3.position, Time.deltaTime * 0.45f);
 			mcCamera.transform.LookAt(cameraWaypoint2.position);
 		}
 		if (stage == 2) {

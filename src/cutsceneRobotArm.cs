@@ -36,11 +36,11 @@ public class cutsceneRobotArm : MonoBehaviour
         // stage is never changed in this class, so this runs for as long as event1Active is true.
         if (event1Active && stage == 0)
         {
-            // Slerp by 0.35 × deltaTime covers a fixed fraction of the remaining distance each
+            // Lerp by 0.35 × deltaTime covers a fixed fraction of the remaining distance each
             // frame, so the waypoint eases in without quite arriving. At 60 fps that is about
-            // 0.58% a frame, roughly 30% of the gap per second. Slerp treats the positions as
-            // vectors from the world origin, and it moves the waypoint object itself.
-            cameraWaypoint.position = Vector3.Slerp(cameraWaypoint.position, cameraWaypoint2.position,
+            // 0.58% a frame, roughly 30% of the gap per second. It moves the waypoint object
+            // itself, along a straight line.
+            cameraWaypoint.position = Vector3.Lerp(cameraWaypoint.position, cameraWaypoint2.position,
                 Time.deltaTime*0.35f);
             mcCamera.transform.position = cameraWaypoint.position;
             mcCamera.transform.LookAt(cameraWaypoint3.position);

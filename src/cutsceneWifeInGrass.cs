@@ -44,14 +44,14 @@ public class cutsceneWifeInGrass : MonoBehaviour {
 			if (stage == 0) {
 				// Stage 0 moves waypoint4 toward waypoint5 permanently, about 0.35/60 ≈ 0.58% of
 				// the gap per frame at 60 fps. The camera rides it while facing the player.
-				cameraWaypoint4.position = Vector3.Slerp(cameraWaypoint4.position, cameraWaypoint5.position, Time.deltaTime * 0.35f);
+				cameraWaypoint4.position = Vector3.Lerp(cameraWaypoint4.position, cameraWaypoint5.position, Time.deltaTime * 0.35f);
 				mcCamera.transform.position = cameraWaypoint4.position;
 				mcCamera.transform.LookAt(player.transform.position);
 			}
 			if (stage == 1) {
 				// Stage 1 does the same along waypoint1 to waypoint2 at a 0.25 rate, facing
 				// waypoint3.
-				cameraWaypoint.position = Vector3.Slerp(cameraWaypoint.position, cameraWaypoint2.position, Time.deltaTime * 0.25f);
+				cameraWaypoint.position = Vector3.Lerp(cameraWaypoint.position, cameraWaypoint2.position, Time.deltaTime * 0.25f);
 				mcCamera.transform.position = cameraWaypoint.position;
 				mcCamera.transform.LookAt(cameraWaypoint3.position);
 			}

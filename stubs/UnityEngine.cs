@@ -722,15 +722,6 @@ namespace UnityEngine
             float m = d.magnitude;
             return m <= maxDistanceDelta || m == 0 ? target : current + d / m * maxDistanceDelta;
         }
-        /// <summary>Spherical interpolation: direction turns along the arc, length is interpolated.</summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float ma = a.magnitude, mb = b.magnitude;
-            if (ma < 1e-6f || mb < 1e-6f) return Lerp(a, b, t);
-            Vector3 dir = RotateTowards(a / ma, b / mb, Angle(a, b) * Mathf.Deg2Rad * t, 0);
-            return dir * (ma + (mb - ma) * t);
-        }
         public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
         {
             float mc = current.magnitude, mt = target.magnitude;
