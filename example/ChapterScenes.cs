@@ -187,7 +187,6 @@ public static class ChapterScenes
 		cave.cameraFogDensity = 0.5f;
 		cave.cameraFogHeightScale = 20;
 		cave.cameraFogHeight = 40;
-		cave.cameraFogColor = cave.fogColor;
 		cave.enableFootDust = false;
 		// The title of the scene's first chapter (1, 3, 7... as mainMenu.sceneNames orders them), where
 		// the player stands as it starts.

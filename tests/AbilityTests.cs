@@ -8,7 +8,7 @@ public class AbilityTests
     static GameObject player;
 
     /// <summary>A chapter's common objects (player, camera rig, checkpoint) and an alert display.</summary>
-    static LPThirdPersonController Player()
+    static LPThirdPersonController Player(System.Action<GameObject> beforeStart = null)
     {
         Scene.Reset();
         inventory.hasArm = inventory.canUseArm = inventory.disableArm = inventory.carryAelita = false;
@@ -19,6 +19,7 @@ public class AbilityTests
         alert.alertLabel = Scene.Add<UILabel>("/HUD/alert/label").gameObject; alert.tween = Scene.Obj("/HUD/alert/tween");
         player = GameObject.Find("/Player");
         Scene.Obj("/Player/Armature_001/master/spine_base/robotArmAnimated/armMesh").renderer.enabled = false;
+        if (beforeStart != null) beforeStart(player);
         Engine.Step(0.1f);
         return player.GetComponent<LPThirdPersonController>();
     }
@@ -111,6 +112,8 @@ public class AbilityTests
         Assert.True(GameObject.Find("/Player/RobotArmMainCamera").camera.enabled && GameObject.Find("sideCamera").camera.enabled);
         Input.SetAxis("Horizontal", 1); Scene.Run(0.5f);
         Assert.Equal(0.5f, target.position.x, 3);
+        Scene.Press("Arm"); Scene.Run(0.2f); Scene.Press("Arm"); Scene.Run(5f);
+        Assert.False(robotArmControl.robotArmMode);
     }
 
     [Fact]
@@ -164,6 +167,18 @@ public class AbilityTests
         Assert.True(stood.z < reached - 1);
         Scene.Enter(repel); Scene.Run(1f);
         Assert.Equal(stood, player.transform.position);
+        Input.SetAxis("Vertical", 1); Scene.Run(1f);
+        float again = player.transform.position.z;
+        Scene.Enter(repel); Input.SetAxis("Vertical", 0); Scene.Run(1.5f, 0.02f);
+        Assert.Equal(reached - stood.z, again - player.transform.position.z, 0.5f);
+    }
+
+    [Fact]
+    public void APlayerMissingAnAnimationClipStillWalks()
+    {
+        Player(p => p.GetComponent<LPThirdPersonController>().runAnimation = null);
+        Input.SetAxis("Vertical", 1); Scene.Run(1f);
+        Assert.True(player.transform.position.z > 1);
     }
 
     [Fact]

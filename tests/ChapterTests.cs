@@ -263,6 +263,7 @@ public class ChapterTests
             Assert.Equal(new Color(0.1f, 0.1f, 0.12f), RenderSettings.fogColor);
             Assert.Equal(0.1f, GameObject.Find("/SunPrimaryDay").light.intensity);
             Assert.Equal(40f, CameraFog.height);
+            Assert.Equal(new Color(0.1f, 0.1f, 0.12f), CameraFog.globalFogColor);
             Assert.False(Controller.dustEnabled);
         };
         assertCave();

@@ -40,7 +40,12 @@ public class FoundationTests
         Assert.Equal("beep", gui.audio.lastOneShot.name);
         Assert.Null(trigger.gameObject.GetComponent("alertPopUp"));
 
-        Scene.Run(8f);
+        Scene.Run(4f);
+        alertMsg.alertMessage = "Jetpack refuelled"; alertMsg.showAlert = true;
+        Scene.Run(4f);
+        Assert.True(msg.tween.active);
+        Assert.Equal("Jetpack refuelled", Scene.Label("/alertGUI/tween/alertLabel"));
+        Scene.Run(5f);
         Assert.False(msg.tween.active);
     }
 
@@ -178,5 +183,8 @@ public class FoundationTests
         Assert.False(simpleHUD.showHUD);
         Assert.DoesNotContain("Find the crew", GUI.drawn);
         Assert.Contains("Preview build", GUI.drawn);
+        simpleHUD.msgTime = 3f; simpleHUD.showHUD = true;
+        Scene.Run(4f);
+        Assert.False(simpleHUD.showHUD);
     }
 }

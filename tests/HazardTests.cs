@@ -58,12 +58,17 @@ public class HazardTests
 
         Scene.Enter(pike); Engine.Step(0.1f);
         Assert.True(Scene.Dead());
+        Assert.True(GameObject.Find("/vineDust(Clone)").particleEmitter.emit);
         Assert.Same(Spine("PlayerRagdollFly").rigidbody, GameObject.Find("/stabbingPike/Armature/Bone/Bone_001/Bone_002").GetComponent<ConfigurableJoint>().connectedBody);
         Scene.Run(5.3f);
         Assert.Null(GameObject.Find("/stabbingPike"));
         Assert.True(slide.event1Enabled); Assert.Equal(Vector3.zero, slide.rockSlideSmallRock.position);
         Scene.Enter(pike); Engine.Step(0.1f);
         Assert.NotNull(GameObject.Find("/stabbingPike"));
+        Scene.Run(5.3f);
+        pike.pike = pike.vineDust = null; slide.event1Enabled = false;
+        Scene.Enter(pike); Scene.Run(5.4f);
+        Assert.True(slide.event1Enabled);
     }
 
     [Fact]
@@ -95,6 +100,12 @@ public class HazardTests
         Assert.Equal(new Vector3(0, 0, 50), devil.transform.position);
         Scene.Enter(drag);
         Assert.NotNull(GameObject.Find("/entanglingVines"));
+        Scene.Run(10.7f);
+        drag.vines = drag.vineDust = null;
+        Scene.Enter(drag); Scene.Run(10.7f);
+        Assert.False(Scene.Dead());
+        Scene.Enter(drag); Scene.Run(0.5f);
+        Assert.True(Scene.Dead());
     }
 
     [Fact]
