@@ -102,7 +102,6 @@ public class cutsceneAelitaEscapes : MonoBehaviour
 		FadeInOrOut.FadeAndLoadLevel(false,Color.black,0.5f,0);
 		yield return new WaitForSeconds(0.5f);
 		event1Active = true;
-		event1Enabled = false;
 		event1Time = Time.time;
 		((player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).Frozen=true;
 		player.animation.Play("Standing");

@@ -121,7 +121,6 @@ FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
 yield return new WaitForSeconds(0.5f);
 // From here LateUpdate positions the camera every frame, starting at stage 0.
 event1Active = true;
-event1Enabled = false;
 event1Time = Time.time;
 (player.GetComponent("LPThirdPersonController") as LPThirdPersonController).Frozen = true;
 //Revert player to idle

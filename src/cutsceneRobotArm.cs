@@ -64,7 +64,6 @@ public class cutsceneRobotArm : MonoBehaviour
         FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
         yield return new WaitForSeconds(0.5f);
         event1Active = true;
-        event1Enabled = false;
         event1Time = Time.time;
         ((LPThirdPersonController) player.GetComponent("LPThirdPersonController")).Frozen = true;
         player.animation.Play("Standing");

@@ -64,7 +64,6 @@ public class earthquake : MonoBehaviour {
    		yield return new WaitForSeconds(startDelay);
 		event1Active = true;
         event1Time = Time.time;
-        event1Enabled = false;
         if (playAudio == true)
         audio.Play();
 		origLocation = locationAdjustment.transform.localPosition;

@@ -80,15 +80,14 @@ public class showHidePDA : MonoBehaviour
             if (canInteract && !disablePDA)
             {
                 canInteract = false;
+                // Consume the requests so they fire once.
+                openPDA = closePDA = false;
                 if (!pdaGuiCam.active)
                 {
-                    // Consume the request so it fires once.
-                    openPDA = closePDA = false;
                     StartCoroutine(activatePDA());
                 }
                 else
                 {
-                    closePDA = openPDA = false;
                     StartCoroutine(deactivatePDA());
                 }
             }
