@@ -1,52 +1,53 @@
-using System.Collections;
+using System;
 using UnityEngine;
-
-/// <summary>
-/// Showing and hiding the pause menu (the rest of the class is in pausemenu.snip.cs). Showing stops
-/// the game and puts the menu GUI up with the last-checkpoint and resume buttons; hiding gives back
-/// the camera and player movement only if they were on when the menu opened.
-/// </summary>
-public partial class pauseMenu
+[Serializable]
+public partial class pauseMenu : MonoBehaviour
 {
-    public virtual IEnumerator doShowMenu ()
+    [NonSerialized]
+    public static bool showMenu;
+    [NonSerialized]
+    public static bool pauseEnabled;
+    bool camEnabled;
+    bool moveEnabled;
+    GameObject mcCamera;
+    GameObject player;
+    GameObject aelita;
+    GameObject masterC;
+    GameObject mainMenuGUI;
+    GameObject backgroundBlend;
+    public GameObject lastCheckpointBtn;
+    public GameObject resumeBtn;
+    public virtual void  Start ()
     {
-        // The chapter scene's objects did not exist when Start ran in the opening scene.
+        // showMenu is static, so it keeps its value across scene loads; clear it here so a new
+        // scene starts unpaused.
+        showMenu = false;
         mcCamera = GameObject.Find("/MasterCameraRig");
         player = GameObject.Find("Player");
         aelita = GameObject.Find("/Aelita");
-        camEnabled = ((Behaviour)mcCamera.GetComponent("MasterCamera")).enabled;
-        ((Behaviour)mcCamera.GetComponent("MasterCamera")).enabled = false;
-        ((Behaviour)mcCamera.GetComponent("MCScroll")).enabled = false;
-        moveEnabled = !((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen;
-        ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen = true;
-        Screen.lockCursor = false;
-        mainMenuGUI.SetActiveRecursively(true);
-        // As in the main menu, only the chapters with a collected entry are offered.
-        foreach (UIButtonKeys key in ((mainMenu)masterC.GetComponent("mainMenu")).chapBtnKeys) key.gameObject.SetActiveRecursively(false);
-        StartCoroutine(((mainMenu)masterC.GetComponent("mainMenu")).ShowChapters());
-        // The paused scene shows behind the menu instead of the title background.
-        backgroundBlend.active = false;
-        lastCheckpointBtn.SetActiveRecursively(true);
-        resumeBtn.SetActiveRecursively(ES2.Exists("lpSave.txt?tag=curChap"));
-        // One frame for the menu to come up before time stops.
-        yield return null;
-        Time.timeScale = 0;
+        masterC = GameObject.Find("/masterController");
+        mainMenuGUI = GameObject.Find("mainMenuGUI/Camera");
+        backgroundBlend = GameObject.Find("mainMenuGUI/Camera/Anchor/mainPanel/backgroundBlend");
     }
 
-    public virtual void doHideMenu ()
+    public virtual void  Update ()
     {
-        Time.timeScale = 1;
-        showMenu = false;
-        mainMenuGUI.SetActiveRecursively(false);
-        if (camEnabled)
+        // Each press flips the menu state, so Escape and Start both open and close the same menu.
+        // Pausing works only while pauseEnabled: from a chapter's load on, except during a death.
+        if ((Input.GetKeyDown("escape") || Input.GetButtonDown("Start")) && pauseEnabled)
         {
-            ((Behaviour)mcCamera.GetComponent("MasterCamera")).enabled = true;
-            ((Behaviour)mcCamera.GetComponent("MCScroll")).enabled = true;
+            if (!showMenu)
+            {
+                // doShowMenu runs as a coroutine, but the flag is set at once, so a second press
+                // on the next frame already hides the menu.
+                StartCoroutine(doShowMenu());
+                showMenu = true;
+            }
+            else
+            {
+                doHideMenu();
+                showMenu = false;
+            }
         }
-        if (moveEnabled)
-        {
-            ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen = false;
-        }
-        Screen.lockCursor = true;
     }
 }
