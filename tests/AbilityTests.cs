@@ -1,4 +1,4 @@
-// Player abilities (issue 5): oxygen, jet pack, robot arm and the zones that change how the player
+// Player abilities: oxygen, jet pack, robot arm and the zones that change how the player
 // moves, each set off as the scene would, asserting what the player sees.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The companion (issue 4): Aelita walks and runs to her waypoints, waits and gestures as triggers
+// The companion: Aelita walks and runs to her waypoints, waits and gestures as triggers
 // tell her, and the cutscenes around her hand the player and the camera back when they end.
 using UnityEngine;
 using Xunit;

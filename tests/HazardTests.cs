@@ -1,4 +1,4 @@
-// Hazards that hurt or kill the player (issue 8): each set off as the scene would, asserting what
+// Hazards that hurt or kill the player: each set off as the scene would, asserting what
 // the player sees: the ragdoll above or through the ground, the blast, the push, the re-arming.
 using UnityEngine;
 using Xunit;

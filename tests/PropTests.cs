@@ -1,4 +1,4 @@
-// Props, puzzles and effects (issue 9): each test builds the objects a scene would hold and drives them by frames.
+// Props, puzzles and effects: each test builds the objects a scene would hold and drives them by frames.
 using System.Linq;
 using UnityEngine;
 using Xunit;
