@@ -27,21 +27,16 @@ public class cloudMovement : MonoBehaviour
     {
         if (!(transform.localPosition.y <= origPosition - (cookieSize)))
         {
-            var newPosition = transform.localPosition.y - Time.deltaTime * speed;
+            var newY = transform.localPosition.y - Time.deltaTime * speed;
             var position = transform.localPosition;
-            var newY = newPosition;
-            (position).y = newY;
-            var movedPosition = position;
-            transform.localPosition = movedPosition;
+            position.y = newY;
+            transform.localPosition = position;
         }
         else
         {
-            var newPosition2 = origPosition;
             var resetPosition = transform.localPosition;
-            var resetY = newPosition2;
-            (resetPosition).y = resetY;
-            var restoredPosition = resetPosition;
-            transform.localPosition = restoredPosition;
+            resetPosition.y = origPosition;
+            transform.localPosition = resetPosition;
         }
     }
 }

@@ -163,9 +163,8 @@ public class cutsceneHumanBait : MonoBehaviour
         // The rig's local height is forced to 0 for the cutscene, and its previous local position
         // is kept in origLocationPoint and written back at the end.
         origLocationPoint = locationAdjustment.transform.localPosition; 
-        int adjustmentHeight = 0;
         Vector3 adjustmentPosition = locationAdjustment.transform.localPosition;
-        adjustmentPosition.y = adjustmentHeight;
+        adjustmentPosition.y = 0;
         locationAdjustment.transform.localPosition = adjustmentPosition;
         origNearClip = camera1.camera.nearClipPlane;
         // Kept at 0.1 for the whole cutscene, then restored from origNearClip.
@@ -184,9 +183,8 @@ public class cutsceneHumanBait : MonoBehaviour
         // follow camera's orbit and pull-back, so the rig's own position and LookAt set the view.
         rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
         
-        int scrollerDistance = 0;
         Vector3 scrollerPosition = scroller.transform.localPosition;
-        scrollerPosition.z = scrollerDistance;
+        scrollerPosition.z = 0;
         scroller.transform.localPosition = scrollerPosition;
         
         FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0);
@@ -256,9 +254,8 @@ public class cutsceneHumanBait : MonoBehaviour
         
          // The scroller's local z goes back to -5, and MasterCamera is re-enabled with
          // preferredDistance 8 and a pitch copied from the rotation point.
-         int restoredDistance = -5;
         Vector3 restoredPosition = scroller.transform.localPosition;
-        restoredPosition.z = restoredDistance;
+        restoredPosition.z = -5;
         scroller.transform.localPosition = restoredPosition;
         
         (mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
