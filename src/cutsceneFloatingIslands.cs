@@ -39,7 +39,7 @@ public IEnumerator BreakUpIslands()
 	cameraShake.doShake = true;
 	Component[] particleEmitters = null;
 	// GetComponentsInChildren includes islandDust itself, so its own emitter is switched on too.
-	particleEmitters = islandDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+	particleEmitters = islandDust.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
 	//Start emitting the dust
 	for (int i=0; i < particleEmitters.Length; i++) {
 	particleEmitters[i].gameObject.particleEmitter.emit = true;

@@ -119,7 +119,7 @@ public class cutsceneRobotArm : MonoBehaviour
         {
             x = scroller.transform.localPosition.x,
             y = scroller.transform.localPosition.y,
-            z = (float) -5
+            z = -5f
         };
         ((MasterCamera) mcCamera.GetComponent("MasterCamera")).enabled = true;
         ((MasterCamera) mcCamera.GetComponent("MasterCamera")).hRotation = 0;
@@ -132,9 +132,9 @@ public class cutsceneRobotArm : MonoBehaviour
         // The collider is removed only after the scene, so the trigger cannot start it again
         // afterwards.
         Destroy(collider);
-        foreach (Renderer i in propRenderers)
+        foreach (Renderer propRenderer in propRenderers)
         {
-            i.enabled = true;
+            propRenderer.enabled = true;
         }
         FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0);
         // 1.6 s outlasts the 1.5 s fade-in, so the player regains control only once the screen has

@@ -322,7 +322,7 @@ public virtual IEnumerator endEvent1 (){
 
 
 public virtual void OnTriggerEnter (Collider other) {
-	if (((Object)(other.gameObject)).name == "Player" && event1Enabled == true) StartCoroutine( startEvent1());
+	if (other.gameObject.name == "Player" && event1Enabled == true) StartCoroutine( startEvent1());
 }
 
 
