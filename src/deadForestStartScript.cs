@@ -84,9 +84,8 @@ public class deadForestStartScript : MonoBehaviour {
 				if(mcCamera.transform.position.y > 505) {
 					// The rig sinks 1 unit per second while above y 505; at 60 fps a rig at y 510
 					// moves to about 509.983 in one frame.
-					var  theDistance = mcCamera.transform.position.y - 1 * Time.deltaTime;	
 					var  calcPos = mcCamera.transform.position;
-					calcPos.y = theDistance;
+					calcPos.y = mcCamera.transform.position.y - 1 * Time.deltaTime;
 					mcCamera.transform.position = calcPos;
 				}
 			}

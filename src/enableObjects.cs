@@ -14,11 +14,9 @@ public class enableObjects : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        int i = 0;
-        Transform[] hiddenObjects = objectsToEnable;
-        for (int j = hiddenObjects.Length; i < j; i++)
+        for (int i = 0; i < objectsToEnable.Length; i++)
         {
-            hiddenObjects[i].gameObject.SetActiveRecursively(false);
+            objectsToEnable[i].gameObject.SetActiveRecursively(false);
         }
     }
 
@@ -30,11 +28,9 @@ public class enableObjects : MonoBehaviour
     {
         if (other.gameObject.name == "Player")
         {
-            int i = 0;
-            Transform[] shownObjects = objectsToEnable;
-            for (int j = shownObjects.Length; i < j; i++)
+            for (int i = 0; i < objectsToEnable.Length; i++)
             {
-                shownObjects[i].gameObject.SetActiveRecursively(true);
+                objectsToEnable[i].gameObject.SetActiveRecursively(true);
             }
         }
     }

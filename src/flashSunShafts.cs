@@ -143,9 +143,8 @@ public class flashSunShafts : MonoBehaviour
             
                     // startEvent1 set the scroller's local z to -8; here it goes back to -5, with
                     // MasterCamera's preferredDistance at 8.
-                    int restoredDistance = -5;
                     Vector3 restoredPosition = scroller.transform.localPosition;
-                    restoredPosition.z = restoredDistance;
+                    restoredPosition.z = -5;
                     scroller.transform.localPosition = restoredPosition;
                     
                     (mcCamera.GetComponent("MasterCamera") as MasterCamera).enabled = true;
@@ -209,9 +208,8 @@ public class flashSunShafts : MonoBehaviour
         rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
         
         // A local z of -8 holds the camera back from the rig during the pan.
-        int scrollerDistance = -8;
         Vector3 scrollerPosition = scroller.transform.localPosition;
-        scrollerPosition.z = scrollerDistance;
+        scrollerPosition.z = -8;
         scroller.transform.localPosition = scrollerPosition;
         
         

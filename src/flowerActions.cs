@@ -66,10 +66,10 @@ public class flowerActions : MonoBehaviour
         {
             matLerp = Mathf.Lerp(1f, 0f, (Time.time - enterTime) / 1f);
             components = transform.gameObject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-            var _enumerator = (components).GetEnumerator();
-            while (_enumerator.MoveNext())
+            var rendererEnumerator = components.GetEnumerator();
+            while (rendererEnumerator.MoveNext())
             {
-                var col = (SkinnedMeshRenderer)_enumerator.Current;
+                var col = (SkinnedMeshRenderer)rendererEnumerator.Current;
                 {
                     col.gameObject.renderer.material.SetFloat("_Blend", matLerp);
                 }
@@ -82,10 +82,10 @@ public class flowerActions : MonoBehaviour
         {
             matLerp = Mathf.Lerp(0f, 1f, (Time.time - exitTime) / 2f);
             components = transform.gameObject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-            var _enumerator2 = (components).GetEnumerator();
-            while (_enumerator2.MoveNext())
+            var rendererEnumerator = components.GetEnumerator();
+            while (rendererEnumerator.MoveNext())
             {
-                var col = (SkinnedMeshRenderer)_enumerator2.Current;
+                var col = (SkinnedMeshRenderer)rendererEnumerator.Current;
                 {
                     col.gameObject.renderer.material.SetFloat("_Blend", matLerp);
                 }

@@ -26,10 +26,10 @@ public class gameButtons : MonoBehaviour
 	public virtual void Start ()
 	{	
 		player = GameObject.Find ("Player");
-		masterC = (GameObject.Find ("masterController"));
+		masterC = GameObject.Find ("masterController");
 		mainMenu = (mainMenu)masterC.GetComponent("mainMenu");
 		pauseMenu = (pauseMenu)masterC.GetComponent("pauseMenu");
-		mainMenuGUI = (GameObject.Find ("mainMenuGUI/Camera"));
+		mainMenuGUI = GameObject.Find ("mainMenuGUI/Camera");
 	}
 	
 	//==================================================================
@@ -42,11 +42,11 @@ public class gameButtons : MonoBehaviour
 		// Only the widget named SubPanel scrolls, and only while the PDA is open. The input is
 		// scaled by deltaTime, so scroll speed is per second.
 		if(scrollValue != 0 && showHidePDA.pdaIsOpen && this.gameObject.name == "SubPanel"){
-			((UIDraggablePanel)(transform.gameObject.GetComponent("UIDraggablePanel"))).Scroll(-scrollValue * Time.deltaTime);
+			((UIDraggablePanel)transform.gameObject.GetComponent("UIDraggablePanel")).Scroll(-scrollValue * Time.deltaTime);
 		}
 		
-		float scrollValue2 = Input.GetAxis ("Vertical");
-		if(scrollValue2 != 0 && showHidePDA.pdaIsOpen){
+		float verticalValue = Input.GetAxis ("Vertical");
+		if(verticalValue != 0 && showHidePDA.pdaIsOpen){
 			// OnHover uses this time to tell joystick navigation apart from mouse hover.
 			lastJoyMove = Time.time;
 		}
@@ -198,14 +198,14 @@ public class gameButtons : MonoBehaviour
 					ES2.Save(userPrefs.langChoice, "lpPrefs.txt?tag=langChoice");
 				
 				//Save Logs
-				string[] col = (string[])(logTracker.colLogs.ToBuiltin(typeof(string)));
-        		ES2.Save(col, "lpSave.txt?tag=colLogs");
+				string[] logs = (string[])logTracker.colLogs.ToBuiltin(typeof(string));
+        		ES2.Save(logs, "lpSave.txt?tag=colLogs");
 				
-				int[] col2 = (int[])(logTracker.colChap.ToBuiltin(typeof(int)));
-        		ES2.Save(col2, "lpSave.txt?tag=colChap");
+				int[] logChapters = (int[])logTracker.colChap.ToBuiltin(typeof(int));
+        		ES2.Save(logChapters, "lpSave.txt?tag=colChap");
 				
-				int[] col3 = (int[])(logTracker.colType.ToBuiltin(typeof(int)));
-        		ES2.Save(col3, "lpSave.txt?tag=colType");
+				int[] logTypes = (int[])logTracker.colType.ToBuiltin(typeof(int));
+        		ES2.Save(logTypes, "lpSave.txt?tag=colType");
 				
 				Debug.Log("Saved these logs: " + logTracker.colLogs);
 				
@@ -223,8 +223,8 @@ public class gameButtons : MonoBehaviour
 				// Going back to the last checkpoint kills the player silently, with hit points set
 				// to 0 and silentDeath set.
 				pauseMenu.doHideMenu();
-				(((characterDamage)player.GetComponent("characterDamage"))).hitPoints = 0;
-				(((characterDamage)player.GetComponent("characterDamage"))).silentDeath = true;
+				((characterDamage)player.GetComponent("characterDamage")).hitPoints = 0;
+				((characterDamage)player.GetComponent("characterDamage")).silentDeath = true;
 			}
 
 			//========================================================
@@ -247,11 +247,11 @@ public class gameButtons : MonoBehaviour
 				userPrefs.langChoice = "RU";
 				
 				//Need to update all fonts to Cryllic.
-				UILabel[] Labels = (UILabel[])Object.FindObjectsOfType(typeof(UILabel)) as UILabel[];
+				UILabel[] Labels = (UILabel[])Object.FindObjectsOfType(typeof(UILabel));
 				
 				foreach ( UILabel label in Labels )
 				{
-					(((UILabel)label.gameObject.GetComponent("UILabel"))).font = cryllicFont;
+					((UILabel)label.gameObject.GetComponent("UILabel")).font = cryllicFont;
 				}
 			}
 
@@ -290,23 +290,23 @@ public class gameButtons : MonoBehaviour
 		// example, after a stick move at t=5.00, a hover at 5.05 acts but one at 5.20 does not.
 		if(this.gameObject.name == "ExpandBtn" && (Time.time < lastJoyMove + 0.1f)){
 			//Move panel container.
-			float panelContentHeight = -(transform.parent).transform.localPosition.y;
+			float panelContentHeight = -transform.parent.transform.localPosition.y;
 			// The object three levels up must hold UIPanel and UIDraggablePanel. A parent at
 			// y=-120 moves the panel to y=120.
-			Vector3 above062 = (transform.parent.parent.parent).transform.localPosition;
-			above062.y = panelContentHeight;
-			(transform.parent.parent.parent).transform.localPosition = above062;
+			Vector3 panelPosition = transform.parent.parent.parent.transform.localPosition;
+			panelPosition.y = panelContentHeight;
+			transform.parent.parent.parent.transform.localPosition = panelPosition;
 			
 			//Move the clipping panel to match.
-			float moveY = ((transform.parent).transform.localPosition.y);
-			Vector4 clipPanel = ((UIPanel)(transform.parent.parent.parent).transform.gameObject.GetComponent("UIPanel")).clipRange;
+			float moveY = transform.parent.transform.localPosition.y;
+			Vector4 clipRange = ((UIPanel)transform.parent.parent.parent.transform.gameObject.GetComponent("UIPanel")).clipRange;
 			// The clip centre follows the parent's y, so the visible window moves opposite to the
 			// panel and stays on the same row.
-			clipPanel.y = moveY;
-			((UIPanel)(transform.parent.parent.parent).transform.gameObject.GetComponent("UIPanel")).clipRange = clipPanel;
+			clipRange.y = moveY;
+			((UIPanel)transform.parent.parent.parent.transform.gameObject.GetComponent("UIPanel")).clipRange = clipRange;
 			
 			//Reset the Scroll Bar on the panel.
-			((UIDraggablePanel)(transform.parent.parent.parent).transform.gameObject.GetComponent("UIDraggablePanel")).UpdateScrollbars(true);
+			((UIDraggablePanel)transform.parent.parent.parent.transform.gameObject.GetComponent("UIDraggablePanel")).UpdateScrollbars(true);
 		}
 	}
 

@@ -72,9 +72,8 @@ public class greenlandStartScript : MonoBehaviour {
 				mcCamera.transform.LookAt(player.transform.position);
 				// Above y 505 the rig sinks 1 unit per second while it looks at the player.
 				if(mcCamera.transform.position.y > 505) {
-					var  theDistance = mcCamera.transform.position.y - 1 * Time.deltaTime;	
 					var  calcPos = mcCamera.transform.position;
-					calcPos.y = theDistance;
+					calcPos.y = mcCamera.transform.position.y - 1 * Time.deltaTime;
 					mcCamera.transform.position = calcPos;
 				}
 			}

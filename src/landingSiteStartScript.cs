@@ -112,10 +112,9 @@ public class landingSiteStartScript : MonoBehaviour
 				if (Vector3.Distance(mcCamera.transform.position, player.transform.position) > 4)
 				{
 					mcCamera.transform.position = Vector3.Lerp(mcCamera.transform.position, player.transform.position, Time.deltaTime*slewSpeed);
-			    	Vector3 nv = new Vector3(0,mcCamera.transform.localEulerAngles.y,0);
 			    	// Keeping only the yaw and lerping toward it levels out pitch and roll as the
 			    	// rig approaches.
-			    	mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, nv, Time.deltaTime*slewSpeed);
+			    	mcCamera.transform.localEulerAngles = Vector3.Lerp(mcCamera.transform.localEulerAngles, new Vector3(0,mcCamera.transform.localEulerAngles.y,0), Time.deltaTime*slewSpeed);
 				}
 				
 				else
