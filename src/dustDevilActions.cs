@@ -52,9 +52,9 @@ public class dustDevilActions : MonoBehaviour
 		deathCollider.SetActiveRecursively(true);
 		rootsParent.SetActiveRecursively(true);
 		
-		(vortexParticles as Transform).particleSystem.Play();
-		(trailingParticles as Transform).particleSystem.Play();
-		(rockParticles as Transform).particleSystem.Play();
+		vortexParticles.particleSystem.Play();
+		trailingParticles.particleSystem.Play();
+		rockParticles.particleSystem.Play();
 		
 		audio.volume = 0;
 		audio.Play();
@@ -78,9 +78,9 @@ public class dustDevilActions : MonoBehaviour
 		 // The rigidbody is removed for good, and activateDevil does not add one back.
 		 Destroy(transform.rigidbody);
 			
-		(vortexParticles as Transform).particleSystem.Stop();
-		(trailingParticles as Transform).particleSystem.Stop();
-		(rockParticles as Transform).particleSystem.Stop();
+		vortexParticles.particleSystem.Stop();
+		trailingParticles.particleSystem.Stop();
+		rockParticles.particleSystem.Stop();
 		
 		// Fades out at the same rate, taking about 1.4 s from 0.75, then stops.
 		while (audio.volume > 0.05f)

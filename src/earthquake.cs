@@ -69,7 +69,7 @@ public class earthquake : MonoBehaviour {
 		origLocation = locationAdjustment.transform.localPosition;
 		// Dust plays only if a child named rockSlideDust exists.
 		if (animateDust == true && transform.Find("rockSlideDust"))
-		(transform.Find("rockSlideDust") as Transform).particleEmitter.emit = true;
+		transform.Find("rockSlideDust").particleEmitter.emit = true;
    	}
 
    void OnTriggerEnter (Collider other) {

@@ -20,7 +20,7 @@ public class enableHeatHaze : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (((other.gameObject)).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             MasterCamera.heatHaze = true;
         }
@@ -28,7 +28,7 @@ public class enableHeatHaze : MonoBehaviour
 
     public void OnTriggerExit(Collider other)
     {
-        if (((other.gameObject)).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             MasterCamera.heatHaze = false;
         }

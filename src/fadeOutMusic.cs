@@ -22,8 +22,8 @@ public class fadeOutMusic : MonoBehaviour
     {
         if (other.gameObject.name == "Player")
         {
-            (((Transform)targetMusic).GetComponent("playMusic") as playMusic).loopTime = 1;
-            (((Transform)targetMusic).GetComponent("playMusic") as playMusic).fadeOutTime = fadeOutTime;
+            (targetMusic.GetComponent("playMusic") as playMusic).loopTime = 1;
+            (targetMusic.GetComponent("playMusic") as playMusic).fadeOutTime = fadeOutTime;
             Destroy(this);
         }
     }

@@ -91,7 +91,7 @@ public class fadeOutObject : MonoBehaviour
             else
             {
                 fadeSound.audio.volume = 0;
-                (fadeSound.audio as AudioSource).Stop();
+                fadeSound.audio.Stop();
                 doSoundFade = false;
             }
         }
@@ -104,7 +104,7 @@ public class fadeOutObject : MonoBehaviour
             else
             {
                 fadeSound2.audio.volume = 0;
-                (fadeSound2.audio as AudioSource).Stop();
+                fadeSound2.audio.Stop();
                 doSoundFade2 = false;
             }
         }
@@ -112,7 +112,7 @@ public class fadeOutObject : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (((other.gameObject)).name == "Player" && canFade)
+        if (other.gameObject.name == "Player" && canFade)
         {
             fadeOut();
             canFade = false;
@@ -135,7 +135,7 @@ public class fadeOutObject : MonoBehaviour
         iTween.FadeTo(fadeObject, new Hashtable { { "alpha", 0 }, { "time", fadeOutTime }, { "onComplete", "destroy" } });
         // The collider is removed at once so the object stops blocking while it is still visibly
         // fading.
-        if ((fadeObject.collider as Collider))
+        if (fadeObject.collider)
         {
             Destroy(fadeObject.collider);
         }
@@ -149,7 +149,7 @@ public class fadeOutObject : MonoBehaviour
                 var child = (i.Current as Transform);
                 iTween.FadeTo(child.gameObject, new Hashtable { { "alpha", 0 }, { "time", fadeOutTime }, { "onComplete", "destroy" } });
                 UnityRuntimeServices.Update(i, child);
-                if ((child.gameObject.collider as Collider))
+                if (child.gameObject.collider)
                 {
                     Destroy(child.gameObject.collider);
                     UnityRuntimeServices.Update(i, child);
@@ -164,7 +164,7 @@ public class fadeOutObject : MonoBehaviour
                 var child3 = (i3.Current as Transform);
                 iTween.FadeTo(child3.gameObject, new Hashtable { { "alpha", 0 }, { "time", fadeOutTime }, { "onComplete", "destroy" } });
                 UnityRuntimeServices.Update(i3, child3);
-                if ((child3.gameObject.collider as Collider))
+                if (child3.gameObject.collider)
                 {
                     Destroy(child3.gameObject.collider);
                     UnityRuntimeServices.Update(i3, child3);
@@ -179,7 +179,7 @@ public class fadeOutObject : MonoBehaviour
                 var child4 = (i4.Current as Transform);
                 iTween.FadeTo(child4.gameObject, new Hashtable { { "alpha", 0 }, { "time", fadeOutTime }, { "onComplete", "destroy" } });
                 UnityRuntimeServices.Update(i4, child4);
-                if ((child4.gameObject.collider as Collider))
+                if (child4.gameObject.collider)
                 {
                     Destroy(child4.gameObject.collider);
                     UnityRuntimeServices.Update(i4, child4);
@@ -194,7 +194,7 @@ public class fadeOutObject : MonoBehaviour
                 var child5 = (i5.Current as Transform);
                 iTween.FadeTo(child5.gameObject, new Hashtable { { "alpha", 0 }, { "time", fadeOutTime }, { "onComplete", "destroy" } });
                 UnityRuntimeServices.Update(i5, child5);
-                if ((child5.gameObject.collider as Collider))
+                if (child5.gameObject.collider)
                 {
                     Destroy(child5.gameObject.collider);
                     UnityRuntimeServices.Update(i5, child5);

@@ -39,15 +39,15 @@ public class forceWalkOnly : MonoBehaviour
         {
             // The property is set by name at runtime. If the name does not match on
             // LPThirdPersonController, this fails only when the trigger fires.
-            Boo.Lang.Runtime.RuntimeServices.SetProperty((player.GetComponent("LPThirdPersonController")), "walkOnly", true);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(player.GetComponent("LPThirdPersonController"), "walkOnly", true);
         }
         else
         {
-            Boo.Lang.Runtime.RuntimeServices.SetProperty((player.GetComponent("LPThirdPersonController")), "walkOnly", false);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(player.GetComponent("LPThirdPersonController"), "walkOnly", false);
         }
         if (makeStagger)
         {
-            Boo.Lang.Runtime.RuntimeServices.SetProperty((player.GetComponent("LPThirdPersonController")), "staggering", true);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(player.GetComponent("LPThirdPersonController"), "staggering", true);
         }
         // Optional; skipped when unassigned.
         if (destroyOtherObject)

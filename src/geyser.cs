@@ -41,8 +41,8 @@ public class geyser : MonoBehaviour
         // Start requires child objects named bigWater and smallWater.
         bigWater = transform.Find("bigWater");
         smallWater = transform.Find("smallWater");
-        bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
-        smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+        bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
+        smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
         // Applies the inspector's starting flow state to the emitters and the volume.
         if (bigWaterFlow)
         {

@@ -25,7 +25,7 @@ public class giveJetPack : MonoBehaviour
         {
             if (sw)
             {
-                ((LPThirdPersonController)((MonoBehaviour)player.GetComponent("LPThirdPersonController"))).canJet = true;
+                ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).canJet = true;
                 if (!hideAlert)
                 {
                     alertMsg.alertMessage = Language.Get("jetpack_fuel", "alerts");
@@ -37,7 +37,7 @@ public class giveJetPack : MonoBehaviour
             }
             else
             {
-                ((LPThirdPersonController)((MonoBehaviour)player.GetComponent("LPThirdPersonController"))).canJet = false;
+                ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).canJet = false;
                 if (!hideAlert)
                 {
                     alertMsg.alertMessage = Language.Get("jetpack_depleted", "alerts");

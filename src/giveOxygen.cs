@@ -27,9 +27,9 @@ public class giveOxygen : MonoBehaviour
         {
             // A refill happens only while low oxygen is active. Otherwise the player at most sees
             // a status message.
-            if (((oxygenLevels)((MonoBehaviour)player.GetComponent("oxygenLevels"))).lowOxActive)
+            if (((oxygenLevels)player.GetComponent("oxygenLevels")).lowOxActive)
             {
-                ((oxygenLevels)((MonoBehaviour)player.GetComponent("oxygenLevels"))).lowOxStop = true;
+                ((oxygenLevels)player.GetComponent("oxygenLevels")).lowOxStop = true;
                 alertMsg.alertMessage = Language.Get("ox_restored", "alerts");
                 alertMsg.showAlert = true;
                 if (disableObjects != null)
@@ -41,8 +41,8 @@ public class giveOxygen : MonoBehaviour
                         currentObj.SetActiveRecursively(false);
                     }
                 }
-                ((LPThirdPersonController)((MonoBehaviour)player.GetComponent("LPThirdPersonController"))).walkOnly = false;
-                ((LPThirdPersonController)((MonoBehaviour)player.GetComponent("LPThirdPersonController"))).staggering = false;
+                ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).walkOnly = false;
+                ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).staggering = false;
                 if (!canReUse)
                 {
                     // Destroy takes effect at the end of the frame, so lastFillUp below is still

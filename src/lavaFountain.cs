@@ -43,8 +43,8 @@ public class lavaFountain : MonoBehaviour
         geyserHeight = transform.localScale.y / 2;
         bigWater = transform.Find("bigWater");
         smallWater = transform.Find("smallWater");
-        bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
-        smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[];
+        bigParticles = bigWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
+        smallParticles = smallWater.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
         // If bigWaterFlow and collapseTower both start true, the tower falls as soon as the level
         // loads, because Start goes through EnableBigWater.
         if (bigWaterFlow)

@@ -61,10 +61,10 @@ using UnityScript.Lang;
 				newLogEntry.gameObject.name = logTracker.itemNo + "log"; //give it a name 992log
 				newLogEntry.gameObject.transform.parent = curTable.transform; //move to correct parent
 				newLogEntry.gameObject.transform.localScale = new Vector3(1,1,1); //set scale to 1 just in case
-				GameObject newLogTitle = (GameObject)GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/Title"); //find the new log entry title
+				GameObject newLogTitle = GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/Title"); //find the new log entry title
 			thisLogName = Language.Get(logBody + "_title", "documents");
 				((UILabel)newLogTitle.GetComponent("UILabel")).text = thisLogName; //set the title
-				GameObject newLogBody = (GameObject)GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log"  + "/Tween/Description");
+				GameObject newLogBody = GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log"  + "/Tween/Description");
 				((UILabel)newLogBody.GetComponent("UILabel")).text = Language.Get(logBody, "documents"); //set the body
 			}
 	
@@ -81,11 +81,11 @@ using UnityScript.Lang;
 				// The new entry's down key goes to the previous entry, and the previous entry's up
 				// key comes back to the new one.
 				if(prevLog < 999){ //if another log found then link up arrows
-					GameObject newLogExpandBtn = (GameObject)GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/ExpandBtn");
-					GameObject prevLogItem = (GameObject)GameObject.Find(curTable.name + "/" + prevLog + "log"  + "/ExpandBtn");
+					GameObject newLogExpandBtn = GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/ExpandBtn");
+					GameObject prevLogItem = GameObject.Find(curTable.name + "/" + prevLog + "log"  + "/ExpandBtn");
 					UIButtonKeys selectDown = (UIButtonKeys)prevLogItem.GetComponent("UIButtonKeys");
 					((UIButtonKeys)newLogExpandBtn.GetComponent("UIButtonKeys")).selectOnDown = selectDown;
-					GameObject prevLogExpandBtn = (GameObject)GameObject.Find(curTable.name + "/" + prevLog + "log"  + "/ExpandBtn");
+					GameObject prevLogExpandBtn = GameObject.Find(curTable.name + "/" + prevLog + "log"  + "/ExpandBtn");
 					UIButtonKeys prevSelectUp = (UIButtonKeys)newLogExpandBtn.GetComponent("UIButtonKeys");
 					((UIButtonKeys)prevLogExpandBtn.GetComponent("UIButtonKeys")).selectOnUp = prevSelectUp;
 				}

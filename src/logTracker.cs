@@ -30,10 +30,10 @@ public class logTracker : UnityEngine.MonoBehaviour
 	{
 		// Index 1 is chapter one, which is always unlocked. Slots 2 to 20 start locked, and index
 		// 0 is never set.
-		unlockedChaps[1] = (object)1;
+		unlockedChaps[1] = 1;
 		for (int i = 2; i < 21; i++)
 		{
-			unlockedChaps[i] = (object)0;
+			unlockedChaps[i] = 0;
 		}
 		StartCoroutine_Auto(LoadUnlockedChapters());
 	}
@@ -45,11 +45,11 @@ public class logTracker : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator LoadUnlockedChapters()
 	{
 		// Loading waits one frame after Start.
-		yield return (object)null;
+		yield return null;
 		if (ES2.Exists("lpSave.txt?tag=unlockedChaps"))
 		{
 			// A saved array replaces these defaults completely.
-			unlockedChaps = (UnityScript.Lang.Array)(System.Array)ES2.LoadArray<int>("lpSave.txt?tag=unlockedChaps");
+			unlockedChaps = (UnityScript.Lang.Array)ES2.LoadArray<int>("lpSave.txt?tag=unlockedChaps");
 		}
 	}
 

@@ -120,7 +120,7 @@ public class mainMenu : MonoBehaviour
 		// This runs only when the trigger name exists and the flag is saved as true. It moves that
 		// object under "triggers" to the restored player position.
 		if (ES2.Exists("lpSave.txt?tag=adjustEnvironment") && ES2.Exists("lpSave.txt?tag=doAdjustEnv") && ES2.Load<bool>("lpSave.txt?tag=doAdjustEnv") == true){
-			GameObject adjustEnvironmentObj = GameObject.Find((("triggers/") + ES2.Load<string>("lpSave.txt?tag=adjustEnvironment")));
+			GameObject adjustEnvironmentObj = GameObject.Find("triggers/" + ES2.Load<string>("lpSave.txt?tag=adjustEnvironment"));
 			adjustEnvironmentObj.transform.position = player.transform.position;
 			// Set here too, so the checkpoint saves it again even if its message comes first.
 			adjustEnvironment.lastApplied = adjustEnvironmentObj;
@@ -163,12 +163,12 @@ public class mainMenu : MonoBehaviour
 		yield return null;
 		if (newGame){
 			newLogEntry = (Transform)Object.Instantiate(logEntryPrefab, docTable.transform.position, docTable.transform.rotation);
-			newLogEntry.gameObject.name = logTracker.itemNo + ("log");
+			newLogEntry.gameObject.name = logTracker.itemNo + "log";
 			newLogEntry.gameObject.transform.parent = docTable.transform;
 			newLogEntry.gameObject.transform.localScale = new Vector3(1, 1, 1);
-			newLogTitle = GameObject.Find((("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/") + logTracker.itemNo + ("log") + ("/Title")));
+			newLogTitle = GameObject.Find("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/" + logTracker.itemNo + "log" + "/Title");
 			(newLogTitle.GetComponent("UILabel") as UILabel).text = Language.Get("pda_intro_title", "documents");
-			newLogBody = GameObject.Find((("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/") + logTracker.itemNo + ("log") + ("/Tween/Description")));
+			newLogBody = GameObject.Find("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/" + logTracker.itemNo + "log" + "/Tween/Description");
 			(newLogBody.GetComponent("UILabel") as UILabel).text = Language.Get("pda_intro", "documents");
 			logTracker.colLogs.push("pda_intro");
 			logTracker.colChap.push(1);
@@ -179,12 +179,12 @@ public class mainMenu : MonoBehaviour
 			if (ES2.Exists("lpSave.txt?tag=colLogs")){
 				// If colChap or colType is missing from the save, the in-memory arrays are kept
 				// alongside the loaded colLogs.
-				logTracker.colLogs = (UnityScript.Lang.Array)(System.Array)ES2.LoadArray<string>("lpSave.txt?tag=colLogs");
+				logTracker.colLogs = (UnityScript.Lang.Array)ES2.LoadArray<string>("lpSave.txt?tag=colLogs");
 				if (ES2.Exists("lpSave.txt?tag=colChap")){
-					logTracker.colChap = (UnityScript.Lang.Array)(System.Array)ES2.LoadArray<int>("lpSave.txt?tag=colChap");
+					logTracker.colChap = (UnityScript.Lang.Array)ES2.LoadArray<int>("lpSave.txt?tag=colChap");
 				}
 				if (ES2.Exists("lpSave.txt?tag=colType")){
-					logTracker.colType = (UnityScript.Lang.Array)(System.Array)ES2.LoadArray<int>("lpSave.txt?tag=colType");
+					logTracker.colType = (UnityScript.Lang.Array)ES2.LoadArray<int>("lpSave.txt?tag=colType");
 				}
 			}
 			if (levelStart){
@@ -207,12 +207,12 @@ public class mainMenu : MonoBehaviour
 				// back when chapter 1 restarts.
 				if (level == 1){
 					newLogEntry = (Transform)Object.Instantiate(logEntryPrefab, docTable.transform.position, docTable.transform.rotation);
-					newLogEntry.gameObject.name = logTracker.itemNo + ("log");
+					newLogEntry.gameObject.name = logTracker.itemNo + "log";
 					newLogEntry.gameObject.transform.parent = docTable.transform;
 					newLogEntry.gameObject.transform.localScale = new Vector3(1, 1, 1);
-					newLogTitle = GameObject.Find((("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/") + logTracker.itemNo + ("log") + ("/Title")));
+					newLogTitle = GameObject.Find("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/" + logTracker.itemNo + "log" + "/Title");
 					(newLogTitle.GetComponent("UILabel") as UILabel).text = Language.Get("pda_intro_title", "documents");
-					newLogBody = GameObject.Find((("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/") + logTracker.itemNo + ("log") + ("/Tween/Description")));
+					newLogBody = GameObject.Find("/masterController/pdaGUI/Camera/Anchor/DocPanel/DocList/SubPanel/Table/" + logTracker.itemNo + "log" + "/Tween/Description");
 					(newLogBody.GetComponent("UILabel") as UILabel).text = Language.Get("pda_intro", "documents");
 					logTracker.colLogs.push("pda_intro");
 					logTracker.colChap.push(1);
@@ -240,15 +240,15 @@ public class mainMenu : MonoBehaviour
 								(transform.gameObject.GetComponent("showHidePDA") as showHidePDA).showSciWindow();
 							}
 							newLogEntry = (Transform)Object.Instantiate(logEntryPrefab, curTable.transform.position, curTable.transform.rotation);
-							newLogEntry.gameObject.name = logTracker.itemNo + ("log");
+							newLogEntry.gameObject.name = logTracker.itemNo + "log";
 							newLogEntry.gameObject.transform.parent = curTable.transform;
 							newLogEntry.gameObject.transform.localScale = new Vector3(1, 1, 1);
 							// All three lists may share the name "Table". Only the unique itemNo
 							// name, e.g. "Table/899log/Title", picks out the entry just made.
-							newLogTitle = GameObject.Find((curTable.name + "/" + logTracker.itemNo + ("log") + ("/Title")));
-							thisLogName = Language.Get(logTracker.colLogs[k] + ("_title"), "documents");
+							newLogTitle = GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/Title");
+							thisLogName = Language.Get(logTracker.colLogs[k] + "_title", "documents");
 							(newLogTitle.GetComponent("UILabel") as UILabel).text = thisLogName;
-							newLogBody = GameObject.Find((curTable.name + "/" + logTracker.itemNo + ("log") + ("/Tween/Description")));
+							newLogBody = GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/Tween/Description");
 							(newLogBody.GetComponent("UILabel") as UILabel).text = Language.Get((string)logTracker.colLogs[k], "documents");
 							logTracker.itemNo--;
 						}
@@ -274,13 +274,13 @@ public class mainMenu : MonoBehaviour
 								(transform.gameObject.GetComponent("showHidePDA") as showHidePDA).showSciWindow();
 							}
 							newLogEntry = (Transform)Object.Instantiate(logEntryPrefab, curTable.transform.position, curTable.transform.rotation);
-							newLogEntry.gameObject.name = logTracker.itemNo + ("log");
+							newLogEntry.gameObject.name = logTracker.itemNo + "log";
 							newLogEntry.gameObject.transform.parent = curTable.transform;
 							newLogEntry.gameObject.transform.localScale = new Vector3(1, 1, 1);
-							newLogTitle = GameObject.Find((curTable.name + "/" + logTracker.itemNo + ("log") + ("/Title")));
-							thisLogName = Language.Get(logTracker.colLogs[jk] + ("_title"), "documents");
+							newLogTitle = GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/Title");
+							thisLogName = Language.Get(logTracker.colLogs[jk] + "_title", "documents");
 							(newLogTitle.GetComponent("UILabel") as UILabel).text = thisLogName;
-							newLogBody = GameObject.Find((curTable.name + "/" + logTracker.itemNo + ("log") + ("/Tween/Description")));
+							newLogBody = GameObject.Find(curTable.name + "/" + logTracker.itemNo + "log" + "/Tween/Description");
 							(newLogBody.GetComponent("UILabel") as UILabel).text = Language.Get((string)logTracker.colLogs[jk], "documents");
 							logTracker.itemNo--;
 						}
@@ -299,7 +299,7 @@ public class mainMenu : MonoBehaviour
 				chapButton.gameObject.SetActiveRecursively(true);
 				// k starts at 1, so chapter n uses label n and the key "chap_n_title".
 				chapLabel = (UILabel)chapLabels[k];
-				chapLabel.text = Language.Get(("chap_" + k + "_title"), "travel");
+				chapLabel.text = Language.Get("chap_" + k + "_title", "travel");
 				k++;
 			}
 			yield return null;
@@ -321,7 +321,7 @@ public class mainMenu : MonoBehaviour
 						chapCollide.center = new Vector3(0, 1, 0);
 						chapCollide.size = new Vector3(1, 2, 1);
 						chapLabel = (UILabel)chapLabels[i];
-						chapLabel.text = Language.Get(("chap_" + i + "_title"), "travel");
+						chapLabel.text = Language.Get("chap_" + i + "_title", "travel");
 					}
 				}
 				i++;
