@@ -15,8 +15,8 @@ using UnityEngine;
 			mineralsCollected++;
 			alertMsg.alertMessage = Language.Get("mineral", "alerts") + " (" + mineralsCollected + "/" + mineralsTotal + ")";
 			alertMsg.showAlert = true;
-			if(((GameObject)gameObject.transform.parent.gameObject).renderer)
-				((GameObject)gameObject.transform.parent.gameObject).renderer.enabled = false;
+			if(gameObject.transform.parent.gameObject.renderer)
+				gameObject.transform.parent.gameObject.renderer.enabled = false;
 			// Removing the script keeps one mineral from counting twice.
 			Destroy(this);
 		}

@@ -62,19 +62,15 @@ public class nightFallStartScript : MonoBehaviour {
 			if (startScene && event1Enabled)
 				startEvent1 ();
 			if (event1Active) {
-				float z;
-				float x;
-				float y;
-				Vector3 vector;
+				Vector3 rigPosition;
 				// During the timeout the rig keeps aiming at the player and sinks 1 unit per
 				// second, stopping once its height reaches 505.
 				if (Time.time < event1Time + event1Timeout) {
 					mcCamera.transform.LookAt (player.transform.position);
 					if (mcCamera.transform.position.y > 505) {
-						z = mcCamera.transform.position.y - 1 * Time.deltaTime;
-						vector = mcCamera.transform.position;
-						vector.y = z;
-						mcCamera.transform.position = vector;
+						rigPosition = mcCamera.transform.position;
+						rigPosition.y = mcCamera.transform.position.y - 1 * Time.deltaTime;
+						mcCamera.transform.position = rigPosition;
 					}
 					
 				}
@@ -95,10 +91,7 @@ public class nightFallStartScript : MonoBehaviour {
 				// Pitch eases toward 0 while yaw is kept.
 				if ((Time.time > event1Time + event1Timeout) && (Vector3.Distance(mcCamera.transform.position, player.transform.position) > 4)) {
 					mcCamera.transform.position = Vector3.Lerp (mcCamera.transform.position, player.transform.position, Time.deltaTime * slewSpeed);
-					z = 0;
-					x = mcCamera.transform.localEulerAngles.x;
-					y = mcCamera.transform.localEulerAngles.y;
-					mcCamera.transform.localEulerAngles = Vector3.Lerp (mcCamera.transform.localEulerAngles, new Vector3 (z, y, 0), Time.deltaTime * slewSpeed);
+					mcCamera.transform.localEulerAngles = Vector3.Lerp (mcCamera.transform.localEulerAngles, new Vector3 (0, mcCamera.transform.localEulerAngles.y, 0), Time.deltaTime * slewSpeed);
 				}
 				else if ((Time.time > event1Time + event1Timeout) && (Vector3.Distance(mcCamera.transform.position, player.transform.position) <= 4)) {
 				    ((DepthOfField34)camera1.GetComponent("DepthOfField34")).enabled = false;

@@ -18,17 +18,14 @@ public class particlesTrigger : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (((other.gameObject)).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             // Collects every ParticleSystem under this object, its own included, on each entry.
             // There is no once-only guard, so they replay each time the player enters.
-            particleObjects = ((transform as Transform)).gameObject.GetComponentsInChildren(typeof(ParticleSystem));
-            var i = 0;
-            var particleScript = particleObjects;
-            var len = particleScript.Length;
-            for (; i < len; i++)
+            particleObjects = transform.gameObject.GetComponentsInChildren(typeof(ParticleSystem));
+            for (int i = 0; i < particleObjects.Length; i++)
             {
-                (particleScript[i] as ParticleSystem).Play();
+                (particleObjects[i] as ParticleSystem).Play();
             }
             if (this.audio)
             {

@@ -54,13 +54,13 @@ public class pikeActions : MonoBehaviour
             // Transform enumeration covers only direct children, so deeper descendants keep their
             // own layer.
             stabbingPike.gameObject.layer = 15;
-            var _enumerator = UnityRuntimeServices.GetEnumerator(stabbingPike.transform);
-            while (_enumerator.MoveNext())
+            var childEnumerator = UnityRuntimeServices.GetEnumerator(stabbingPike.transform);
+            while (childEnumerator.MoveNext())
             {
-                var child = (Transform)_enumerator.Current;
+                var child = (Transform)childEnumerator.Current;
                 {
                     child.gameObject.layer = 15;
-                    UnityRuntimeServices.Update(_enumerator, child);
+                    UnityRuntimeServices.Update(childEnumerator, child);
                 }
             }
 
@@ -120,10 +120,10 @@ public class pikeActions : MonoBehaviour
             UnityEngine.Object.Destroy(stabbingPike.gameObject);
         event1Active = false;
         event1Enabled = true;
-        var _enumerator2 = ((resetObjects)).GetEnumerator();
-        while (_enumerator2.MoveNext())
+        var resetEnumerator = resetObjects.GetEnumerator();
+        while (resetEnumerator.MoveNext())
         {
-            var target = (GameObject)_enumerator2.Current;
+            var target = (GameObject)resetEnumerator.Current;
             {
                 // DontRequireReceiver skips targets without a reactivate method. An empty array
                 // sends nothing.

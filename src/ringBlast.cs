@@ -35,21 +35,21 @@ public class ringBlast : MonoBehaviour
         yield return new WaitForSeconds(4);
         
         GameObject[] blastObjects = GameObject.FindGameObjectsWithTag("blastGroup1");
-        foreach(GameObject obj in blastObjects)
+        foreach(GameObject piece in blastObjects)
         {
-            obj.AddComponent(typeof(Rigidbody));
-            (obj.rigidbody as Rigidbody).mass = 5;
-            (obj.rigidbody as Rigidbody).AddForce(0, 0, -4500);
-            (obj.rigidbody as Rigidbody).AddTorque(1000, 500, -1000);
+            piece.AddComponent(typeof(Rigidbody));
+            piece.rigidbody.mass = 5;
+            piece.rigidbody.AddForce(0, 0, -4500);
+            piece.rigidbody.AddTorque(1000, 500, -1000);
             yield return new WaitForSeconds(0.1f);
             
         }
         
         yield return new WaitForSeconds(5);
         
-        foreach(GameObject obj in blastObjects)
+        foreach(GameObject piece in blastObjects)
         {
-            Destroy((obj.GetComponent(typeof(Rigidbody)) as Rigidbody));
+            Destroy((piece.GetComponent(typeof(Rigidbody)) as Rigidbody));
         }
         
         Destroy(this);

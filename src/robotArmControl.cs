@@ -154,10 +154,9 @@ public class robotArmControl : MonoBehaviour
 			
 			// Keeps the guide at the target's height, so next frame's radius check is purely
 			// horizontal.
-			float temp = controller.transform.position.y;
-			Vector3 tempPos = armRadiusGuide.transform.position;
-			tempPos.y = temp;
-			armRadiusGuide.transform.position = tempPos;
+			Vector3 guidePos = armRadiusGuide.transform.position;
+			guidePos.y = controller.transform.position.y;
+			armRadiusGuide.transform.position = guidePos;
 		
 			if (Input.GetButtonDown("Zoom"))
 			{
@@ -380,10 +379,10 @@ public class robotArmControl : MonoBehaviour
 		robotArmMode = false;
 		
 		//reenable dust walls
-		GameObject [] walls1 = null;
-		walls1 = GameObject.FindGameObjectsWithTag("tempWalls");
-		foreach (GameObject foundWall1 in walls1){
-			foundWall1.collider.enabled = true;
+		GameObject [] walls = null;
+		walls = GameObject.FindGameObjectsWithTag("tempWalls");
+		foreach (GameObject foundWall in walls){
+			foundWall.collider.enabled = true;
 		}
 		
 		//destroy other fades

@@ -29,37 +29,30 @@ public class rockDeath : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator OnTriggerEnter(UnityEngine.Collider other)
 	{
-		if (((UnityEngine.Object)((UnityEngine.Component)other).gameObject).name == "Player" && isActive)
+		if (other.gameObject.name == "Player" && isActive)
 		{
 			// These fields on characterDamage are set by name at runtime. Renaming them only fails
 			// when this runs.
-			Boo.Lang.Runtime.RuntimeServices.SetProperty((object)player.GetComponent("characterDamage"), "explosiveBlast", (object)explosiveBlastPower);
-			Boo.Lang.Runtime.RuntimeServices.SetProperty((object)player.GetComponent("characterDamage"), "hitPoints", (object)(float)0);
-			if ((bool)(UnityEngine.Object)dieSound)
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(player.GetComponent("characterDamage"), "explosiveBlast", explosiveBlastPower);
+			Boo.Lang.Runtime.RuntimeServices.SetProperty(player.GetComponent("characterDamage"), "hitPoints", 0f);
+			if ((bool)dieSound)
 			{
-				UnityEngine.AudioSource.PlayClipAtPoint(dieSound, ((UnityEngine.Component)this).transform.position, 0.5f);
+				UnityEngine.AudioSource.PlayClipAtPoint(dieSound, this.transform.position, 0.5f);
 			}
-			int i = 0;
 			// Tumble rocks are reset at once. resetObjects wait five seconds, until after the
 			// death.
 			UnityEngine.GameObject[] tumbleRocks = UnityEngine.GameObject.FindGameObjectsWithTag("tumbleRocks");
-			int rockCount = tumbleRocks.Length;
-			while (i < rockCount)
+			for (int i = 0; i < tumbleRocks.Length; i++)
 			{
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object)tumbleRocks[i].GetComponent("physicsActions"), "resetPosition", new object[0], typeof(UnityEngine.MonoBehaviour));
-				i++;
+				UnityScript.Lang.UnityRuntimeServices.Invoke(tumbleRocks[i].GetComponent("physicsActions"), "resetPosition", new object[0], typeof(UnityEngine.MonoBehaviour));
 			}
-			yield return (object)new UnityEngine.WaitForSeconds(5f);
-			int j = 0;
-			UnityEngine.GameObject[] objects = resetObjects;
-			int objectCount = objects.Length;
-			while (j < objectCount)
+			yield return new UnityEngine.WaitForSeconds(5f);
+			for (int j = 0; j < resetObjects.Length; j++)
 			{
 				// Each resetObjects entry gets reactivate on both its activateObjects (class bj) and
 				// its earthquake component.
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object)objects[j].GetComponent("bj"), "reactivate", new object[0], typeof(UnityEngine.MonoBehaviour));
-				UnityScript.Lang.UnityRuntimeServices.Invoke((object)objects[j].GetComponent("earthquake"), "reactivate", new object[0], typeof(UnityEngine.MonoBehaviour));
-				j++;
+				UnityScript.Lang.UnityRuntimeServices.Invoke(resetObjects[j].GetComponent("bj"), "reactivate", new object[0], typeof(UnityEngine.MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(resetObjects[j].GetComponent("earthquake"), "reactivate", new object[0], typeof(UnityEngine.MonoBehaviour));
 			}
 		}
 	}

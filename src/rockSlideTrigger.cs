@@ -38,18 +38,18 @@ public class rockSlideTrigger : MonoBehaviour
     public System.Collections.IEnumerator rockSlide()
     {
         quakeRock.AddComponent(typeof(Rigidbody));
-        (quakeRock.rigidbody as Rigidbody).mass = 10;
-        (quakeRock.rigidbody as Rigidbody).AddForce(2000, 1000, 2000);
-        (quakeRock.rigidbody as Rigidbody).AddTorque(1000, 500, -1000);
+        quakeRock.rigidbody.mass = 10;
+        quakeRock.rigidbody.AddForce(2000, 1000, 2000);
+        quakeRock.rigidbody.AddTorque(1000, 500, -1000);
         
         rockSlideDust2.particleEmitter.emit = true;
         
         yield return new WaitForSeconds(0.25f);
         
         quakeRock2.AddComponent(typeof(Rigidbody));
-        (quakeRock2.rigidbody as Rigidbody).mass = 10;
-        (quakeRock2.rigidbody as Rigidbody).AddForce(3000, 1000, 3000);
-        (quakeRock2.rigidbody as Rigidbody).AddTorque(1000, 500, -1000);
+        quakeRock2.rigidbody.mass = 10;
+        quakeRock2.rigidbody.AddForce(3000, 1000, 3000);
+        quakeRock2.rigidbody.AddTorque(1000, 500, -1000);
         
         rockSlideDust1.particleEmitter.emit = true;
         

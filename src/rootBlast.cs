@@ -56,12 +56,12 @@ public class rootBlast : MonoBehaviour
             // Fade runs over duration, e.g. 0.5 at 1.5 s. Mathf.Lerp clamps at exactly 1, which is
             // what ends the fade below.
             lerp = Mathf.Lerp(0f, 1f, (Time.time - startTime) / duration);
-            var _enumerator = (rootMeshes).GetEnumerator();
-            while (_enumerator.MoveNext())
+            var meshEnumerator = rootMeshes.GetEnumerator();
+            while (meshEnumerator.MoveNext())
             {
-                var col = (SkinnedMeshRenderer)_enumerator.Current;
+                var mesh = (SkinnedMeshRenderer)meshEnumerator.Current;
                 {
-                    col.gameObject.renderer.material.SetFloat("_Blend", lerp);
+                    mesh.gameObject.renderer.material.SetFloat("_Blend", lerp);
                 }
             }
 
@@ -112,10 +112,10 @@ public class rootBlast : MonoBehaviour
         yield return new WaitForSeconds(1f);
         // Colliders become solid only after the pike has been stabbing for 1 s.
         var pikeColliders = pike1.gameObject.GetComponentsInChildren(typeof(Collider));
-        var _enumerator = ((pikeColliders)).GetEnumerator();
-        while (_enumerator.MoveNext())
+        var colliderEnumerator = pikeColliders.GetEnumerator();
+        while (colliderEnumerator.MoveNext())
         {
-            var col = (Collider)_enumerator.Current;
+            var col = (Collider)colliderEnumerator.Current;
             {
                 col.gameObject.collider.isTrigger = false;
             }
@@ -142,10 +142,10 @@ public class rootBlast : MonoBehaviour
     public virtual void reactivate()
     {
         var pikeColliders = pike1.gameObject.GetComponentsInChildren(typeof(Collider));
-        var _enumerator = ((pikeColliders)).GetEnumerator();
-        while (_enumerator.MoveNext())
+        var colliderEnumerator = pikeColliders.GetEnumerator();
+        while (colliderEnumerator.MoveNext())
         {
-            var col = (Collider)_enumerator.Current;
+            var col = (Collider)colliderEnumerator.Current;
             {
                 col.gameObject.collider.isTrigger = true;
             }
@@ -155,12 +155,12 @@ public class rootBlast : MonoBehaviour
         pike1.gameObject.animation.Play("pikeStab1");
         fadeMaterials = false;
         rootMeshes = transform.gameObject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-        var _enumerator2 = ((rootMeshes)).GetEnumerator();
-        while (_enumerator2.MoveNext())
+        var meshEnumerator = rootMeshes.GetEnumerator();
+        while (meshEnumerator.MoveNext())
         {
-            var col = (SkinnedMeshRenderer)_enumerator2.Current;
+            var mesh = (SkinnedMeshRenderer)meshEnumerator.Current;
             {
-                col.gameObject.renderer.material.SetFloat("_Blend", 0f);
+                mesh.gameObject.renderer.material.SetFloat("_Blend", 0f);
             }
         }
 

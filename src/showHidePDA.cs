@@ -62,9 +62,9 @@ public class showHidePDA : MonoBehaviour
     {
         // Each window must have a "SubPanel/Table" child, or Start throws and the tab code has no
         // tables.
-        docTable = ((Component)docWindow.transform.Find("SubPanel/Table")).transform;
-        logTable = ((Component)logWindow.transform.Find("SubPanel/Table")).transform;
-        sciTable = ((Component)sciWindow.transform.Find("SubPanel/Table")).transform;
+        docTable = docWindow.transform.Find("SubPanel/Table").transform;
+        logTable = logWindow.transform.Find("SubPanel/Table").transform;
+        sciTable = sciWindow.transform.Find("SubPanel/Table").transform;
     }
     float lastTabTime;
 
@@ -150,11 +150,11 @@ public class showHidePDA : MonoBehaviour
         bool tabUsed = false;
         // Selects the first row's "ExpandBtn" for controller navigation. Every row must have that
         // child. An empty table leaves the previous selection in place.
-        foreach (Transform currentItem in ((Component)docTable).transform)
+        foreach (Transform currentItem in docTable.transform)
         {
             if (!tabUsed)
             {
-                UICamera.selectedObject = ((Component)currentItem.Find("ExpandBtn")).gameObject;
+                UICamera.selectedObject = currentItem.Find("ExpandBtn").gameObject;
                 tabUsed = true;
             }
         }
@@ -166,11 +166,11 @@ public class showHidePDA : MonoBehaviour
         logWindow.SetActiveRecursively(true);
         sciWindow.SetActiveRecursively(false);
         bool tabUsed = false;
-        foreach (Transform currentItem in ((Component)logTable).transform)
+        foreach (Transform currentItem in logTable.transform)
         {
             if (!tabUsed)
             {
-                UICamera.selectedObject = ((Component)currentItem.Find("ExpandBtn")).gameObject;
+                UICamera.selectedObject = currentItem.Find("ExpandBtn").gameObject;
                 tabUsed = true;
             }
         }
@@ -182,11 +182,11 @@ public class showHidePDA : MonoBehaviour
         logWindow.SetActiveRecursively(false);
         sciWindow.SetActiveRecursively(true);
         bool tabUsed = false;
-        foreach (Transform currentItem in ((Component)sciTable).transform)
+        foreach (Transform currentItem in sciTable.transform)
         {
             if (!tabUsed)
             {
-                UICamera.selectedObject = ((Component)currentItem.Find("ExpandBtn")).gameObject;
+                UICamera.selectedObject = currentItem.Find("ExpandBtn").gameObject;
                 tabUsed = true;
             }
         }
@@ -198,27 +198,27 @@ public class showHidePDA : MonoBehaviour
         FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0, 0.4f);
         if (playAlertSound)
         {
-            AudioSource.PlayClipAtPoint(pdaAlertSound, ((Component)this).transform.position, 0.7f);
+            AudioSource.PlayClipAtPoint(pdaAlertSound, this.transform.position, 0.7f);
             playAlertSound = false;
         }
         mcCamera = GameObject.Find("/MasterCameraRig");
         // camEnabled records that this call turned the camera off, so deactivatePDA only turns
         // back on what it turned off.
-        if (((Behaviour)((MonoBehaviour)mcCamera.GetComponent("MasterCamera"))).enabled)
+        if (((Behaviour)mcCamera.GetComponent("MasterCamera")).enabled)
         {
-            ((Behaviour)((MonoBehaviour)mcCamera.GetComponent("MasterCamera"))).enabled = false;
-            ((Behaviour)((MonoBehaviour)mcCamera.GetComponent("MCScroll"))).enabled = false;
+            ((Behaviour)mcCamera.GetComponent("MasterCamera")).enabled = false;
+            ((Behaviour)mcCamera.GetComponent("MCScroll")).enabled = false;
             camEnabled = true;
         }
         player = GameObject.Find("Player");
-        ((LPThirdPersonController)((MonoBehaviour)player.GetComponent("LPThirdPersonController"))).Frozen = true;
+        ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen = true;
         player.animation.Play("Standing");
         GameObject.Find("BootDust").particleEmitter.emit = false;
         inventory.disableArm = true;
         // The open sound plays after the first 0.4 s wait. The GUI appears after FlipOpen has
         // played for another 0.4 s.
         yield return new WaitForSeconds(0.4f);
-        AudioSource.PlayClipAtPoint(pdaOpenSound, ((Component)this).transform.position, 0.7f);
+        AudioSource.PlayClipAtPoint(pdaOpenSound, this.transform.position, 0.7f);
         if (Screen.lockCursor)
         {
             Screen.lockCursor = false;
@@ -229,8 +229,8 @@ public class showHidePDA : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         pdaGuiCam.SetActiveRecursively(true);
         showDocWindow();
-        ((Behaviour)GameObject.Find("pdaLights/topLight").light).enabled = true;
-        ((Behaviour)GameObject.Find("pdaLights/baseLight").light).enabled = true;
+        GameObject.Find("pdaLights/topLight").light.enabled = true;
+        GameObject.Find("pdaLights/baseLight").light.enabled = true;
         ((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem")).Play();
         ((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem")).Play();
         // Input is ignored until here, about 0.8 s after opening starts.
@@ -240,7 +240,7 @@ public class showHidePDA : MonoBehaviour
     public virtual IEnumerator  deactivatePDA ()
     {
         pdaIsOpen = false;
-        AudioSource.PlayClipAtPoint(pdaCloseSound, ((Component)this).transform.position, 0.7f);
+        AudioSource.PlayClipAtPoint(pdaCloseSound, this.transform.position, 0.7f);
         pdaGuiCam.active = false;
         // All three windows are left active under the inactive GUI camera. The next open calls
         // showDocWindow, which picks one again.
@@ -256,8 +256,8 @@ public class showHidePDA : MonoBehaviour
         pdaMesh.animation["FlipOpen"].speed = -1;
         pdaMesh.animation["FlipOpen"].time = pdaMesh.animation["FlipOpen"].length;
         pdaMesh.animation.Play("FlipOpen");
-        ((Behaviour)GameObject.Find("pdaLights/topLight").light).enabled = false;
-        ((Behaviour)GameObject.Find("pdaLights/baseLight").light).enabled = false;
+        GameObject.Find("pdaLights/topLight").light.enabled = false;
+        GameObject.Find("pdaLights/baseLight").light.enabled = false;
         ((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem")).Stop();
         ((ParticleSystem)GameObject.Find("pdaLights/topParticles").GetComponent("ParticleSystem")).Clear();
         ((ParticleSystem)GameObject.Find("pdaLights/baseParticles").GetComponent("ParticleSystem")).Stop();
@@ -269,12 +269,12 @@ public class showHidePDA : MonoBehaviour
         mcCamera = GameObject.Find("/MasterCameraRig");
         if (camEnabled)
         {
-            ((Behaviour)((MonoBehaviour)mcCamera.GetComponent("MasterCamera"))).enabled = true;
-            ((Behaviour)((MonoBehaviour)mcCamera.GetComponent("MCScroll"))).enabled = true;
+            ((Behaviour)mcCamera.GetComponent("MasterCamera")).enabled = true;
+            ((Behaviour)mcCamera.GetComponent("MCScroll")).enabled = true;
         }
         player = GameObject.Find("Player");
-        ((LPThirdPersonController)((MonoBehaviour)player.GetComponent("LPThirdPersonController"))).Frozen = false;
-        ((LPThirdPersonController)((MonoBehaviour)player.GetComponent("LPThirdPersonController"))).moveDirection = player.transform.TransformDirection(Vector3.forward);
+        ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).Frozen = false;
+        ((LPThirdPersonController)player.GetComponent("LPThirdPersonController")).moveDirection = player.transform.TransformDirection(Vector3.forward);
         inventory.disableArm = false;
         // Reset so the next open records the camera state again.
         camEnabled = false;

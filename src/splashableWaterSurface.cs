@@ -16,7 +16,7 @@ public class splashableWaterSurface : MonoBehaviour
     public Transform bigSplash;
     private Transform splashInstance;
     private Component[] footSplashParticles;
-    private float splashInterval;
+    private float nextSplashTime;
     private Vector3 splashLocation;
     private GameObject splashSound;
     private bool soundPlaying;
@@ -54,12 +54,12 @@ public class splashableWaterSurface : MonoBehaviour
 
     public void OnTriggerStay(Collider other)
     {
-        if (((other.gameObject)).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             charSpeed = (player.GetComponent("LPThirdPersonController") as LPThirdPersonController).moveSpeed;
             // While the player runs through the water, splashes repeat at most once every 0.15 s,
-            // the gap set through splashInterval.
-            if (!(charSpeed <= 3) && !(Time.time <= splashInterval))
+            // the gap set through nextSplashTime.
+            if (!(charSpeed <= 3) && !(Time.time <= nextSplashTime))
             {
                 StartCoroutine(MakeSplash("player"));
             }
@@ -68,22 +68,22 @@ public class splashableWaterSurface : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (((other.gameObject)).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             StartCoroutine(MakeSplash("player"));
         }
         // targetObj is a single shared field, so a second pushable object entering replaces it for
         // any splash still in progress.
-        if (((other.gameObject)).tag == "Pushable")
+        if (other.gameObject.tag == "Pushable")
         {
-            targetObj = (other.transform as Transform);
+            targetObj = other.transform;
             StartCoroutine(MakeSplash("pushableObject"));
         }
     }
 
     public void OnTriggerExit(Collider other)
     {
-        if (((other.gameObject)).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             soundPlaying = false;
         }
@@ -93,13 +93,13 @@ public class splashableWaterSurface : MonoBehaviour
     {
         if (RuntimeServices.EqualityOperator(splashSource, "player"))
         {
-            if ((footSplash as Transform))
+            if (footSplash)
             {
                 // The splash sits on the water surface height, directly under the player's X and
                 // Z.
-                splashLocation = new Vector3(player.transform.position.x, (transform as Transform).position.y, player.transform.position.z);
+                splashLocation = new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z);
                 splashInstance = (Instantiate(footSplash, splashLocation, player.transform.rotation) as Transform);
-                footSplashParticles = ((((splashInstance as Transform)).gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[]));
+                footSplashParticles = splashInstance.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
             }
             if (!soundPlaying)
             {
@@ -108,18 +108,15 @@ public class splashableWaterSurface : MonoBehaviour
                 soundPlaying = true;
             }
             // These are the emitters of the most recently spawned splash instance.
-            var i = 0;
-            var emitters = footSplashParticles;
-            var len = emitters.Length;
-            for (; i < len; i++)
+            for (int i = 0; i < footSplashParticles.Length; i++)
             {
-                emitters[i].gameObject.particleEmitter.emit = true;
+                footSplashParticles[i].gameObject.particleEmitter.emit = true;
             }
-            splashInterval = Time.time + (0.15f);
+            nextSplashTime = Time.time + (0.15f);
         }
         if (RuntimeServices.EqualityOperator(splashSource, "pushableObject"))
         {
-            if ((bigSplash as Transform))
+            if (bigSplash)
             {
                 // Three big splashes spawn on successive frames. Each is offset by one random
                 // value from 1 to 2 on both X and Z, so the offsets lie along a diagonal. Only the
@@ -127,10 +124,10 @@ public class splashableWaterSurface : MonoBehaviour
                 var splashCount = 0;
                 while (splashCount < 3)
                 {
-                    var randomPosition = UnityEngine.Random.Range(1f, 2f);
-                    splashLocation = new Vector3(targetObj.position.x + (randomPosition), (transform as Transform).position.y, targetObj.position.z + (randomPosition));
+                    var randomOffset = UnityEngine.Random.Range(1f, 2f);
+                    splashLocation = new Vector3(targetObj.position.x + (randomOffset), transform.position.y, targetObj.position.z + (randomOffset));
                     splashInstance = (Instantiate(bigSplash, splashLocation, targetObj.rotation) as Transform);
-                    footSplashParticles = ((((splashInstance as Transform)).gameObject.GetComponentsInChildren(typeof(ParticleEmitter)) as Component[]));
+                    footSplashParticles = splashInstance.gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
                     yield return null;
                     splashCount++;
                 }
@@ -141,12 +138,9 @@ public class splashableWaterSurface : MonoBehaviour
                 splashSound.audio.volume = 0.7f;
                 soundPlaying = true;
             }
-            var k = 0;
-            var bigEmitters = footSplashParticles;
-            var bigCount = bigEmitters.Length;
-            for (; k < bigCount; k++)
+            for (int k = 0; k < footSplashParticles.Length; k++)
             {
-                bigEmitters[k].gameObject.particleEmitter.emit = true;
+                footSplashParticles[k].gameObject.particleEmitter.emit = true;
             }
             yield return new WaitForSeconds(1);
         }

@@ -39,11 +39,9 @@ public class undergroundPower : MonoBehaviour
 			// removes this component.
 			if (door.transform.position.y < 313.75f)
 			{
-				float zpos;
 				Vector3 pos;
 				pos = door.transform.position;
-				zpos = door.transform.position.y + (0.2f * Time.deltaTime);
-				pos.y = zpos;
+				pos.y = door.transform.position.y + (0.2f * Time.deltaTime);
 				door.transform.position = pos;
 			}
 			else

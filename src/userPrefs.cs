@@ -40,19 +40,19 @@ public class userPrefs : UnityEngine.MonoBehaviour
 			invertY = ES2.Load<bool>("lpPrefs.txt?tag=invertY");
 			// This hierarchy path must match the scene exactly.
 			UnityEngine.GameObject invertLookObject = UnityEngine.GameObject.Find("/masterController/mainMenuGUI/Camera/Anchor/optionsPanel/invertLook");
-			((UICheckbox)((object)invertLookObject.GetComponent("UICheckbox"))).isChecked = invertY;
+			((UICheckbox)invertLookObject.GetComponent("UICheckbox")).isChecked = invertY;
 		}
 		if (ES2.Exists("lpPrefs.txt?tag=camAutoCenter"))
 		{
 			camAutoCenter = ES2.Load<bool>("lpPrefs.txt?tag=camAutoCenter");
 			UnityEngine.GameObject autoCenterObject = UnityEngine.GameObject.Find("/masterController/mainMenuGUI/Camera/Anchor/optionsPanel/cameraAutoCenter");
-			((UICheckbox)((object)autoCenterObject.GetComponent("UICheckbox"))).isChecked = camAutoCenter;
+			((UICheckbox)autoCenterObject.GetComponent("UICheckbox")).isChecked = camAutoCenter;
 		}
 		if (ES2.Exists("lpPrefs.txt?tag=highQuality"))
 		{
 			highQuality = ES2.Load<bool>("lpPrefs.txt?tag=highQuality");
 			UnityEngine.GameObject highQualityObject = UnityEngine.GameObject.Find("/masterController/mainMenuGUI/Camera/Anchor/optionsPanel/highQuality");
-			((UICheckbox)((object)highQualityObject.GetComponent("UICheckbox"))).isChecked = highQuality;
+			((UICheckbox)highQualityObject.GetComponent("UICheckbox")).isChecked = highQuality;
 		}
 		if (ES2.Exists("lpPrefs.txt?tag=langChoice"))
 		{

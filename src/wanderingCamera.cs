@@ -39,7 +39,6 @@ public class wanderingCamera : MonoBehaviour
 
     public virtual void Update()
     {
-        float newHeight = 0;
         Vector3 newPosition = default(Vector3);
         if (event1Active)
         {
@@ -48,9 +47,8 @@ public class wanderingCamera : MonoBehaviour
             // startEvent1, so the climb takes about 3.2 seconds.
             if (mcCamera.transform.position.y < (startHeight.y + 8))
             {
-                newHeight = mcCamera.transform.position.y + (2.5f * Time.deltaTime);
                 newPosition = mcCamera.transform.position;
-                newPosition.y = newHeight;
+                newPosition.y = mcCamera.transform.position.y + (2.5f * Time.deltaTime);
                 mcCamera.transform.position = newPosition;
             }
         }

@@ -86,8 +86,7 @@ public class wastelandStartScript : MonoBehaviour
 					// The rig sinks 1 unit per second and stops once y is at or below 505. The
 					// last frame's step can leave it just under 505.
 					Vector3 pos = mcCamera.transform.position;
-					float newVal = mcCamera.transform.position.y  -  (1 * Time.deltaTime);
-					pos.y = newVal;
+					pos.y = mcCamera.transform.position.y  -  (1 * Time.deltaTime);
 					mcCamera.transform.position = pos;
 				}
 			}

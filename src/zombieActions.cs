@@ -62,9 +62,8 @@ public class zombieActions : MonoBehaviour
             {
                 rootsMesh = GameObject.Find("rootsWiggling1");
                 // Roots sink 3 units per second until the object is destroyed.
-                var newY = rootsMesh.transform.position.y - Time.deltaTime * 3;
                 var pos = rootsMesh.transform.position;
-                pos.y = newY;
+                pos.y = rootsMesh.transform.position.y - Time.deltaTime * 3;
                 rootsMesh.transform.position = pos;
             }
 
@@ -172,9 +171,8 @@ public class zombieActions : MonoBehaviour
                 fingersMesh.gameObject.renderer.material.SetFloat("_Blend", 1f);
                 if (!eatGlowRock)
                 {
-                    var newY = origRootsPos;
                     var pos = rootsMesh.transform.position;
-                    pos.y = newY;
+                    pos.y = origRootsPos;
                     rootsMesh.transform.position = pos;
                     // Respawns at the parent's start pose. Naming it "zombie" drops Unity's
                     // "(Clone)" suffix.
@@ -261,17 +259,17 @@ public class zombieActions : MonoBehaviour
     {
         dst.position = src.position;
         dst.rotation = src.rotation;
-        var _enumerator = UnityRuntimeServices.GetEnumerator(dst);
-        while (_enumerator.MoveNext())
+        var childEnumerator = UnityRuntimeServices.GetEnumerator(dst);
+        while (childEnumerator.MoveNext())
         {
-            var child = (Transform)_enumerator.Current;
+            var child = (Transform)childEnumerator.Current;
             {
                 var curTarget = src.Find(child.name);
-                UnityRuntimeServices.Update(_enumerator, child);
+                UnityRuntimeServices.Update(childEnumerator, child);
                 if ((bool)curTarget)
                 {
                     CopyTransformsRecurse(curTarget, child);
-                    UnityRuntimeServices.Update(_enumerator, child);
+                    UnityRuntimeServices.Update(childEnumerator, child);
                 }
             }
         }
