@@ -2,17 +2,14 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-// Token: 0x020001B5 RID: 437
 [Serializable]
 public class cutsceneRobotArm : MonoBehaviour
 {
-    // Token: 0x06000B3F RID: 2879 RVA: 0x0000523D File Offset: 0x0000343D
     public cutsceneRobotArm()
     {
         event1Enabled = true;
-    } // constructor
+    }
 
-    // Token: 0x06000B40 RID: 2880 RVA: 0x0002E4EC File Offset: 0x0002C6EC
     public virtual void Start()
     {
         player = GameObject.Find("/Player");
@@ -28,9 +25,8 @@ public class cutsceneRobotArm : MonoBehaviour
         // Renderers under the arm on the player's armature are collected once here and switched on
         // when the scene ends.
         propRenderers = armAnimated.GetComponentsInChildren(typeof(Renderer));
-    } // Start
+    }
 
-    // Token: 0x06000B42 RID: 2882 RVA: 0x0002E560 File Offset: 0x0002C760
     public virtual void LateUpdate()
     {
         // stage is never changed in this class, so this runs for as long as event1Active is true.
@@ -44,19 +40,17 @@ public class cutsceneRobotArm : MonoBehaviour
                 Time.deltaTime*0.35f);
             mcCamera.transform.position = cameraWaypoint.position;
             mcCamera.transform.LookAt(cameraWaypoint3.position);
-        } // if
-    } // LateUpdate
+        }
+    }
 
-    // Token: 0x06000B44 RID: 2884 RVA: 0x000316A0 File Offset: 0x0002F8A0
     public virtual void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.name == "Player" && event1Enabled)
         {
             StartCoroutine(GiveArm());
-        } // if
-    } // OnTriggerEnter
+        }
+    }
 
-    // Token: 0x06000B45 RID: 2885 RVA: 0x0002E638 File Offset: 0x0002C838
     public virtual IEnumerator GiveArm()
     {
         // Cleared before the first yield, so re-entering the trigger starts no second run.
@@ -95,7 +89,7 @@ public class cutsceneRobotArm : MonoBehaviour
         if (GameObject.Find("/FadeInOut"))
         {
             Destroy(GameObject.Find("/FadeInOut"));
-        } // if
+        }
 
         FadeInOrOut.FadeAndLoadLevel(true, Color.black, 1.5f, 0);
         // The shot lasts 5 s from the start of the 1.5 s fade-in, and LateUpdate moves the camera
@@ -107,7 +101,7 @@ public class cutsceneRobotArm : MonoBehaviour
         if (GameObject.Find("/FadeInOut"))
         {
             Destroy(GameObject.Find("/FadeInOut"));
-        } // if
+        }
         // Yaw 199° on the rig goes with hRotation 0 below; vRotation is read from the current
         // pitch.
         mcCamera.transform.position = player.transform.position;
@@ -149,52 +143,38 @@ public class cutsceneRobotArm : MonoBehaviour
         inventory.hasArm = true;
         alertMsg.alertMessage = Language.Get("robotarm_acquired", "alerts");
         alertMsg.showAlert = true;
-    } // GiveArm
+    }
 
-    // Token: 0x0400087B RID: 2171
     private GameObject player;
 
-    // Token: 0x0400087C RID: 2172
     private GameObject mcCamera;
 
-    // Token: 0x0400087D RID: 2173
     private GameObject camera1;
 
-    // Token: 0x0400087F RID: 2175
     private GameObject rotationObject;
 
-    // Token: 0x04000880 RID: 2176
     private GameObject scroller;
     private GameObject locationAdjustment;
     private float origNearClip;
     private Vector3 origLocationPoint;
 
-    // Token: 0x04000882 RID: 2178
     public Transform cameraWaypoint;
 
-    // Token: 0x04000883 RID: 2179
     public Transform cameraWaypoint2;
 
-    // Token: 0x04000884 RID: 2180
     public Transform cameraWaypoint3;
 
-    // Token: 0x04000888 RID: 2184
     public Transform playerWaypoint;
     public GameObject robotArmObject;
 
-    // Token: 0x0400088B RID: 2187
     private GameObject armAnimated;
     private Component[] propRenderers;
 
-    // Token: 0x0400088D RID: 2189
     private float event1Time;
 
-    // Token: 0x0400088E RID: 2190
     private bool event1Active;
 
-    // Token: 0x0400088F RID: 2191
     private bool event1Enabled;
 
-    // Token: 0x04000890 RID: 2192
     private float stage;
-} // cutsceneRobotArm
+}

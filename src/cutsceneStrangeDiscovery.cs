@@ -141,7 +141,7 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		player.transform.rotation = Quaternion.Euler(0,23,0);
 		origLocationPoint = locationAdjustment.transform.localPosition;
 		// Zeroes the location offset's height so the waypoint alone decides where the camera sits.
-		locationAdjustment.transform.localPosition = locationAdjustment.transform.localPosition = new Vector3(locationAdjustment.transform.localPosition.x,0,locationAdjustment.transform.localPosition.z);
+		locationAdjustment.transform.localPosition = new Vector3(locationAdjustment.transform.localPosition.x,0,locationAdjustment.transform.localPosition.z);
 
 		origNearClip = camera1.camera.nearClipPlane;
 		// A close near plane stops the camera from clipping the nearby player and book in the
@@ -157,7 +157,7 @@ public class cutsceneStrangeDiscovery : MonoBehaviour
 		rotationObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		// Resetting the rotation point and the scroller's depth puts the camera at the rig origin,
 		// facing the rig's forward direction.
-		scroller.transform.localPosition = scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x,scroller.transform.localPosition.y,0);
+		scroller.transform.localPosition = new Vector3(scroller.transform.localPosition.x,scroller.transform.localPosition.y,0);
 
 		(camera1.GetComponent("DepthOfField34") as DepthOfField34).focalPoint = 5.0f;
 		(camera1.GetComponent("DepthOfField34") as DepthOfField34).focalSize = 80.0f;
