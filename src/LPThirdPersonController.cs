@@ -141,7 +141,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         // A GameObject.Find path with a leading slash matches only from the scene root. Bare names
         // search the whole scene and return the first active match, so these names must be unique
         // and active at Awake.
-        this.controller = (UnityEngine.CharacterController)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.CharacterController));
+        this.controller = (UnityEngine.CharacterController)this.GetComponent(typeof(UnityEngine.CharacterController));
         this.mcCameraRig = UnityEngine.GameObject.Find("/MasterCameraRig");
         this.robotArm = UnityEngine.GameObject.Find("/Player/robotArm");
         this.jet1 = UnityEngine.GameObject.Find("Jet1");
@@ -156,35 +156,35 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         this.masterC = UnityEngine.GameObject.Find("/triggers/masterController");
         // Starting with the object's forward gives LookRotation a non-zero direction on the first
         // grounded frame.
-        this.moveDirection = ((UnityEngine.Component)this).transform.TransformDirection(UnityEngine.Vector3.forward);
-        this._animation = (UnityEngine.Animation)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Animation));
-        if (!(bool)(UnityEngine.Object)this._animation)
+        this.moveDirection = this.transform.TransformDirection(UnityEngine.Vector3.forward);
+        this._animation = (UnityEngine.Animation)this.GetComponent(typeof(UnityEngine.Animation));
+        if (!(bool)this._animation)
             UnityEngine.Debug.Log(
                 "The character you would like to control doesn't have animations. Moving him might look weird."
             );
-        if (!(bool)(UnityEngine.Object)this.idleAnimation)
+        if (!(bool)this.idleAnimation)
         {
             this._animation = null;
             UnityEngine.Debug.Log("No idle animation found. Turning off animations.");
         }
-        if (!(bool)(UnityEngine.Object)this.walkAnimation)
+        if (!(bool)this.walkAnimation)
         {
             this._animation = null;
             UnityEngine.Debug.Log("No walk animation found. Turning off animations.");
         }
-        if (!(bool)(UnityEngine.Object)this.runAnimation)
+        if (!(bool)this.runAnimation)
         {
             this._animation = null;
             UnityEngine.Debug.Log("No run animation found. Turning off animations.");
         }
-        if (!(bool)(UnityEngine.Object)this.jumpPoseAnimation && this.canJump)
+        if (!(bool)this.jumpPoseAnimation && this.canJump)
         {
             this._animation = null;
             UnityEngine.Debug.Log(
                 "No jump animation found and the character has canJump enabled. Turning off animations."
             );
         }
-        if ((bool)(UnityEngine.Object)this._animation)
+        if ((bool)this._animation)
             this._animation[this.pickUpObjectAnimation.name]
                 .wrapMode = UnityEngine.WrapMode.ClampForever;
         this.basicVisor = UnityEngine.GameObject.Find("basicVisor");
@@ -193,37 +193,37 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
 
     public virtual void UpdateSmoothedMovementDirection()
     {
-        UnityEngine.Transform transform = ((UnityEngine.Component)UnityEngine.Camera.main).transform;
+        UnityEngine.Transform cameraTransform = UnityEngine.Camera.main.transform;
         bool grounded = this.IsGrounded();
-        UnityEngine.Vector3 vector = transform.TransformDirection(UnityEngine.Vector3.forward);
-        vector.y = 0;
-        vector = vector.normalized;
+        UnityEngine.Vector3 forward = cameraTransform.TransformDirection(UnityEngine.Vector3.forward);
+        forward.y = 0;
+        forward = forward.normalized;
         // This is the camera forward turned 90 degrees about Y, giving the camera's right on the
         // ground plane. A forward of (0,0,1) gives (1,0,0).
-        UnityEngine.Vector3 vector2 = new UnityEngine.Vector3(vector.z, 0, -vector.x);
-        float num = UnityEngine.Input.GetAxisRaw("Vertical");
-        float num2 = UnityEngine.Input.GetAxisRaw("Horizontal");
-        if (num < -0.2f)
+        UnityEngine.Vector3 right = new UnityEngine.Vector3(forward.z, 0, -forward.x);
+        float vertical = UnityEngine.Input.GetAxisRaw("Vertical");
+        float horizontal = UnityEngine.Input.GetAxisRaw("Horizontal");
+        if (vertical < -0.2f)
             this.movingBack = true;
         else
             this.movingBack = false;
-        bool flag = this.isMoving;
+        bool wasMoving = this.isMoving;
         // The 0.1 dead zone applies to either axis alone. The public IsMoving() uses a different
         // test: the summed deflection must exceed 0.5.
-        this.isMoving = UnityEngine.Mathf.Abs(num2) > 0.1f || UnityEngine.Mathf.Abs(num) > 0.1f;
-        UnityEngine.Vector3 vector3 = num2 * vector2 + num * vector;
+        this.isMoving = UnityEngine.Mathf.Abs(horizontal) > 0.1f || UnityEngine.Mathf.Abs(vertical) > 0.1f;
+        UnityEngine.Vector3 targetDirection = horizontal * right + vertical * forward;
         // Coyote window: for fallingTimeout (0.4 s) after walking off an edge without jumping, the
         // character keeps ground steering and can still jump.
-        bool flag2 =
+        bool inCoyoteWindow =
             !this.jumping
             && this.falling
             && !(UnityEngine.Time.time >= this.fallingTime + this.fallingTimeout);
-        if (grounded || flag2)
+        if (grounded || inCoyoteWindow)
         {
             this.lockCameraTimer += UnityEngine.Time.deltaTime;
-            if (this.isMoving != flag)
+            if (this.isMoving != wasMoving)
                 this.lockCameraTimer = 0f;
-            if (vector3 != UnityEngine.Vector3.zero)
+            if (targetDirection != UnityEngine.Vector3.zero)
             {
                 if (this.moveSpeed < this.trotSpeed && grounded != false)
                 {
@@ -233,7 +233,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                     // the normalize restores a unit vector.
                     this.moveDirection = UnityEngine.Vector3.RotateTowards(
                         this.moveDirection,
-                        vector3,
+                        targetDirection,
                         this.rotateSpeed * 2.5f * 0.017453292f * UnityEngine.Time.deltaTime,
                         1000f
                     );
@@ -243,17 +243,17 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 {
                     this.moveDirection = UnityEngine.Vector3.RotateTowards(
                         this.moveDirection,
-                        vector3,
+                        targetDirection,
                         this.rotateSpeed * 0.5f * 0.017453292f * UnityEngine.Time.deltaTime,
                         1000f
                     );
                     this.moveDirection = this.moveDirection.normalized;
                 }
             }
-            float num3 = this.speedSmoothing * UnityEngine.Time.deltaTime;
+            float speedBlend = this.speedSmoothing * UnityEngine.Time.deltaTime;
             // The clamp stops diagonal input, magnitude up to about 1.41, from exceeding full
             // speed.
-            this.targetSpeed = UnityEngine.Mathf.Min(vector3.magnitude, 1f);
+            this.targetSpeed = UnityEngine.Mathf.Min(targetDirection.magnitude, 1f);
             this._characterState = CharacterState.Idle;
             if (grounded)
             {
@@ -264,7 +264,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 if (
                     UnityEngine.Input.GetButton("Walk")
                     || this.walkOnly
-                    || UnityEngine.Mathf.Abs(num2) + UnityEngine.Mathf.Abs(num) < 0.7f
+                    || UnityEngine.Mathf.Abs(horizontal) + UnityEngine.Mathf.Abs(vertical) < 0.7f
                 )
                 {
                     if (!this.staggering)
@@ -296,11 +296,11 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 this.targetSpeed = this.targetSpeed * this.walkSpeed;
             // The blend is frame-rate dependent. At 60 fps, 10 / 60 closes about 17% of the gap
             // each frame.
-            this.moveSpeed = UnityEngine.Mathf.Lerp(this.moveSpeed, this.targetSpeed, num3);
+            this.moveSpeed = UnityEngine.Mathf.Lerp(this.moveSpeed, this.targetSpeed, speedBlend);
         }
         else if (this.isMoving)
             this.inAirVelocity +=
-                vector3.normalized
+                targetDirection.normalized
                 * UnityEngine.Time.deltaTime
                 * this.inAirControlAcceleration;
     }
@@ -311,11 +311,11 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         // jumps and jet boosts.
         if (this.lastJumpTime + this.jumpRepeatTime > UnityEngine.Time.time || this.walkOnly)
             return;
-        bool flag =
+        bool inCoyoteWindow =
             !this.jumping
             && this.falling
             && !(UnityEngine.Time.time >= this.fallingTime + this.fallingTimeout);
-        if (this.IsGrounded() || flag)
+        if (this.IsGrounded() || inCoyoteWindow)
         {
             if (this.canJump)
             {
@@ -341,7 +341,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                     // jumpSounds needs six entries.
                     UnityEngine.AudioSource.PlayClipAtPoint(
                         this.jumpSounds[UnityEngine.Random.Range(0, 6)],
-                        ((UnityEngine.Component)this).transform.position,
+                        this.transform.position,
                         1f
                     );
                 }
@@ -363,10 +363,8 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                     this.verticalSpeed = this.CalculateJumpVerticalSpeed(this.jetHeight) + 0.1f;
                     if (!(this.controller.velocity.y >= -1f))
                         this.verticalSpeed += this.controller.velocity.y;
-                    ((UnityEngine.Component)this).audio.pitch = ((UnityEngine.Component)
-                        this).audio.pitch + 0.05f;
-                    ((UnityEngine.Component)this).audio.volume = ((UnityEngine.Component)
-                        this).audio.volume - 0.05f;
+                    this.audio.pitch = this.audio.pitch + 0.05f;
+                    this.audio.volume = this.audio.volume - 0.05f;
                     this.jetLight.light.intensity = this
                         .jetLight
                         .light
@@ -387,8 +385,8 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                     {
                         this.jetPowerDown.audio.Play();
                         this.powerDownSound = false;
-                        ((UnityEngine.Component)this).audio.pitch = 0.5f;
-                        ((UnityEngine.Component)this).audio.volume = 0.5f;
+                        this.audio.pitch = 0.5f;
+                        this.audio.volume = 0.5f;
                         (this.jetFailDust.GetComponent("ParticleSystem") as UnityEngine.ParticleSystem).Play();
                         this.fireJets = true;
                     }
@@ -400,10 +398,8 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                     + 0.1f;
                 if (!(this.controller.velocity.y >= -1f))
                     this.verticalSpeed += this.controller.velocity.y;
-                ((UnityEngine.Component)this).audio.pitch = ((UnityEngine.Component)
-                    this).audio.pitch + 0.05f;
-                ((UnityEngine.Component)this).audio.volume = ((UnityEngine.Component)
-                    this).audio.volume - 0.05f;
+                this.audio.pitch = this.audio.pitch + 0.05f;
+                this.audio.volume = this.audio.volume - 0.05f;
                 this.jetLight.light.intensity = this
                     .jetLight
                     .light
@@ -419,8 +415,8 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 {
                     this.jetPowerDown.audio.Play();
                     this.powerDownSound = false;
-                    ((UnityEngine.Component)this).audio.pitch = 0.5f;
-                    ((UnityEngine.Component)this).audio.volume = 0.5f;
+                    this.audio.pitch = 0.5f;
+                    this.audio.volume = 0.5f;
                     (this.jetFailDust.GetComponent("ParticleSystem") as UnityEngine.ParticleSystem).Play();
                     this.fireJets = true;
                 }
@@ -434,7 +430,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 this.jet2.renderer.enabled = true;
                 if (this.powerDownSound)
                     this.jetLight.light.enabled = true;
-                ((UnityEngine.Component)this).audio.Play();
+                this.audio.Play();
                 this.fireJets = false;
             }
             this.falling = false;
@@ -522,14 +518,13 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         this.jumping = true;
         this.jumpingReachedApex = false;
         this.lastJumpTime = UnityEngine.Time.time;
-        this.lastJumpStartHeight = ((UnityEngine.Component)this).transform.position.y;
+        this.lastJumpStartHeight = this.transform.position.y;
         this.lastJumpButtonTime = -10f;
         this._characterState = CharacterState.Jumping;
     }
 
     public virtual void Update()
     {
-        bool flag = true;
         if (userPrefs.highQuality)
         {
             this.basicVisor.active = false;
@@ -624,17 +619,17 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         // gravity and jumping.
         this.collisionFlags = this.controller.Move(this.movement);
         if (this.IsGrounded() && !this.Frozen)
-            ((UnityEngine.Component)this).transform.rotation =
+            this.transform.rotation =
                 UnityEngine.Quaternion.LookRotation(this.moveDirection);
         else if (!this.isSliding)
         {
-            UnityEngine.Vector3 vector = this.movement;
-            vector.y = 0;
+            UnityEngine.Vector3 flatMovement = this.movement;
+            flatMovement.y = 0;
             // The 0.001 threshold, about 0.03 units per frame, keeps LookRotation off near-zero
             // vectors.
-            if (!(vector.sqrMagnitude <= 0.001f))
-                ((UnityEngine.Component)this).transform.rotation =
-                    UnityEngine.Quaternion.LookRotation(vector);
+            if (!(flatMovement.sqrMagnitude <= 0.001f))
+                this.transform.rotation =
+                    UnityEngine.Quaternion.LookRotation(flatMovement);
         }
         if (this.IsGrounded())
         {
@@ -646,7 +641,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                     {
                         UnityEngine.AudioSource.PlayClipAtPoint(
                             this.softLandingSound,
-                            ((UnityEngine.Component)this).transform.position
+                            this.transform.position
                         );
                         this.lastLandSoundPlay = UnityEngine.Time.time;
                     }
@@ -671,7 +666,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                     {
                         UnityEngine.AudioSource.PlayClipAtPoint(
                             this.softLandingSound,
-                            ((UnityEngine.Component)this).transform.position
+                            this.transform.position
                         );
                         this.lastLandSoundPlay = UnityEngine.Time.time;
                     }
@@ -690,7 +685,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             if (this.jumping)
             {
                 this.jumping = false;
-                if (!this.Frozen && (bool)(UnityEngine.Object)this._animation)
+                if (!this.Frozen && (bool)this._animation)
                     this._animation.Play(
                         this.landingAnimation.name
                     );
@@ -705,8 +700,8 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 this.jetHeight = 2f;
             else
                 this.jetHeight = 1.5f;
-            ((UnityEngine.Component)this).audio.pitch = 1f;
-            ((UnityEngine.Component)this).audio.volume = 1f;
+            this.audio.pitch = 1f;
+            this.audio.volume = 1f;
         }
         // Only after fallingTimeout in the air does the character switch to the jumping state and
         // silence footsteps, so short drops keep the walk cycle.
@@ -722,13 +717,13 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             this.footstepsPlaying = "stopped";
             this.bootDust.particleEmitter.emit = false;
         }
-        if (this.holdObject && (bool)(UnityEngine.Object)this._animation)
+        if (this.holdObject && (bool)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
                     this.holdingObjectAnimation.name
                 ];
-            this.mixTransform = ((UnityEngine.Component)this).transform.Find(
+            this.mixTransform = this.transform.Find(
                 "Armature_001/master/spine_base/spine_middle"
             );
             animationState.weight = 1f;
@@ -738,7 +733,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             animationState.AddMixingTransform(this.mixTransform);
             animationState.enabled = true;
         }
-        else if ((bool)(UnityEngine.Object)this._animation)
+        else if ((bool)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
@@ -746,13 +741,13 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 ];
             animationState.enabled = false;
         }
-        if (inventory.carryAelita && (bool)(UnityEngine.Object)this._animation)
+        if (inventory.carryAelita && (bool)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
                     this.holdingAelitaAnimation.name
                 ];
-            this.mixTransformA = ((UnityEngine.Component)this).transform.Find(
+            this.mixTransformA = this.transform.Find(
                 "Armature_001/master/spine_base/spine_middle"
             );
             animationState.weight = 1f;
@@ -762,7 +757,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             animationState.AddMixingTransform(this.mixTransformA);
             animationState.enabled = true;
         }
-        else if ((bool)(UnityEngine.Object)this._animation)
+        else if ((bool)this._animation)
         {
             UnityEngine.AnimationState animationState =
                 this._animation[
@@ -770,7 +765,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 ];
             animationState.enabled = false;
         }
-        if ((bool)(UnityEngine.Object)this._animation && !this.Frozen)
+        if ((bool)this._animation && !this.Frozen)
         {
             if (this._characterState == CharacterState.Jumping)
             {
@@ -967,9 +962,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             if (this.deathFall || this.deathSmack)
                 if (this.collisionFlags != UnityEngine.CollisionFlags.None)
                 {
-                    ((characterDamage)
-                            ((UnityEngine.Component)this).GetComponent("characterDamage"))
-                        .hitPoints = 0;
+                    ((characterDamage)this.GetComponent("characterDamage")).hitPoints = 0;
                     UnityEngine.MonoBehaviour.print(
                         "fall:" + this.deathFall + "  smack: " + this.deathSmack
                     );
@@ -979,20 +972,16 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             if (this.isSliding)
                 if (!(this.controller.velocity.y >= -this.deathSpeed * 1f))
                     this.deathSlide = true;
-            if (this.deathSlide == flag)
+            if (this.deathSlide)
             {
-                ((characterDamage)
-                        ((UnityEngine.Component)this).GetComponent("characterDamage"))
-                    .hitPoints = 0;
+                ((characterDamage)this.GetComponent("characterDamage")).hitPoints = 0;
                 UnityEngine.MonoBehaviour.print("death slide");
                 this.deathSlide = false;
             }
         }
         if (this.deathCollide && this.collisionFlags == UnityEngine.CollisionFlags.Sides)
         {
-            ((characterDamage)
-                    ((UnityEngine.Component)this).GetComponent("characterDamage"))
-                .hitPoints = 0;
+            ((characterDamage)this.GetComponent("characterDamage")).hitPoints = 0;
             UnityEngine.MonoBehaviour.print("death collide");
             this.deathCollide = false;
         }
@@ -1002,7 +991,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             this.falling
             && !(UnityEngine.Time.time <= this.fallingTime + this.fallingTimeout)
             && !this.Frozen
-            && (bool)(UnityEngine.Object)this._animation
+            && (bool)this._animation
         )
         {
             this._animation[
@@ -1035,7 +1024,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         // This takes the normal of whatever was hit last, walls included. TooSteep and the slide
         // direction follow the most recent contact.
         this.groundNormal = hit.normal;
-        this.hitTag = ((UnityEngine.Component)hit.collider).tag;
+        this.hitTag = hit.collider.tag;
         if (hit.gameObject.tag == "platform")
             this.lastPlatformTouch = UnityEngine.Time.time;
         // Clip swaps only happen while footsteps are active. A metal tag picks the metal clips,
@@ -1130,7 +1119,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Reset()
     {
-        ((UnityEngine.Component)this).gameObject.tag = "Player";
+        this.gameObject.tag = "Player";
     }
 
     public virtual bool TooSteep()
@@ -1150,7 +1139,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
         {
             this.Frozen = true;
             this.verticalSpeed = 0f;
-            if ((bool)(UnityEngine.Object)this._animation)
+            if ((bool)this._animation)
             {
                 this._animation[
                     this.landingHardAnimation.name
@@ -1166,7 +1155,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
             {
                 UnityEngine.AudioSource.PlayClipAtPoint(
                     this.hardLandingSound,
-                    ((UnityEngine.Component)this).transform.position,
+                    this.transform.position,
                     1f
                 );
                 this.lastLandSoundPlay = UnityEngine.Time.time;
