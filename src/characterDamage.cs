@@ -110,11 +110,11 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 			UnityEngine.Vector3 respawnPosition = respawnPoint.currentRespawn.transform.position ;
 			// Placed one unit above the checkpoint position.
 			this.player.transform.position = (respawnPosition + UnityEngine.Vector3.up) ;
-			((UnityEngine.Renderer)((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("AstronautMesh").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer)))).enabled = true ;
-			((UnityEngine.Behaviour)(this.player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).enabled = true ;
+			((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("AstronautMesh").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer))).enabled = true ;
+			(this.player.GetComponent("LPThirdPersonController") as LPThirdPersonController).enabled = true ;
 			if (inventory.carryAelita) {
-				((UnityEngine.Renderer)((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Body").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer)))).enabled = true ;
-				((UnityEngine.Renderer)((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Eyes").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer)))).enabled = true ;
+				((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Body").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer))).enabled = true ;
+				((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Eyes").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer))).enabled = true ;
 			}
 			if (inventory.hasArm) {
 				foreach (UnityEngine.Renderer renderer in this.propRenderers) {
@@ -122,7 +122,7 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 				}
 			}
 			UnityEngine.CharacterController controller = (UnityEngine.CharacterController)this.GetComponent(typeof(UnityEngine.CharacterController)) ;
-			((UnityEngine.Collider)controller).enabled = true ;
+			controller.enabled = true ;
 			// Clears held input so a key held down at death does not carry into the respawned
 			// controller.
 			UnityEngine.Input.ResetInputAxes() ;
@@ -163,8 +163,8 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 		this.deadReplacement = this.deadReplacementAboveGround ;
 		// Pausing stays disabled from death until the respawn branch in Update turns it back on.
 		pauseMenu.pauseEnabled = false ;
-		((UnityEngine.Behaviour)(this.player.GetComponent("LPThirdPersonController") as LPThirdPersonController)).enabled = false ;
-		((UnityEngine.Renderer)((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("AstronautMesh").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer)))).enabled = false ;
+		(this.player.GetComponent("LPThirdPersonController") as LPThirdPersonController).enabled = false ;
+		((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("AstronautMesh").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer))).enabled = false ;
 		if (UnityEngine.GameObject.Find("basicVisor")) {
 			UnityEngine.GameObject.Find("basicVisor").active = false ;
 		}
@@ -177,12 +177,12 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 			}
 		}
 		if (inventory.carryAelita) {
-			((UnityEngine.Renderer)((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Body").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer)))).enabled = false ;
-			((UnityEngine.Renderer)((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Eyes").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer)))).enabled = false ;
+			((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Body").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer))).enabled = false ;
+			((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("Eyes").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer))).enabled = false ;
 		}
 		UnityEngine.Input.ResetInputAxes() ;
 		UnityEngine.CharacterController controller = (UnityEngine.CharacterController)this.GetComponent(typeof(UnityEngine.CharacterController)) ;
-		((UnityEngine.Collider)controller).enabled = false ;
+		controller.enabled = false ;
 		// Tells the pickup script about the death only when something is on the hold point and the
 		// companion is not being carried. killPlayerSink skips the companion check.
 		if (this.playerHoldPoint.transform.childCount > 0 && ! inventory.carryAelita) {
@@ -193,9 +193,9 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 		(this.headlampGlow.GetComponent("toggleHeadlamp") as toggleHeadlamp).turnOff() ;
 		(this.headlamp.GetComponent("toggleHeadlamp") as toggleHeadlamp).lightEnabled = false ;
 		(this.headlampGlow.GetComponent("toggleHeadlamp") as toggleHeadlamp).lightEnabled = false ;
-		((UnityEngine.Behaviour)((UnityEngine.Light)this.jetLight.GetComponent(typeof(UnityEngine.Light)))).enabled = false ;
-		((UnityEngine.Renderer)((UnityEngine.ParticleRenderer)this.jet1.GetComponent(typeof(UnityEngine.ParticleRenderer)))).enabled = false ;
-		((UnityEngine.Renderer)((UnityEngine.ParticleRenderer)this.jet2.GetComponent(typeof(UnityEngine.ParticleRenderer)))).enabled = false ;
+		((UnityEngine.Light)this.jetLight.GetComponent(typeof(UnityEngine.Light))).enabled = false ;
+		((UnityEngine.ParticleRenderer)this.jet1.GetComponent(typeof(UnityEngine.ParticleRenderer))).enabled = false ;
+		((UnityEngine.ParticleRenderer)this.jet2.GetComponent(typeof(UnityEngine.ParticleRenderer))).enabled = false ;
 		this.bootDust.particleEmitter.emit = false ;
 		this.landingDust.particleEmitter.emit = false ;
 		this.transform.gameObject.animation.Play("Standing") ;
@@ -287,8 +287,8 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 		// spawns no fire, and makes no companion ragdoll.
 		this.deadReplacement = this.deadReplacementThroughGround ;
 		pauseMenu.pauseEnabled = false ;
-		((UnityEngine.Behaviour)(((UnityEngine.Component)this.transform).GetComponent("LPThirdPersonController") as LPThirdPersonController)).enabled = false ;
-		((UnityEngine.Renderer)((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("AstronautMesh").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer)))).enabled = false ;
+		(this.transform.GetComponent("LPThirdPersonController") as LPThirdPersonController).enabled = false ;
+		((UnityEngine.SkinnedMeshRenderer)UnityEngine.GameObject.Find("AstronautMesh").GetComponent(typeof(UnityEngine.SkinnedMeshRenderer))).enabled = false ;
 		if (UnityEngine.GameObject.Find("basicVisor")) {
 			UnityEngine.GameObject.Find("basicVisor").active = false ;
 		}
@@ -296,7 +296,7 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 			UnityEngine.GameObject.Find("reflectiveVisor").active = false ;
 		}
 		UnityEngine.CharacterController controller = (UnityEngine.CharacterController)this.GetComponent(typeof(UnityEngine.CharacterController)) ;
-		((UnityEngine.Collider)controller).enabled = false ;
+		controller.enabled = false ;
 		if (inventory.hasArm) {
 			foreach (UnityEngine.Renderer renderer in this.propRenderers) {
 				renderer.enabled = false ;
@@ -310,9 +310,9 @@ public class characterDamage : UnityEngine.MonoBehaviour {
 		(this.headlampGlow.GetComponent("toggleHeadlamp") as toggleHeadlamp).turnOff() ;
 		(this.headlamp.GetComponent("toggleHeadlamp") as toggleHeadlamp).lightEnabled = false ;
 		(this.headlampGlow.GetComponent("toggleHeadlamp") as toggleHeadlamp).lightEnabled = false ;
-		((UnityEngine.Behaviour)((UnityEngine.Light)this.jetLight.GetComponent(typeof(UnityEngine.Light)))).enabled = false ;
-		((UnityEngine.Renderer)((UnityEngine.ParticleRenderer)this.jet1.GetComponent(typeof(UnityEngine.ParticleRenderer)))).enabled = false ;
-		((UnityEngine.Renderer)((UnityEngine.ParticleRenderer)this.jet2.GetComponent(typeof(UnityEngine.ParticleRenderer)))).enabled = false ;
+		((UnityEngine.Light)this.jetLight.GetComponent(typeof(UnityEngine.Light))).enabled = false ;
+		((UnityEngine.ParticleRenderer)this.jet1.GetComponent(typeof(UnityEngine.ParticleRenderer))).enabled = false ;
+		((UnityEngine.ParticleRenderer)this.jet2.GetComponent(typeof(UnityEngine.ParticleRenderer))).enabled = false ;
 		this.bootDust.particleEmitter.emit = false ;
 		this.landingDust.particleEmitter.emit = false ;
 		this.transform.gameObject.animation.Play("Standing") ;
