@@ -60,10 +60,9 @@ public class FadeInOrOut : MonoBehaviour
         {
             float time = 0.0f;
 
-            float adjustedAlpha;
-            Color adjustedColor = guiTexture.color;
-            adjustedColor.a = adjustedAlpha = 0.0f;
-            Color newColor = guiTexture.color = adjustedColor;
+            Color startColor = guiTexture.color;
+            startColor.a = 0.0f;
+            guiTexture.color = startColor;
 
             yield return new WaitForSeconds(fadeDelay);
 
@@ -71,23 +70,21 @@ public class FadeInOrOut : MonoBehaviour
             {
                 time += Time.deltaTime;
 
-                float a;
-                Color adjustedColor2 = guiTexture.color;
+                Color color = guiTexture.color;
                 // Each frame adds fadeAlpha / fadeLength * deltaTime to alpha. For example, with a
                 // value of 1 over 2 s at 60 fps, about 0.0083 is added per frame. With a
                 // fadeLength of 0 the loop never runs.
-                adjustedColor2.a = a = guiTexture.color.a + fadeAlpha / fadeLength * Time.deltaTime;
-                Color newColor2 = guiTexture.color = adjustedColor2;
+                color.a = guiTexture.color.a + fadeAlpha / fadeLength * Time.deltaTime;
+                guiTexture.color = color;
 
                 yield return null;
             }
 
             // Snaps to the exact target, because the per-frame steps can overshoot or undershoot
             // it.
-            float adjustedAlpha2;
-            Color adjustedColor3 = guiTexture.color;
-            adjustedColor3.a = adjustedAlpha2 = fadeAlpha;
-            Color newColor3 = guiTexture.color = adjustedColor3;
+            Color endColor = guiTexture.color;
+            endColor.a = fadeAlpha;
+            guiTexture.color = endColor;
 
             yield return null;
         }
@@ -96,10 +93,9 @@ public class FadeInOrOut : MonoBehaviour
         {
             float time = 0.0f;
 
-            float adjustedAlpha;
-            Color adjustedColor = guiTexture.color;
-            adjustedColor.a = adjustedAlpha = fadeAlpha;
-            Color newColor = guiTexture.color = adjustedColor;
+            Color startColor = guiTexture.color;
+            startColor.a = fadeAlpha;
+            guiTexture.color = startColor;
 
             yield return new WaitForSeconds(fadeDelay);
 
@@ -107,18 +103,16 @@ public class FadeInOrOut : MonoBehaviour
             {
                 time += Time.deltaTime;
 
-                float a;
-                Color adjustedColor2 = guiTexture.color;
-                adjustedColor2.a = a = (guiTexture.color.a - fadeAlpha / fadeLength * Time.deltaTime);
-                Color newColor2 = guiTexture.color = adjustedColor2;
+                Color color = guiTexture.color;
+                color.a = (guiTexture.color.a - fadeAlpha / fadeLength * Time.deltaTime);
+                guiTexture.color = color;
 
                 yield return null;
             }
 
-            float adjustedAlpha2;
-            Color adjustedColor3 = guiTexture.color;
-            adjustedColor3.a = adjustedAlpha2 = 0;
-            Color newColor3 = guiTexture.color = adjustedColor3;
+            Color endColor = guiTexture.color;
+            endColor.a = 0;
+            guiTexture.color = endColor;
 
             yield return null;
 

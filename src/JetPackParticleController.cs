@@ -17,9 +17,8 @@ public class JetPackParticleController : MonoBehaviour
         Component[] particles = GetComponentsInChildren(typeof(ParticleEmitter));
         Light childLight = GetComponentInChildren(typeof(Light)) as Light;
         
-        int i = 0;
         // Emitters start off, so nothing shows before the first jump.
-        for (; i < particles.Length; i++) (particles[i] as ParticleEmitter).emit = false;
+        for (int i = 0; i < particles.Length; i++) (particles[i] as ParticleEmitter).emit = false;
         
         while(true){
         	// Jumping is treated as flying.
@@ -27,8 +26,7 @@ public class JetPackParticleController : MonoBehaviour
         	if(isFlying && !audio.isPlaying)
 				audio.Play();
             
-            int j = 0;
-            for (; j < particles.Length; j++) (particles[j] as ParticleEmitter).emit = isFlying;
+            for (int j = 0; j < particles.Length; j++) (particles[j] as ParticleEmitter).emit = isFlying;
             
             // The value moves between 0 and 1 at 2 per second, so a full fade takes 0.5 s.
             if(isFlying) litAmount = Mathf.Clamp01(litAmount + Time.deltaTime * 2);

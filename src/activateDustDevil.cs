@@ -24,11 +24,9 @@ public class activateDustDevil : MonoBehaviour
     /// </summary>
     public virtual void activateObjects()
     {
-        int i = 0;
-        GameObject[] devilTargets = targets;
-        for (int j = devilTargets.Length; i < j; i++)
+        for (int i = 0; i < targets.Length; i++)
         {
-            (devilTargets[i].GetComponent("dustDevilActions") as dustDevilActions).StartCoroutine((devilTargets[i].GetComponent("dustDevilActions") as dustDevilActions).activateDevil());
+            (targets[i].GetComponent("dustDevilActions") as dustDevilActions).StartCoroutine((targets[i].GetComponent("dustDevilActions") as dustDevilActions).activateDevil());
         }
         // Optional; skipped when townMusic is unassigned.
         if (townMusic)

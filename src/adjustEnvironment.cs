@@ -90,7 +90,7 @@ public class adjustEnvironment : MonoBehaviour
             // Camera fog height only fades when fogDensity is nonzero, because fadeFog is only set
             // in that branch; otherwise makeAdjustments sets it at once.
             lerpCamFogHeight = Mathf.Lerp(oldCamFogHeight, cameraFogHeight, fadePercent);
-            ((camera1.GetComponent("GlobalFog") as GlobalFog)).height = lerpCamFogHeight;
+            (camera1.GetComponent("GlobalFog") as GlobalFog).height = lerpCamFogHeight;
 
             if (!(fadePercent < 1))
             {
@@ -102,7 +102,7 @@ public class adjustEnvironment : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (((other.gameObject)).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             StartCoroutine(makeAdjustments());
         }
@@ -113,21 +113,13 @@ public class adjustEnvironment : MonoBehaviour
         lastApplied = gameObject;
         // The enable list runs before the disable list, so an object listed in both ends up
         // inactive.
-        var i = 0;
-        var enableList = objectsToEnable;
-        var len = enableList.Length;
-        for (; i < len; i++)
+        for (int i = 0; i < objectsToEnable.Length; i++)
         {
-            var child = enableList[i];
-            (child.gameObject as GameObject).SetActiveRecursively(true);
+            objectsToEnable[i].gameObject.SetActiveRecursively(true);
         }
-        var j = 0;
-        var disableList = objectsToDisable;
-        var disableCount = disableList.Length;
-        for (; j < disableCount; j++)
+        for (int j = 0; j < objectsToDisable.Length; j++)
         {
-            var disableChild = disableList[j];
-            (disableChild.gameObject as GameObject).SetActiveRecursively(false);
+            objectsToDisable[j].gameObject.SetActiveRecursively(false);
         }
         if (visorMaterial != null)
         {
@@ -157,8 +149,8 @@ public class adjustEnvironment : MonoBehaviour
         // priSun and secSun stay null if their scene objects were missing at Start.
         if (setSunIntensity)
         {
-            ((priSun as Light)).enabled = true;
-            ((secSun as Light)).enabled = true;
+            priSun.enabled = true;
+            secSun.enabled = true;
             priSun.intensity = priSunIntensity;
             secSun.intensity = secSunIntensity;
         }
@@ -172,7 +164,7 @@ public class adjustEnvironment : MonoBehaviour
         }
         if (disableFlare)
         {
-            (priSun as Light).flare = null;
+            priSun.flare = null;
         }
         (player.GetComponent("LPThirdPersonController") as LPThirdPersonController).dustEnabled = enableFootDust;
         (camera1.GetComponent("GlobalFog") as GlobalFog).startDistance = cameraFogStartDistance;
@@ -186,7 +178,7 @@ public class adjustEnvironment : MonoBehaviour
         }
         else
         {
-            oldCamFogHeight = ((camera1.GetComponent("GlobalFog") as GlobalFog)).height;
+            oldCamFogHeight = (camera1.GetComponent("GlobalFog") as GlobalFog).height;
         }
         // A colour left unset in the inspector is (0, 0, 0, 0); the scene fog colour stands in.
         if (cameraFogColor != new Color(0, 0, 0, 0))
@@ -195,7 +187,7 @@ public class adjustEnvironment : MonoBehaviour
         }
         else
         {
-            ((camera1.GetComponent("GlobalFog") as GlobalFog)).globalFogColor = fogColor;
+            (camera1.GetComponent("GlobalFog") as GlobalFog).globalFogColor = fogColor;
         }
         // Update measures fade progress from this time.
         startTime = Time.time;

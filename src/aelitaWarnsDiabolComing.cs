@@ -176,8 +176,8 @@ public class aelitaWarnsDiabolComing : MonoBehaviour {
 			cameraShake.shakeDuration = 8;
 			cameraShake.doShake = true;
 			// Every entry in rootBlastPikes must carry a rootBlast component.
-			for (int j3 = 0; (j3 < rootBlastPikes.Length); j3++) { 
-				((rootBlast)rootBlastPikes[j3].GetComponent ("rootBlast")).activate = true;
+			for (int i = 0; i < rootBlastPikes.Length; i++) { 
+				((rootBlast)rootBlastPikes[i].GetComponent ("rootBlast")).activate = true;
 			}
 			yield return new WaitForSeconds (1.0f);
 			stage = 3;
@@ -188,8 +188,8 @@ public class aelitaWarnsDiabolComing : MonoBehaviour {
 			FadeInOrOut.FadeAndLoadLevel (false, Color.black, 0.5f, 0);
 			yield return new WaitForSeconds (0.5f);
 			// The footprint lights are brightened while the screen is black.
-			for (int j4 = 0; j4 < newFootprintLights.Length; j4++) {
-				newFootprintLights [j4].light.intensity = 0.5f;
+			for (int i = 0; i < newFootprintLights.Length; i++) {
+				newFootprintLights [i].light.intensity = 0.5f;
 			}
 			event1Active = false;
 			if (GameObject.Find ("/FadeInOut"))

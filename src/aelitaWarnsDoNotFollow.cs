@@ -108,7 +108,7 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         {
             x = scroller.transform.localPosition.x,
             y = scroller.transform.localPosition.y,
-            z = (float) -5
+            z = -5f
         };
         camera1.camera.fieldOfView = 50;
         if (!testOnStart)
@@ -152,7 +152,7 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         {
             x = scroller.transform.localPosition.x,
             y = scroller.transform.localPosition.y,
-            z = (float) -5
+            z = -5f
         };
         ((MasterCamera) mcCamera.GetComponent("MasterCamera")).enabled = true;
         ((MasterCamera) mcCamera.GetComponent("MasterCamera")).hRotation = 0;

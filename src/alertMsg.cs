@@ -50,12 +50,12 @@ public class alertMsg : UnityEngine.MonoBehaviour
 	{
 		if (!silentMsg)
 		{
-			((UnityEngine.Component)this).audio.PlayOneShot(alertSound);
+			audio.PlayOneShot(alertSound);
 		}
 		tween.active = true;
-		((UILabel)((object)alertLabel.GetComponent("UILabel"))).text = alertMessage;
+		((UILabel)alertLabel.GetComponent("UILabel")).text = alertMessage;
 		int shown = ++shownCount;
-		yield return (object)new UnityEngine.WaitForSeconds(msgLength);
+		yield return new UnityEngine.WaitForSeconds(msgLength);
 		// A later message keeps the tween until its own time is up.
 		if (shown == shownCount)
 			tween.active = false;

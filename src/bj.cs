@@ -30,21 +30,17 @@ public class bj : MonoBehaviour
         if (enablePhysics)
         {
             // Every target needs a physicsActions component.
-            int i = 0;
-            GameObject[] physicsTargets = targets;
-            for (int j = physicsTargets.Length; i < j; i++)
+            for (int i = 0; i < targets.Length; i++)
             {
-                (physicsTargets[i].GetComponent("physicsActions") as physicsActions).doTumble();
+                (targets[i].GetComponent("physicsActions") as physicsActions).doTumble();
             }
         }
         if (enableParticles)
         {
-            int i = 0;
-            GameObject[] particleTargets = targets;
-            for (int j = particleTargets.Length; i < j; i++)
+            for (int i = 0; i < targets.Length; i++)
             {
                 // Every target needs a ParticleSystem here, or this throws.
-                particleTargets[i].transform.particleSystem.Play();
+                targets[i].transform.particleSystem.Play();
             }
             // Destroy is deferred, so the blocks below still run in this call. This component is
             // gone by the next trigger, and reactivate() cannot revive it.
@@ -52,11 +48,9 @@ public class bj : MonoBehaviour
         }
         if (disableParticles)
         {
-            int i = 0;
-            GameObject[] stopTargets = targets;
-            for (int j = stopTargets.Length; i < j; i++)
+            for (int i = 0; i < targets.Length; i++)
             {
-                stopTargets[i].transform.particleSystem.Stop();
+                targets[i].transform.particleSystem.Stop();
             }
             Destroy(this);
         }

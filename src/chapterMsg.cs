@@ -35,8 +35,8 @@ public class chapterMsg : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator displayMessage(string chapterTitle, float waitLength)
 	{
 		tween.active = true;
-		((UILabel)((object)chapterLabel.GetComponent("UILabel"))).text = chapterTitle;
-		yield return (object)new UnityEngine.WaitForSeconds(waitLength);
+		((UILabel)chapterLabel.GetComponent("UILabel")).text = chapterTitle;
+		yield return new UnityEngine.WaitForSeconds(waitLength);
 		tween.active = false;
 	}
 
