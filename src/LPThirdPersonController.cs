@@ -228,7 +228,7 @@ public class LPThirdPersonController : UnityEngine.MonoBehaviour
                 if (this.moveSpeed < this.trotSpeed && grounded != false)
                 {
                     // The angle is converted from degrees to radians. 500 * 2.5 turns at 1250
-                    // degrees per second below trot speed on the ground. The branch at 222 turns
+                    // degrees per second below trot speed on the ground. The else branch turns
                     // at 250 degrees per second. The 1000 limit lets the length change freely, and
                     // the normalize restores a unit vector.
                     this.moveDirection = UnityEngine.Vector3.RotateTowards(

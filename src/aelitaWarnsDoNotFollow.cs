@@ -2,18 +2,15 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-// Token: 0x020002A3 RID: 675
 [Serializable]
 public class aelitaWarnsDoNotFollow : MonoBehaviour
 {
-    // Token: 0x06000ED2 RID: 3794 RVA: 0x00006443 File Offset: 0x00004643
     public aelitaWarnsDoNotFollow()
     {
         event1Enabled = true;
         slewSpeed = 1f;
-    } // constructor
+    }
 
-    // Token: 0x06000ED3 RID: 3795 RVA: 0x00034D44 File Offset: 0x00032F44
     public virtual void Start()
     {
         // Lookups use absolute scene paths; renaming or reparenting any rig node leaves these
@@ -31,10 +28,9 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         if (testOnStart)
         {
             StartCoroutine(aelitaWarning());
-        } // if
-    } // Start
+        }
+    }
 
-    // Token: 0x06000ED5 RID: 3797 RVA: 0x00034E58 File Offset: 0x00033058
     public virtual void LateUpdate()
     {
         // LateUpdate runs after every Update, so the camera placement set here is the last one for
@@ -50,7 +46,7 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
                     Time.deltaTime);
                 mcCamera.transform.position = cameraWaypoint.position;
                 mcCamera.transform.LookAt(player.transform.position);
-            } // if
+            }
 
             // At 6 s the shot cuts once to waypoint2, facing waypoint3; nothing in stage 1 moves
             // the camera again.
@@ -60,27 +56,25 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
                 mcCamera.transform.LookAt(cameraWaypoint3.position);
                 camera1.camera.fieldOfView = 70;
                 stage = 1;
-            } // if
+            }
 
             // This only clears the flag at 20 s; the coroutine has already handed control back at
             // about 12 s.
             if (Time.time > event1Time + 20 && stage == 1)
             {
                 event1Active = false;
-            } // if
-        } // if
-    } // LateUpdate
+            }
+        }
+    }
 
-    // Token: 0x06000ED6 RID: 3798 RVA: 0x000316A0 File Offset: 0x0002F8A0
     public virtual void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.name == "Player")
         {
             StartCoroutine(aelitaWarning());
-        } // if
-    } // OnTriggerEnter
+        }
+    }
 
-    // Token: 0x06000ED7 RID: 3799 RVA: 0x00034F28 File Offset: 0x00033128
     public virtual IEnumerator aelitaWarning()
     {
         // Removing the collider first keeps the trigger from firing again.
@@ -96,7 +90,7 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         if (GameObject.Find("/FadeInOut"))
         {
             Destroy(GameObject.Find("/FadeInOut"));
-        } // if
+        }
 
         ((MasterCamera) mcCamera.GetComponent("MasterCamera")).enabled = false;
         ((MCScroll) mcCamera.GetComponent("MCScroll")).enabled = false;
@@ -114,7 +108,7 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         if (!testOnStart)
         {
             player.transform.position = playerWaypoint.position;
-        } // if
+        }
 
         // Yaw 338° is the same as -22°.
         player.transform.rotation = Quaternion.Euler(0, 338, 0);
@@ -131,7 +125,7 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         if ((bool) targetMusic)
         {
             ((playMusic) targetMusic.GetComponent("playMusic")).playFromRemote = true;
-        } // if
+        }
 
         yield return new WaitForSeconds(2.5f);
         FadeInOrOut.FadeAndLoadLevel(false, Color.black, 0.5f, 0);
@@ -139,7 +133,7 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         if (GameObject.Find("/FadeInOut"))
         {
             Destroy(GameObject.Find("/FadeInOut"));
-        } // if
+        }
         ((LPThirdPersonController) player.GetComponent("LPThirdPersonController")).Frozen = false;
         ((LPThirdPersonController) player.GetComponent("LPThirdPersonController")).moveDirection = player.transform.TransformDirection(Vector3.forward);
         // hRotation 0 below matches the zero yaw set on the rig here, and vRotation is read from
@@ -165,54 +159,39 @@ public class aelitaWarnsDoNotFollow : MonoBehaviour
         yield return new WaitForSeconds(8);
         // This sound plays 2 + 8 = 10 s after control is handed back.
         audio.Play();
-    } // aelitaWarning
+    }
 
-    // Token: 0x0400114E RID: 4430
     private GameObject player;
 
-    // Token: 0x04001150 RID: 4432
     private GameObject mcCamera;
 
-    // Token: 0x04001151 RID: 4433
     private GameObject camera1;
 
-    // Token: 0x04001152 RID: 4434
     private GameObject rotationObject;
 
-    // Token: 0x04001153 RID: 4435
     private GameObject scroller;
 
-    // Token: 0x04001155 RID: 4437
     public Transform targetMusic;
 
-    // Token: 0x04001156 RID: 4438
     public Transform cameraWaypoint;
 
-    // Token: 0x04001157 RID: 4439
     public Transform cameraWaypoint2;
 
-    // Token: 0x04001158 RID: 4440
     public Transform cameraWaypoint3;
 
-    // Token: 0x0400115E RID: 4446
     public Transform playerWaypoint;
 
-    // Token: 0x0400116D RID: 4461
     private float slewSpeed;
 
-    // Token: 0x0400116E RID: 4462
     private float event1Time;
 
-    // Token: 0x0400116F RID: 4463
     private bool event1Active;
 
-    // Token: 0x04001170 RID: 4464
     private bool event1Enabled;
 
-    // Token: 0x04001171 RID: 4465
     private int stage;
     private GameObject aelita;
     private bool endingNow;
 
     public bool testOnStart;
-} // aelitaWarnsDoNotFollow
+}
