@@ -5,7 +5,7 @@ using UnityEngine;
 	private GameObject player;
 	public Transform blastLight;
 	public virtual void  Start (){
-	player = GameObject.Find("/Player");;
+	player = GameObject.Find("/Player");
 	}
 	
 	public virtual void  Update (){

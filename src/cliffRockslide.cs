@@ -36,7 +36,7 @@ public class cliffRockslide : MonoBehaviour
 	[HideInInspector]
 	public bool event1Enabled = true;
 	
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		if ((bool)barrierWall)
 		{
@@ -49,11 +49,11 @@ public class cliffRockslide : MonoBehaviour
 		}
 	}
 	
-	public virtual new void Update()
+	public virtual void Update()
 	{
 	}
 	
-	public virtual new void OnTriggerEnter(Collider other)
+	public virtual void OnTriggerEnter(Collider other)
 	{
 		// event1Enabled is cleared right after the coroutine starts, so later entries do nothing
 		// until reactivate sets it again.

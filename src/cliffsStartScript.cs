@@ -66,7 +66,7 @@ public class cliffsStartScript : MonoBehaviour
 	
 	public Transform infernoSpawnPoint;
 	
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		Screen.lockCursor = false;
 		mcCamera = GameObject.Find("/MasterCameraRig");
@@ -91,7 +91,7 @@ public class cliffsStartScript : MonoBehaviour
 		}
 	}
 	
-	public virtual new void Update()
+	public virtual void Update()
 	{
 		// startEvent1 clears event1Enabled, so this runs on the first frame only.
 		if (!event1Active && event1Enabled)

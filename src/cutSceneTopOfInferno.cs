@@ -38,7 +38,7 @@ public class cutSceneTopOfInferno : MonoBehaviour
 	[HideInInspector]
 	public bool event1Enabled = true;
 	
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		aelita = GameObject.Find("/Aelita");
 		player = GameObject.Find("/Player");
@@ -51,11 +51,11 @@ public class cutSceneTopOfInferno : MonoBehaviour
 		}
 	}
 	
-	public virtual new void Update()
+	public virtual void Update()
 	{
 	}
 	
-	public virtual new void OnTriggerEnter(Collider other)
+	public virtual void OnTriggerEnter(Collider other)
 	{
 		if (other.gameObject.name == "Player" && event1Enabled)
 		{

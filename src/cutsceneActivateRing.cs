@@ -54,7 +54,7 @@ public class cutsceneActivateRing : MonoBehaviour
 	[HideInInspector]
 	public bool ringActivated;
 	
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		player = GameObject.Find("/Player");
 		mcCamera = GameObject.Find("/MasterCameraRig");
@@ -64,7 +64,7 @@ public class cutsceneActivateRing : MonoBehaviour
 		locationAdjustment = GameObject.Find("MC.LocationAdjustment");
 	}
 	
-	public virtual new void Update()
+	public virtual void Update()
 	{
 		// The flag is cleared before the coroutine starts, so each activation starts it once.
 		// While robotArmMode is set, the request waits until that mode ends.

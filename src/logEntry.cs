@@ -21,7 +21,7 @@ using UnityScript.Lang;
 		docTable = ((showHidePDA)GameObject.Find("/masterController").GetComponent("showHidePDA")).docTable.gameObject;
 		logTable = ((showHidePDA)GameObject.Find("/masterController").GetComponent("showHidePDA")).logTable.gameObject;
 		sciTable = ((showHidePDA)GameObject.Find("/masterController").GetComponent("showHidePDA")).sciTable.gameObject;
-		player = GameObject.Find("/Player");;
+		player = GameObject.Find("/Player");
 	}
 
 	public virtual void  Update (){
